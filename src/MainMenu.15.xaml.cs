@@ -1,0 +1,44 @@
+using System.Management;
+using System.Runtime.Remoting;
+using System.Threading;
+using CShare.DAL;
+using ScreenMirroringIntegrationWrapper;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using System.ComponentModel;
+using System.Windows.Interop;
+using System.Windows.Forms.Integration;
+using System.Windows.Automation.Peers;
+using System.Windows.Automation.Provider;
+using Newtonsoft.Json;
+using System.Windows.Automation;
+using Hardcodet.Wpf.TaskbarNotification;
+
+namespace CShare
+{
+    public partial class MainMenu : Window, INotifyPropertyChanged
+    {
+        #region Golabal Variables
+
+        public static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(MainMenu));
+        /// <summary>
+        /// These four events start unsignaled, so a wait blocks until the first Set. Each Set
+        /// releases only one waiting thread and then resets itself, so two waiters need two Sets.
+        /// </summary>
+        private static System.Threading.AutoResetEvent MRE_NetworkConnectionRemoved = new System.Threading.AutoResetEvent(false);
+        private static System.Threading.AutoResetEvent MRE_NetworkConnected = new System.Threading.AutoResetEvent(false);
+        private static System.Threading.AutoResetEvent MRE_Configured_NwConf_Disconnected = new System.Threading.AutoResetEvent(false);
+        private static System.Threading.AutoResetEvent ResetEvent_AutomaterRx = new System.Threading.AutoResetEvent(false);
+
+        /// <summary>
+        /// Static, so every MainMenu window shares this one reference, and it stays null until
+        /// assigned.
+        /// </summary>
+        private static MainMenu Instance = null;
+
+		#endregion
+	}
+}

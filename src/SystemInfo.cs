@@ -1,0 +1,40 @@
+using System;
+using System.Linq;
+using System.Management;
+
+namespace CShare
+{
+    public class SystemInfo
+    {
+        public string ProcessorName;
+        public UInt16 ProcessorFamily;
+        public UInt16 ProcessorArch;
+        public string OS_Version;
+        public string CurrentCulture;
+
+        public SystemInfo()
+        {
+            ManagementObjectSearcher search = new ManagementObjectSearcher("Select Name, Family, Architecture from Win32_Processor");
+            // With several processors the last one wins; with none, the fields keep null and 0.
+            foreach (ManagementObject result in search.Get())
+            {
+                ProcessorName = result.GetPropertyValue("Name").ToString();
+                ProcessorFamily = Convert.ToUInt16(result.GetPropertyValue("Family"));
+                ProcessorArch = Convert.ToUInt16(result.GetPropertyValue("Architecture"));
+            }
+            search.Dispose(); search = null;
+
+            search = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
+            foreach (ManagementObject os in search.Get())
+            {
+                OS_Version = os["Caption"].ToString();
+            }
+            search.Dispose(); search = null;
+
+            // NativeName is in the culture's own language and reflects the thread that constructs
+            // this object.
+            System.Globalization.CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
+            CurrentCulture = ci.NativeName;
+        }
+    }
+}
