@@ -4,13 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using Hardcodet.Wpf.TaskbarNotification;
-using WindowsFormsApplication1;
-using CharmUpdate;
-using CShare.Uploader.Uploader;
 using log4net;
-using CShare.UploderService;
 using CShare.Model;
-using CShare.Helper;
 using CShare.LanguageSupport;
 using CShare;
 

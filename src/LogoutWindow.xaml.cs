@@ -2,13 +2,11 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CShare.Control;
 using CShare.Model;
 using System.ComponentModel;
 using System.Windows.Interop;
 using Xceed.Wpf.Toolkit;
 
-using LorneDexIPC;
 
 namespace CShare
 {

@@ -1,5 +1,3 @@
-using Lornedex;
-using LornedexCaptureEngineWrapper;
 using CShare.LanguageSupport;
 using CShare.Model;
 using CShare.Properties;
@@ -21,8 +19,8 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Xceed.Wpf.Toolkit;
-using static LornedexHeader;
-using static LornedexStructure;
+using static CShare.LornedexHeader;
+using static CShare.LornedexStructure;
 using static CShare.Model.LornedexConstants;
 using static CShare.Model.LornedexUtilities;
 

@@ -1,14 +1,9 @@
 using CShare.LanguageSupport;
 using CShare.Model;
-using ClearConnectUtils;
-using LorneDex.WindowsFormInterop;
-using LorneDex.WindowsFormInterop.ExtendInterface;
-using ObtazoTSP;
 using Hardcodet.Wpf.TaskbarNotification;
 using log4net;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using ShareCloneDS;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -23,7 +18,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using UIWrapper = CShare.UICommon.UIWrapper;
 
 
 

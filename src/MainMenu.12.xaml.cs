@@ -9,12 +9,10 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using CShare.LanguageSupport;
 using CShare.Model;
-using CShare.View;
 using System.IO;
 using System.Net;
 using System.Threading;
 using System.Runtime.InteropServices;
-using CShare.UserController;
 using System.Text.RegularExpressions;
 using log4net;
 

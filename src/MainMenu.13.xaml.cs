@@ -1,14 +1,4 @@
-using RenroDex;
-using RenroDex.Delegates;
-using RenroDex.WeakEvent;
-using CShare.ModifiedControls;
 using CShare.Model;
-using CShare.Notification;
-using CShare.Pages.Notification;
-using CShare.UC;
-using CShare.UserAssist;
-using CShare.View;
-using CShare.VistaAnimation;
 using Hardcodet.Wpf.TaskbarNotification;
 using log4net;
 using Microsoft.Win32;

@@ -18,7 +18,6 @@ using System.Windows.Forms.Integration;
 using System.IO;
 using CShare.Properties;
 using Microsoft.Win32;
-using CShare.WindowModel;
 using System.Windows.Automation.Peers;
 using Newtonsoft.Json;
 using MessageBox = System.Windows.MessageBox;

@@ -1,8 +1,6 @@
 using System.Management;
 using System.Runtime.Remoting;
 using System.Threading;
-using CShare.DAL;
-using ScreenMirroringIntegrationWrapper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -13,9 +13,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using CShare.Utils;
 using CShare.Model;
-using CShare.Views.StartPageDeatails;
-using CShare.Controller;
-using ClearSea.Logging;
 using log4net;
 using CShare.LanguageSupport;
 
@@ -241,7 +238,6 @@ namespace CShare
 
         #region ReceiverItem
 
-        public event PropertyChangedEventHandler PropertyChanged;
         public void OnPropertyChanged(PropertyChangedEventArgs e)
         {
             PropertyChanged?.Invoke(this, e);

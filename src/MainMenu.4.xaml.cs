@@ -19,15 +19,10 @@ using Hardcodet.Wpf.TaskbarNotification;
 using Microsoft.Win32;
 using Window = System.Windows.Window;
 using CShare.Model;
-using CShare.View;
-using CShare.Controller;
 using CShare.LanguageSupport;
 using System.Resources;
 using System.Management;
-using CShare.Accesory;
 using CShare.Properties;
-using CShare.Common;
-using WindowsFormsApplication1;
 
 namespace CShare
 {

@@ -20,19 +20,15 @@ namespace CShare
 
     using Xceed.Wpf.Toolkit;
     using CShare.Utils;
-    using CShare.CustomControls;
     using CShare.Model;
     using CShare.Model.WhiteBoard;
     using CShare.LanguageSupport;
-    using CShare.UserSettings;
-    using CShare.RemoteAPI;
-    using CShare.Model.HTTP_Remote;
     using bool32 = System.Int32;
     using SetConsoleCtrlHandler = System.Boolean;
     using MessageBox = Xceed.Wpf.Toolkit.MessageBox;
     using System.Windows.Input.StylusPlugIns;
+    using static LornedexHeader;
 
-    using LornedexHeader;
     #pragma warning disable 1591
 
     public partial class MainMenu : Window, INotifyPropertyChanged

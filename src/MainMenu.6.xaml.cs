@@ -1,8 +1,5 @@
 namespace CShare
 {
-    using ErrorMessages;
-    using BuildEnvDefines;
-    using CShare.ControlClasses.Draws;
     using CShare.Model;
     using CShare.Properties;
     using log4net;
@@ -13,7 +10,6 @@ namespace CShare
     using System.Security.Permissions;
     using System.Xml;
     using Microsoft.Win32;
-    using CShare.Util;
     using System.Windows;
     using System.Windows.Media.Imaging;
     using System.Windows.Controls;
@@ -23,8 +19,6 @@ namespace CShare
     using System.Runtime.InteropServices;
     using System.Windows.Forms.Integration;
     using System.Threading;
-    using CShare.Drawing;
-    using CShare.Control.Communicator;
     using System.Windows.Media.Animation;
     using System.Runtime.Serialization.Json;
 

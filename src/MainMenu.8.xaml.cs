@@ -13,7 +13,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using CShare.Configurations;
 using CShare.LanguageSupport;
 using CShare.Model;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;

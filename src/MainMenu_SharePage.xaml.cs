@@ -12,7 +12,6 @@ using System.Windows.Media;
 using System.Windows;
 using System.Windows.Documents;
 using System.ComponentModel;
-using CollaborateShare.Views;
 using System.IO;
 using System.ServiceProcess;
 

@@ -8,9 +8,6 @@ using System.Windows.Media.Effects;
 using log4net;
 
 
-using CShare.BusinessLogic;
-using CShare.Common;
-using CShare.Communication;
 using CShare.Model;
 using System.Windows.Controls.Primitives;
 using Hardcodet.Wpf.TaskbarNotification;

@@ -5,10 +5,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CShare.Helper;
 using CShare.LanguageSupport;
 using CShare.Model;
-using CShare.CollabrateSharp;
 using System.Windows.Interop;
 #endregion Namespace(s)
 

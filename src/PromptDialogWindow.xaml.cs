@@ -129,7 +129,7 @@ namespace CShare
                 return;
             }
 
-            MainMenu.GetInstance().PromptDialogSubmit(DialogState, TXT_Pin.Text.Trim());
+            MainMenu.GetInstance().PromptDialogSubmit(DialogState, TXT_Pin.Text.Trim(), LornedexConstants.CONNECTION_REQUEST);
         }
 
         private void TXT_Pin_Input_PreviewTextInput(object sender, TextCompositionEventArgs e)
@@ -146,7 +146,7 @@ namespace CShare
             // already enabled Connect.
             if (e.Key == Key.Return && CMD_Connect.IsEnabled)
             {
-                MainMenu.GetInstance().PromptDialogSubmit(DialogState, TXT_Pin.Text.Trim());
+                MainMenu.GetInstance().PromptDialogSubmit(DialogState, TXT_Pin.Text.Trim(), LornedexConstants.CONNECTION_REQUEST);
             }
 
             // Codes of four or more trimmed characters enable Connect. For example, "123" leaves
