@@ -62,6 +62,14 @@ namespace CShare
             CONNECT_VIA_IP,
             AUTOMATED_STATUS_QUERY
         }
+        /// <summary>
+        /// Passed as the IsResolvePeer byte of PPCast_ConnectByIP: 0 asks for a direct connection
+        /// (LornedexConstants.CONNECTION_REQUEST), 1 for a peer resolve.
+        /// </summary>
+        public enum eCONNECTION_TYPE
+        {
+            CONN_DIRECT = 0
+        }
         public enum eRxPopup
         {
             None,
@@ -70,7 +78,8 @@ namespace CShare
             Error,
             LeaveMeeting,
             EndMeeting,
-            SoftwareUpdate
+            SoftwareUpdate,
+            Dummy
         }
 
         /// <summary>
@@ -86,7 +95,8 @@ namespace CShare
             kPP_CShare_Permission_SaveWhiteBoard = 0x0008,
             kPP_CShare_Permission_SessionPermission = 0x0010,
             kPP_CShare_Permission_AllSenderPermissions = 0X0020,
-            kPP_CShare_Permission_KnowMyPermission = 0x0040
+            kPP_CShare_Permission_KnowMyPermission = 0x0040,
+            kPP_CShare_Permission_AdditionalStreamControl = 0x0080
         }
         /// <summary>
         /// The numbering differs from ePP_PPCast_VersionUpdate: NotRequired is 1 here and 0 there.
@@ -111,11 +121,25 @@ namespace CShare
             // reset connection
             kPP_PPCast_VersionUpdate_InvalidVersionReceiver = 5
         }
+        /// <summary>
+        /// Tested against CustomDataTransmitterToUI.nAdditionalFeature, which carries the bits of
+        /// ePP_PPCast_CustomDataChannel_AdditionalFeature, so BroadcastUserPermission is the
+        /// Broadcast bit 0x0004 there.
+        /// </summary>
+        public enum ePP_CShare_AdditionalFeatures
+        {
+            kPP_CShare_AdditionalFeatures_BroadcastUserPermission = 0x0004
+        }
         public enum ePP_PPCast_CustomDataChannelMessageType
         {
             kPP_PPCast_CustomDataChannelMessageType_ACK_Error = 0,
             kPP_PPCast_CustomDataChannelMessageType_ACK_Success = 1,
-            kPP_PPCast_CustomDataChannelMessageType_OriginalMessage = 2
+            kPP_PPCast_CustomDataChannelMessageType_OriginalMessage = 2,
+
+            // CustomDataNotifier tests these as bits: an acknowledged message is ACK_Success, an
+            // arrived message to process is OriginalMessage.
+            eMessageTransmit = kPP_PPCast_CustomDataChannelMessageType_OriginalMessage,
+            eMessageAcknowledge = kPP_PPCast_CustomDataChannelMessageType_ACK_Success
         }
 
         /// <summary>
@@ -368,7 +392,12 @@ namespace CShare
             kPP_PPCast_StreamStatus_Pausing = 0x0008,
             kPP_PPCast_StreamStatus_Paused = 0x0010,
             kPP_PPCast_StreamStatus_RequestedToStop = 0x0020,
-            kPP_PPCast_StreamStatus_Stopped = 0x0040
+            kPP_PPCast_StreamStatus_Stopped = 0x0040,
+
+            // The play/pause button tests these bits: Show (the stream plays, offer Pause) is the
+            // Playing bit, Hide (the stream is paused, offer Resume) is the Paused bit.
+            e_PPCast_StreamStatus_Show = kPP_PPCast_StreamStatus_Playing,
+            e_PPCast_StreamStatus_Hide = kPP_PPCast_StreamStatus_Paused
         }
 
         /// <summary>

@@ -159,7 +159,7 @@ namespace CShare
                         //Permission sent by Sender
                         if ((stCustomData.SenderMode == LornedexHeader.ePP_PPCast_FlipMode.kPP_PPCast_FlipSender))
                         {
-                            if ((stCustomData.nAdditionalFeature & LornedexHeader.ePP_CShare_AdditionalFeatures.kPP_CShare_AdditionalFeatures_BroadcastUserPermission) > 0)
+                            if ((stCustomData.nAdditionalFeature & (LornedexHeader.ePP_PPCast_CustomDataChannel_AdditionalFeature)LornedexHeader.ePP_CShare_AdditionalFeatures.kPP_CShare_AdditionalFeatures_BroadcastUserPermission) > 0)
                             {
                                 BroadCastMsgProcessor(stCustomData.SenderMode, stCustomData.PermissionType, stCustomData.IsPermissionEnabled);
                                 Participants_UserControl.AnalysePermissions(stCustomData.PermissionType, stCustomData.IsPermissionEnabled);
