@@ -62,6 +62,34 @@ namespace CShare.Model
             /// </summary>
             public const int ABOUT_MENU_ID = 1000;
             public const int SETTINGS_MENU_ID = 1001; 
+            //Share stream frame rate (30 fps is full network strength)
+            public const int BROADCAST_DEFAULT_FRAMERATE = 30;
+            //Engine call result for success
+            public const int LORNEDEX_JSON_SUCCESS = 0;
+            //Generic numeric values
+            public const int STR_ZERO = 0;
+            public const int STR_TEN = 10;
+            public const int STR_NEGATIVE_ONE = -1;
+            public const int NEW_BTNSEARCH_ZERO = 0;
+            public const int VALUE_ZERO = 0;
+            public const int VALUE_ONE = 1;
+            public const int VALUE_TRUE = 1;
+            //MyApps page
+            public const double MYAPPS_THUMBNAILWIDTH = 195;
+            public const double MYAPPS_OPACITY = 1.0;
+            //Share page shared item
+            public const double SHAREPAGE_SHARED_ITEM_LBLNOTHING_SHARED_FONTSIZE = 27;
+            public const double SHAREPAGE_SHARED_ITEM_MARGIN_THICKNESS = 5;
+            public const double SHAREPAGE_SHARED_ITEM_BORDER_THICKNESS = 3;
+            public const double SHAREPAGE_SHARED_ITEM_BORDER_CORNERRADIUS = 12;
+            public const string SharedStreamBorderColor = "#f58025";
+            //Spotlight button opacity
+            public const double Spotlight_Enabled_Opacity = 1.0;
+            public const double Spotlight_Disabled_Opacity = 0.4;
+            //Quick menu icon opacity when selected
+            public const double HomePage_SharePlus_Clickedopacity = 0.1;
+            //Fullscreen toolbar offset from the top of the screen
+            public const double WINDOW_SCREEN_TOP = 5;
 
             #region ENUMS
             /// <summary>
@@ -73,7 +101,8 @@ namespace CShare.Model
                 Video = 1,
                 Audio = 2,
                 ContentFile = 3,
-                None = 4
+                None = 4,
+                VideoOrImage = 5
             };
 
             public enum PopDialog
@@ -98,6 +127,8 @@ namespace CShare.Model
                 WhiteBoard,
                 Attendees,
                 None,
+                Default,
+                STREAMING,
             };
             #endregion
             #region StreamStatus
@@ -118,8 +149,59 @@ namespace CShare.Model
                 MediaFile
             }
             #endregion
+            #region DisplaysArrayIndex
+            /// <summary>
+            /// Index of a receiver display in the per-display arrays and the engine's display id.
+            /// </summary>
+            public enum DisplaysArrayIndex
+            {
+                DisplayOne = 0,
+                DisplayTwo = 1
+            }
+            #endregion
+            #region AudioOnOffStatus
+            /// <summary>
+            /// Compared by name with the Tag strings of the receiver audio buttons.
+            /// </summary>
+            public enum AudioOnOffStatus
+            {
+                UnMuteRxAudio,
+                UnMuteDisplayOneRxAudio,
+                UnMuteDisplayTwoRxAudio
+            }
+            #endregion
+            #region StreamOnOffStatus
+            /// <summary>
+            /// Compared by name with the Tag string of the shared stream audio button.
+            /// </summary>
+            public enum StreamOnOffStatus
+            {
+                UnMuteAudio
+            }
+            #endregion
+            #endregion
+
+            #region SetPreviewCapture
+            /// <summary>
+            /// Preview capture modes passed to PPCast_SetPreviewCapture, which the code also calls
+            /// with the plain numbers 0 (off) and 1, so these are int constants, not an enum.
+            /// </summary>
+            public static class SetPreviewCapture
+            {
+                public const int OnlySharedStream = 1;
+                public const int AllApplications = 2;
+            }
             #endregion
 
         #endregion
+    }
+
+    /// <summary>
+    /// Receiver display ids as the engine sends them (nDisplayId 0 is the first display).
+    /// </summary>
+    public enum DisplayType
+    {
+        DisplayOne = 0,
+        DisplayTwo = 1
     }
 }
