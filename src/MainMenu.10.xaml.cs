@@ -22,7 +22,6 @@ using Xceed.Wpf.Toolkit;
 using static CShare.LornedexHeader;
 using static CShare.LornedexStructure;
 using static CShare.Model.LornedexConstants;
-using static CShare.Model.LornedexUtilities;
 
 namespace CShare
 {
