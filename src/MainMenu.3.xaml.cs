@@ -1,3 +1,4 @@
+using static CShare.LornedexStructure;
 using log4net;
 using Microsoft.Win32;
 using Newtonsoft.Json;

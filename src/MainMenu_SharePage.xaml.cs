@@ -13,7 +13,6 @@ using System.Windows;
 using System.Windows.Documents;
 using System.ComponentModel;
 using System.IO;
-using System.ServiceProcess;
 
 
 namespace CShare
