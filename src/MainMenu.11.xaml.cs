@@ -514,8 +514,8 @@ namespace CShare
         {
             if (_IncomeStreamItems.Count > 1 && GRD_Streams.Visibility == Visibility.Visible)
             {
-                // The Tag of CMD_ViewPageModes must be set; Equals is called on it and throws if
-                // it is null.
+                // The Tag of CMD_ViewPageModes starts as CMD_ViewPageFullScreen in the toolbar's
+                // XAML.
                 if ((FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_ViewPageModes.Tag).Equals("CMD_ViewPageFullScreen"))
                 {
                     SetViewPageUIElementsVisibilityStatus(System.Windows.Visibility.Visible);

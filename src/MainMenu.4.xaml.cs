@@ -654,8 +654,7 @@ namespace CShare
                     {
                         // With two displays, the main control shows the muted-main templates if
                         // either display's Tag is "Mute...", and the unmuted-main templates only
-                        // when both are not. Display one's Tag must already be set before a
-                        // display two update arrives, because ToString() is called on it.
+                        // when both are not. Both Tags start in the toolbar's XAML with audio on.
                         if (FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_DisplayOneRxAudio.Tag.ToString() == "MuteDisplayOneRxAudio" ||
                             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_DisplayTwoRxAudio.Tag.ToString() == "MuteDisplayTwoRxAudio")
                         {

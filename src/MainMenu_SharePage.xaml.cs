@@ -348,7 +348,7 @@ namespace CShare
             {
                 // A file share is recognised by MediaFilePath being set. Both MediaFileType and
                 // MediaFilePath are reset at the end of this block, so it runs once per file
-                // share. The VideoOrImage check must stay above the reset of MediaFileType.
+                // share. The Image or Video check must stay above the reset of MediaFileType.
                 if (MediaFilePath != null)
                 {
                     if (MediaFileType == LornedexConstants.SelectedMediaFileType.ContentFile)
@@ -370,7 +370,7 @@ namespace CShare
                     SharedWindowItemCollection[LornedexConstants.STR_ZERO].StreamId = streamid;
                     SharedWindowItemCollection[LornedexConstants.STR_ZERO].SharedItemBackground = System.Windows.Media.Brushes.Black;
                     SharedWindowItemCollection[LornedexConstants.STR_ZERO].SharedItemTooltip = null;
-                    if (MediaFileType == LornedexConstants.SelectedMediaFileType.VideoOrImage)
+                    if (MediaFileType == LornedexConstants.SelectedMediaFileType.Image || MediaFileType == LornedexConstants.SelectedMediaFileType.Video)
                     {
                         FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_PauseOrPlay.Visibility = Visibility.Collapsed;
 

@@ -506,8 +506,8 @@ namespace CShare
                 }
                 else if (MainMenu.GetInstance().ToolbarPage == LornedexConstants.Page.View)
                 {
-                    // Tag decides the action, and only the two named tags do anything. A null Tag
-                    // throws here, and the catch below logs it.
+                    // Tag decides the action, and only the two named tags do anything. The XAML
+                    // starts it as CMD_ViewPageFullScreen.
                     if (CMD_ViewPageModes.Tag.Equals("CMD_ViewPageFullScreen"))
                     {
                         MainMenu.GetInstance().SetViewPageUIElementsVisibilityStatus(Visibility.Collapsed);

@@ -101,8 +101,7 @@ namespace CShare.Model
                 Video = 1,
                 Audio = 2,
                 ContentFile = 3,
-                None = 4,
-                VideoOrImage = 5
+                None = 4
             };
 
             public enum PopDialog
@@ -118,7 +117,8 @@ namespace CShare.Model
             #region Page
             /// <summary>
             /// This enum and the two below use implicit values counted from 0. Inserting a member
-            /// shifts the number of every member after it.
+            /// shifts the number of every member after it. Default and STREAMING are other names
+            /// of View: the streaming page, which ToolbarPage holds before any other is chosen.
             /// </summary>
             public enum Page
             {
@@ -127,8 +127,8 @@ namespace CShare.Model
                 WhiteBoard,
                 Attendees,
                 None,
-                Default,
-                STREAMING,
+                Default = View,
+                STREAMING = View,
             };
             #endregion
             #region StreamStatus
