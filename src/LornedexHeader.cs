@@ -63,12 +63,14 @@ namespace CShare
             AUTOMATED_STATUS_QUERY
         }
         /// <summary>
-        /// Passed as the IsResolvePeer byte of PPCast_ConnectByIP: 0 asks for a direct connection
-        /// (LornedexConstants.CONNECTION_REQUEST), 1 for a peer resolve.
+        /// Passed as the IsResolvePeer byte of PPCast_ConnectByIP by the automated status query:
+        /// CONN_DIRECT is 1 (LornedexConstants.PEER_RESOLVE_REQUEST), a peer resolve that asks the
+        /// receiver directly for its status and connects to nothing; 0
+        /// (LornedexConstants.CONNECTION_REQUEST) would connect.
         /// </summary>
         public enum eCONNECTION_TYPE
         {
-            CONN_DIRECT = 0
+            CONN_DIRECT = 1
         }
         public enum eRxPopup
         {

@@ -236,6 +236,8 @@ namespace CShare
                 GRD_LoadingMasked.Visibility = Visibility.Visible;
                 AboutLornedexObj = new AboutLornedex();
                 AboutLornedexObj.Owner = this;
+                AboutLornedexObj.lblBuildVersion.Text = lblBuildVersion.Text;
+                AboutLornedexObj.lblBuildDate.Text = lblBuildDate.Text;
                 AboutLornedexObj.ShowDialog();
                 GRD_LoadingMasked.Visibility = Visibility.Hidden;
             }

@@ -3,8 +3,9 @@
 // returns its result. That box cannot take a Style or custom button captions: the Style given
 // to Show is not applied, so YesButtonContent / NoButtonContent (e.g. "Accept" / "Reject") are
 // not shown and the buttons read Yes / No; the results are the same. A default result that is
-// none of the buttons (Cancel with YesNo) makes the first button the default, and a YesNo box
-// cannot be closed without choosing.
+// none of the buttons (Cancel with YesNo) would make Yes the default of a box that cannot be
+// closed, so the box then shows Yes / No / Cancel with Cancel as the default: Enter, Escape or
+// closing it gives Cancel.
 using System.Windows;
 using System.Windows.Controls;
 
@@ -45,6 +46,10 @@ namespace Xceed.Wpf.Toolkit
         public static MessageBoxResult Show(Window owner, string messageText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult, Style messageBoxStyle)
         {
             // messageBoxStyle cannot be applied to System.Windows.MessageBox (see the file header).
+            if (button == MessageBoxButton.YesNo && defaultResult == MessageBoxResult.Cancel)
+            {
+                button = MessageBoxButton.YesNoCancel;
+            }
             return System.Windows.MessageBox.Show(owner, messageText, caption, button, icon, defaultResult);
         }
 

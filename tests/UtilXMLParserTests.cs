@@ -50,7 +50,8 @@ namespace CShare.Tests
             string[] info = new UtilXMLParser().GetBuildInformationFromXML();
 
             Assert.StartsWith(CollaborateShare.UpdatedOn, info[0]);
-            Assert.Matches(@"^\d{1,2}\.\d{2} \(\d{3}\)$", info[1].Substring(CollaborateShare.Version.Length));
+            // 4.00.100, the version of the code's simulated receiver that needs no update.
+            Assert.Equal(CollaborateShare.Version + "4.00 (100)", info[1]);
         }
 
         [Fact]
