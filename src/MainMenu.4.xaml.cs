@@ -757,6 +757,7 @@ namespace CShare
         /// <param name="ImgSrc"></param>
         public void AssignImageToAllProfilePictureContainers(ImageSource ImgSrc)
         {
+            IMG_Profile_Pic.Source = ImgSrc;
         }
 
         /// <summary>

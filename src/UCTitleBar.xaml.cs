@@ -110,6 +110,7 @@ namespace CShare
 
         private void CMD_Restore_Click(object sender, RoutedEventArgs e)
         {
+            MainMenu.GetInstance().WindowState = MainMenu.GetInstance().WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized;
         }
 
         private void CMD_Close_Click(object sender, RoutedEventArgs e)

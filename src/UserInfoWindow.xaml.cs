@@ -251,7 +251,7 @@ namespace CShare
         {
             if (e.Key == Key.Escape)
             {
-                Close();
+                CMD_Cancel_Click(sender, e);
             }
         }
 
@@ -297,7 +297,7 @@ namespace CShare
 
         private void CmdClose_Click(object sender, RoutedEventArgs e)
         {
-            Close();
+            CMD_Cancel_Click(sender, e);
         }
 
         #endregion
