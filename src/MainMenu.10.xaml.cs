@@ -887,9 +887,9 @@ namespace CShare
                                                     Line2 = CShare.LanguageSupport.CollaborateShare.Stream_Invalid_Operation;
                                                 }
                                                 ShowErrorMessageWindow(Line1, Line2);
-                                                LornedexWrapperAPI.PPCast_FreeMemory(GenericPtrInfo);
                                                 EnableIncomingStreamKeyevents();
                                             }
+                                            LornedexWrapperAPI.PPCast_FreeMemory(GenericPtrInfo);
                                             // Display icons disabled by a move are enabled again.
                                             // The flag is then cleared, so only the first error
                                             // after a move does this.
@@ -1479,6 +1479,19 @@ namespace CShare
                                                 if (itemToBeAdded.Count() > 0)
                                                 {
                                                     LoadReceiverList(itemToBeAdded.FirstOrDefault());
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            // A new receiver not added now is not kept, so its native
+                                            // device block is freed; the later update brings a new one.
+                                            foreach (string tobeadded in ToBeAddedItems)
+                                            {
+                                                var itemNotAdded = from x in TemporaryReceiverList where x.PcIP.Trim().Equals(tobeadded) select x;
+                                                if (itemNotAdded.Count() > 0 && itemNotAdded.FirstOrDefault().pDevicesParam != IntPtr.Zero)
+                                                {
+                                                    LornedexWrapperAPI.PPCast_DeviceInfoFree(itemNotAdded.FirstOrDefault().pDevicesParam);
                                                 }
                                             }
                                         }

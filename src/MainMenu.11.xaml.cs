@@ -306,7 +306,7 @@ namespace CShare
             else
             {
                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_Fullscreen_DisplayOne.Template = (ControlTemplate)this.Resources["CMD_DisplayOneWithoutArrow"];
-                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_ViewPageDisplayOne.Tag = "CMD_DisplayOneWithoutArrow";
+                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_Fullscreen_DisplayOne.Tag = "CMD_DisplayOneWithoutArrow";
             }
             if (FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_ViewPageDisplayOne.IsMouseOver)
             {
@@ -318,7 +318,6 @@ namespace CShare
                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_ViewPageDisplayOne.Template = (ControlTemplate)this.Resources["CMD_DisplayOneWithoutArrow"];
                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_ViewPageDisplayOne.Tag = "CMD_DisplayOneWithoutArrow";
             }
-            FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_Fullscreen_DisplayOne.Tag = "CMD_DisplayOneWithoutArrow";
         }
 
         /// <summary>

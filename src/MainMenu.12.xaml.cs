@@ -233,9 +233,9 @@ namespace CShare
 
                                             LornedexWrapperAPI.PPCast_FreeMemory(StSenderUIInfo.pcSenderIP);
                                         }
-
-                                        LornedexWrapperAPI.PPCast_FreeMemory(stCustomData.aSenderPermissionUI);
                                     }
+
+                                    LornedexWrapperAPI.PPCast_FreeMemory(stCustomData.aSenderPermissionUI);
                                 }
                             }
 

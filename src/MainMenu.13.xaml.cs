@@ -147,12 +147,12 @@ namespace CShare
                     // X=500 gives half margin 100 and PosX 400.
                     System.Double _PosX = System.Math.Truncate((_TickTrayPoint.X - _HalfMargin));
                     System.Double _MarginDifference = System.Math.Abs((_PosX - _PopupPoint.X));
-                    // An estimate within 30 of the popup's real X is treated as centred. When PosX
-                    // is left of the popup, adding the gap lands exactly on _PopupPoint.X, so
-                    // neither side triangle is chosen and the vertical tests below decide.
+                    // An estimate within 30 of the popup's real X, on either side, is treated as
+                    // centred: PosX becomes _PopupPoint.X, so neither side triangle is chosen and
+                    // the vertical tests below decide.
                     if ((_MarginDifference <= 30))
                     {
-                        _PosX = (_PosX + _MarginDifference);
+                        _PosX = _PopupPoint.X;
                     }
                     System.Double _Height = System.Math.Abs((_TickTrayPoint.Y - _PopupPoint.Y));
                     // Right
@@ -283,7 +283,7 @@ namespace CShare
             }
             if ((this.TXT_Ip_ConnectViaIp.Text.Trim().Count() <= 0))
             {
-                this.AnimateLabelControlDown(ref this.LBL_IP_ConnectViaIp, ref this.TXT_Pin);
+                this.AnimateLabelControlDown(ref this.LBL_IP_ConnectViaIp, ref this.TXT_Ip_ConnectViaIp);
             }
             else if ((this.LBL_IP_ConnectViaIp.Margin.Top == 15))
             {

@@ -138,8 +138,12 @@ namespace CShare
                     {
                         MediaFileType = LornedexConstants.SelectedMediaFileType.ContentFile;
                     }
-                    // An extension outside these lists leaves MediaFileType as it was from the
-                    // previous pick, and streaming is still started.
+                    else
+                    {
+                        // An extension outside these lists is shared with no known type, never
+                        // with the previous pick's.
+                        MediaFileType = LornedexConstants.SelectedMediaFileType.None;
+                    }
                     AutoPlayStream();
                 }
                 // Status is read again after AutoPlayStream, so the full-screen window comes back

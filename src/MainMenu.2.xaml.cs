@@ -105,6 +105,7 @@ namespace CShare
                     bitmapImage.BeginInit();
                     MemoryStream imageStream = new MemoryStream();
                     backgroundImage.Save(imageStream, ImageFormat.Png);
+                    backgroundImage.Dispose();
                     // Save leaves the stream position at the end. BitmapImage reads from the
                     // current position, so without the rewind it would decode nothing.
                     imageStream.Seek(0, SeekOrigin.Begin);
@@ -149,7 +150,7 @@ namespace CShare
             Popup_EndMeeting.CustomPopupPlacementCallback = placeEndMeetingPopup;
             Popup_EndMeeting.MouseDown += (s, e1) => { e1.Handled = true; };
 
-            Popup_LeaveMeeting.CustomPopupPlacementCallback = placeEndMeetingPopup;
+            Popup_LeaveMeeting.CustomPopupPlacementCallback = placeLeaveMeetingPopup;
             Popup_LeaveMeeting.MouseDown += (s, e1) => { e1.Handled = true; };
 
             Popup_SharePage.CustomPopupPlacementCallback = placesharePagePopup;

@@ -154,8 +154,8 @@ namespace CShare
             ParticipantListCircleWidthAndHeight = CalculateWidth(30);
             ParticipantListCircleRadius= new CornerRadius(CalculateWidth(40));
             // CalculateWidth(1) floors to 0 on screens narrower than 1920, e.g. 1366 × 1 / 1920 =
-            // 0.71, giving a zero-width outline there.
-            ParticipantListCircleThickness = new Thickness(CalculateWidth(1));
+            // 0.71, so the outline is kept at least 1 wide there.
+            ParticipantListCircleThickness = new Thickness(Math.Max(1, CalculateWidth(1)));
         }
 
         /// <summary>
@@ -335,6 +335,7 @@ namespace CShare
                 // throw. If the first entry is not an IPv4 address of an Ethernet or Wi-Fi
                 // interface, no match is found below and the type stays empty.
                 IPAddress = ((string[])mo["IPAddress"]).First<string>();
+                mo.Dispose();
                 // Reset per adapter so a match from the previous adapter does not carry over.
                 _tmpNetworkType=string.Empty;
                 foreach (var networkIface in NetworkInterface.GetAllNetworkInterfaces())
@@ -375,6 +376,8 @@ namespace CShare
                     break;
                 }
             }
+            moCollection.Dispose();
+            mcSearcher.Dispose();
             Log.Info("PopulateAvailableNetworkIfaces() Ends");
             return _NetworkConfigManager;
         }

@@ -735,6 +735,7 @@ namespace CShare
                     // at the end, so it is rewound before the BitmapImage reads it. The stream is
                     // not disposed here.
                     userImage.Save(ms1, System.Drawing.Imaging.ImageFormat.Png);
+                    userImage.Dispose();
                     ms1.Seek(0, SeekOrigin.Begin);
                     image.StreamSource = ms1;
                     image.EndInit();

@@ -505,6 +505,7 @@ namespace CShare
                 GRD_WhiteBoard.Ink_Canvas.Strokes.Add(Annotation_Obj._stroke.Clone());
                 GRD_WhiteBoard.LstStrokeContainer.Add(Annotation_Obj._stroke.Clone());
             }
+            Annotation_Obj._stroke = null;
               
             // Unsubscribe so the removed box raises no further focus events.
             Annotation_Obj._TextBox.GotFocus -= _TextBox_GotFocus;
@@ -594,6 +595,7 @@ namespace CShare
                             GRD_WhiteBoard.Ink_Canvas.Strokes.Remove(Annotation_Obj._stroke);
                             GRD_WhiteBoard.Ink_Canvas.Strokes.Add(Annotation_Obj._stroke.Clone());
                             GRD_WhiteBoard.LstStrokeContainer.Add(Annotation_Obj._stroke.Clone());
+                            Annotation_Obj._stroke = null;
                         }
                         Annotation_Obj.IsDrawing = false;
                         break;
@@ -814,6 +816,9 @@ namespace CShare
 			catch (Exception ex)
             {
                 Log.Fatal("Method:InitializePPCast() Exception: ", ex);
+                // As in CoreSenderWrapperInfo, the program cannot run without the library.
+                MessageBox.Show(ex.ToString());
+                Environment.Exit(0);
             }
         }
     }

@@ -475,7 +475,12 @@ namespace CShare
         private void TM_AutomatedRxQuery_Elapsed(object sender, ElapsedEventArgs e)
         {
             // Elapsed is raised on a thread-pool thread. The query runs on its own STA thread so
-            // that its blocking waits hold neither the timer nor the UI thread.
+            // that its blocking waits hold neither the timer nor the UI thread. A tick that comes
+            // while the previous pass still runs starts nothing.
+            if (Interlocked.Exchange(ref AutomatedRxQueryRunning, 1) == 1)
+            {
+                return;
+            }
             Thread _ClsAPI = new Thread(AutomatedReceiverStatusQuery);
             _ClsAPI.SetApartmentState(ApartmentState.STA);
             _ClsAPI.Start();
@@ -546,6 +551,7 @@ namespace CShare
                     }
                 }
             }
+            AutomatedRxQueryRunning = 0;
         }
 
         private void ClosePromptDialog(CShare.Model.LornedexConstants.PopDialog SetDialog)

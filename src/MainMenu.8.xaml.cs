@@ -626,6 +626,8 @@ namespace CShare
             doubleAnimHide.From = 1;
             doubleAnimHide.To = 0;
             doubleAnimHide.Duration = new Duration(TimeSpan.FromSeconds(0.5));
+            // The storyboard is shared, so the previous fade is dropped before this one is added.
+            storyboard_Obj.Children.Clear();
             storyboard_Obj.Children.Add(doubleAnimHide);
 
             // One storyboard drives Opacity on the toolbar window and then on the sender-info
@@ -647,6 +649,8 @@ namespace CShare
             doubleAnimShow.From = 0;
             doubleAnimShow.To = 1;
             doubleAnimShow.Duration = new Duration(TimeSpan.FromSeconds(0.5));
+            // The storyboard is shared, so the previous fade is dropped before this one is added.
+            storyboard_Obj.Children.Clear();
             storyboard_Obj.Children.Add(doubleAnimShow);
 
             Storyboard.SetTarget(storyboard_Obj, FullScreenWindow.GetFullScreenWindowInstance());

@@ -103,6 +103,8 @@ namespace CShare
         /// work from its handler has to go through the Dispatcher.
         /// </summary>
         private System.Timers.Timer TM_AutomatedRxQuery;
+        // 1 while a pass of AutomatedReceiverStatusQuery runs, so a tick never starts a second one.
+        private int AutomatedRxQueryRunning;
         private DispatcherTimer Timer_RefreshApps;
 
         private double ScreenHeight;

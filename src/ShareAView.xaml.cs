@@ -449,7 +449,7 @@ namespace CShare
 			this.ClosePinPopup();
 			this.CloseConnectViaIp();
 			this.RemoveShadowForRx(LornedexHeader.eRxPopup.Error);
-			this.FinalizeTrianglePosition("Popup_Error_PolyTriangle", "Popup_Error_PolyInverseTriangle", "ErrorPopup_RightPolyTriangle", "ErrorPopup_LeftPolyTriangle", "ST_Popup_ErrorParentContainer", ref this.Popup_PIN, ref this.RxIdentifyButton);
+			this.FinalizeTrianglePosition("Popup_Error_PolyTriangle", "Popup_Error_PolyInverseTriangle", "ErrorPopup_RightPolyTriangle", "ErrorPopup_LeftPolyTriangle", "ST_Popup_ErrorParentContainer", ref this.Popup_Error, ref this.RxIdentifyButton);
 			bool flag = this.GRD_ErrorButtons.Visibility == Visibility.Visible;
 			if (flag)
 			{
