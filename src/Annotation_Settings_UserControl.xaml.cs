@@ -51,7 +51,8 @@ namespace CShare
         {
             InitializeComponent();
             // Page_Loaded and the XAML Loaded handler both attach EscapeKey_Pressed to
-            // PreviewKeyDown. Loaded can fire each time the control enters the visual tree.
+            // PreviewKeyDown, each removing it first. Loaded can fire each time the control enters
+            // the visual tree.
             Loaded += Page_Loaded;
         }
 
@@ -72,7 +73,9 @@ namespace CShare
 
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
-            // Listen to key events
+            // Listen to key events. Removed first, so reloads and the second Loaded handler leave
+            // one subscription.
+            PreviewKeyDown -= EscapeKey_Pressed;
             PreviewKeyDown += EscapeKey_Pressed;
         }
 
@@ -230,13 +233,13 @@ namespace CShare
                     ((Button)sender).Tag = "CMD_Layout_UnPressed";
                     // The Tag is flipped before LayoutChanged is raised, so handlers see the new
                     // state. Both directions raise the same event.
-                    LayoutChanged(this, e);
+                    LayoutChanged?.Invoke(this, e);
                     break;
 
                 case "CMD_Layout_UnPressed":
                     ((Button)sender).Template = (ControlTemplate)Resources["CMD_Layout_Pressed"];
                     ((Button)sender).Tag = "CMD_Layout_Pressed";
-                    LayoutChanged(this, e);
+                    LayoutChanged?.Invoke(this, e);
                     break;
 
                 default:
@@ -246,7 +249,9 @@ namespace CShare
 
         private void Annotation_UserContro_Loaded(object sender, RoutedEventArgs e)
         {
-            // Listen to key events
+            // Listen to key events. Removed first, so reloads and the second Loaded handler leave
+            // one subscription.
+            PreviewKeyDown -= EscapeKey_Pressed;
             PreviewKeyDown += EscapeKey_Pressed;
         }
 
@@ -327,8 +332,8 @@ namespace CShare
         private void CMD_Change_HostName_and_PIC(object sender, RoutedEventArgs e)
         {
             // Change_HostSettings is raised before Hide_GRd, so its handlers run first.
-            Change_HostSettings(this, e);
-            Hide_GRd(this, e);
+            Change_HostSettings?.Invoke(this, e);
+            Hide_GRd?.Invoke(this, e);
         }
 
         /// <summary>
@@ -336,7 +341,10 @@ namespace CShare
         /// </summary>
         private void EscapeKey_Pressed(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            MainMenu.GetInstance().SetToastMsg("Feature currently not available");
+            if (e.Key == System.Windows.Input.Key.Escape)
+            {
+                MainMenu.GetInstance().SetToastMsg("Feature currently not available");
+            }
         }
 
         private void CMD_LayoutSelection_Click(object sender, RoutedEventArgs e)
@@ -344,7 +352,7 @@ namespace CShare
             // The layout image and Tag are flipped, and LayoutChanged is raised, before Hide_GRd
             // is raised.
             AutoHide_and_QuickMenu_Toggler(sender, e);
-            Hide_GRd(this, e);
+            Hide_GRd?.Invoke(this, e);
         }
 
         private void CMD_Escape_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
@@ -357,7 +365,7 @@ namespace CShare
 
         private void CMD_Logout_Click(object sender, RoutedEventArgs e)
         {
-            LogoutClick(this, e);
+            LogoutClick?.Invoke(this, e);
         }
 
         private void CMD_Redo_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
@@ -381,7 +389,7 @@ namespace CShare
 
         private void Settings_Btn_Click(object sender, RoutedEventArgs e)
         {
-            SettingsClick(this, e);
+            SettingsClick?.Invoke(this, e);
         }
 
         private void CMD_Escape_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)

@@ -48,7 +48,7 @@ namespace CShare
         private void CMD_ColourPicker_SelectionChanged_Click(object sender, RoutedPropertyChangedEventArgs<Color> e)
         {
             // Call event handler
-            ChangeColorEvent(this, e);
+            ChangeColorEvent?.Invoke(this, e);
         }
         #endregion
         #region ColorPicker_MouseLeave

@@ -155,6 +155,7 @@ namespace CShare
                 {
                     System.Drawing.Image Img = System.Drawing.Image.FromFile(Bg_Image.FilePath);
                     Byte[] Img_byte = BitmapImageToByteArray(Img);
+                    Img.Dispose();
                     // Base64 adds a third: 300,000 PNG bytes become 400,000 characters.
                     CShare.Properties.Settings.Default.BackgroundImage = Convert.ToBase64String(Img_byte);
                     TempBgImage = Bg_Image.Background_Image;

@@ -31,7 +31,7 @@ namespace CShare
             this.CMD_Small.Template = (ControlTemplate)this.Resources["CMD_Small_Enter"];
             // Tag is kept equal to the key of the template now applied.
             this.CMD_Small.Tag = "CMD_Small_Enter";
-Markersmall(this, e);
+            Markersmall?.Invoke(this, e);
         }
 
         private void CMD_Medium_Click(object sender, RoutedEventArgs e)
@@ -39,7 +39,7 @@ Markersmall(this, e);
             // Same Enter/Leave pairing as the small button, with the 10-pixel dot.
             this.CMD_Medium.Template = (ControlTemplate)this.Resources["CMD_Medium_Enter"];
             this.CMD_Medium.Tag = "CMD_Medium_Enter";
-Markermedium(this, e);
+            Markermedium?.Invoke(this, e);
         }
 
         private void CMD_Large_Click(object sender, RoutedEventArgs e)
@@ -47,7 +47,7 @@ Markermedium(this, e);
             // Same Enter/Leave pairing as the small button, with the 14-pixel dot.
             this.CMD_Large.Template = (ControlTemplate)this.Resources["CMD_Large_Enter"];
             this.CMD_Large.Tag = "CMD_Large_Enter";
-Markerlarge(this, e);
+            Markerlarge?.Invoke(this, e);
         }
 
         private void CMD_Small_MouseLeave(object sender, MouseEventArgs e)

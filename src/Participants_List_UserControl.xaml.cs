@@ -417,19 +417,19 @@ namespace CShare
             Byte DestType   = (Byte)0;
             Byte Length     = (Byte)1;
 
-            // The click reads the hover tag set by MouseEnter. Empty hover becomes checked hover
-            // and sends DestType 1. Checked hover or the mixed "remove" hover becomes empty hover
-            // and keeps DestType 0, so clicking a mixed header revokes the right for everyone. If
-            // the tag is still a Normal key, neither branch runs, the look is unchanged, and
-            // DestType 0 is still sent.
-            if (clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyHover))
+            // The click reads the hover tag set by MouseEnter, or the Normal tag when it comes
+            // from the keyboard. Empty becomes checked hover and sends DestType 1. Checked or the
+            // mixed "remove" becomes empty hover and keeps DestType 0, so clicking a mixed header
+            // revokes the right for everyone.
+            if (clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyHover) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal))
             {
                 clickedCommand.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover];
                 clickedCommand.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover;
 
                 DestType = (Byte)1;
             }
-            else if (clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveHover))
+            else if (clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveHover)
+                || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveNormal))
             {
                 clickedCommand.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyHover];
                 clickedCommand.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyHover;

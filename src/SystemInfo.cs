@@ -16,19 +16,25 @@ namespace CShare
         {
             ManagementObjectSearcher search = new ManagementObjectSearcher("Select Name, Family, Architecture from Win32_Processor");
             // With several processors the last one wins; with none, the fields keep null and 0.
-            foreach (ManagementObject result in search.Get())
+            ManagementObjectCollection processors = search.Get();
+            foreach (ManagementObject result in processors)
             {
                 ProcessorName = result.GetPropertyValue("Name").ToString();
                 ProcessorFamily = Convert.ToUInt16(result.GetPropertyValue("Family"));
                 ProcessorArch = Convert.ToUInt16(result.GetPropertyValue("Architecture"));
+                result.Dispose();
             }
+            processors.Dispose();
             search.Dispose(); search = null;
 
             search = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-            foreach (ManagementObject os in search.Get())
+            ManagementObjectCollection systems = search.Get();
+            foreach (ManagementObject os in systems)
             {
                 OS_Version = os["Caption"].ToString();
+                os.Dispose();
             }
+            systems.Dispose();
             search.Dispose(); search = null;
 
             // NativeName is in the culture's own language and reflects the thread that constructs

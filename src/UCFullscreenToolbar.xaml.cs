@@ -558,9 +558,9 @@ namespace CShare
                 var moved_Top = FullScreenWindow.GetFullScreenWindowInstance().Top;
                 DiffLeft = temp_Left - moved_Left;
                 DiffTop = temp_Top - moved_Top;
-                // If either axis did not move, the press counts as a click and toggles the stream
-                // controls. A drag along one axis only also counts.
-                if (DiffTop == 0 || DiffLeft == 0)
+                // If neither axis moved, the press counts as a click and toggles the stream
+                // controls. A drag along one axis only is a drag.
+                if (DiffTop == 0 && DiffLeft == 0)
                     HideOrShowStreamControls();
             }
         }

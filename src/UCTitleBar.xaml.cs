@@ -210,8 +210,10 @@ namespace CShare
         {
             // Capturing the mouse to the search border's subtree makes a press anywhere else raise
             // PreviewMouseDownOutsideCapturedElement. handledEventsToo=true means the handler runs
-            // even if that press was already handled.
+            // even if that press was already handled. It is removed first, so focusing the box
+            // again before an outside click leaves one handler.
             Mouse.Capture(BD_Search, CaptureMode.SubTree);
+            RemoveHandler(Mouse.PreviewMouseDownOutsideCapturedElementEvent, new MouseButtonEventHandler(HandleClickOutsideOfControl));
             AddHandler(Mouse.PreviewMouseDownOutsideCapturedElementEvent, new MouseButtonEventHandler(HandleClickOutsideOfControl), true);
         }
 

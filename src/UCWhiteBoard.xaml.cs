@@ -76,7 +76,7 @@ namespace CShare
         private void Ink_Canvas_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Preview events tunnel, so CollapseGrid is raised before the canvas starts a stroke.
-            CollapseGrid(this, e);
+            CollapseGrid?.Invoke(this, e);
         }
         public List<Stroke> LstStrokeContainer = new List<Stroke>();
         private void Ink_Canvas_StrokeCollected(object sender, InkCanvasStrokeCollectedEventArgs e)

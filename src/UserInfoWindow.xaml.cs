@@ -84,6 +84,7 @@ namespace CShare
                         Validate_ProfileInfoGRD(LanguageSupport.CollaborateShare.Image_Size_Not_matched);
                         IMG_Profile_Pic.Focus();
                     }
+                    Img.Dispose();
                 }
             }
             catch (Exception ex)

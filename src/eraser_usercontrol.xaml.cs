@@ -40,7 +40,7 @@ namespace CShare
             // The Tag always holds the key of the template last applied, which lets code read the
             // button's current look.
             CMD_Small.Tag = "CMD_Small_Enter";
-            Erasersmall(this, e);
+            Erasersmall?.Invoke(this, e);
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace CShare
         {
             CMD_Medium.Template = (System.Windows.Controls.ControlTemplate)this.Resources["CMD_Medium_Enter"];
             CMD_Medium.Tag = "CMD_Medium_Enter";
-            Erasermedium(this, e);
+            Erasermedium?.Invoke(this, e);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace CShare
         {
             CMD_Large.Template = (System.Windows.Controls.ControlTemplate)this.Resources["CMD_Large_Enter"];
             CMD_Large.Tag = "CMD_Large_Enter";
-            Eraserlarge(this, e);
+            Eraserlarge?.Invoke(this, e);
         }
 
         /// <summary>

@@ -191,7 +191,7 @@ namespace CShare.Model
                 if (value != this._SharingDesktop)
                 {
                     this._SharingDesktop = value;
-                    OnPropertyChanged("IsSharingDesktop");
+                    OnPropertyChanged("SharingDesktop");
                 }
             }
         }
