@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -15,7 +14,7 @@ namespace CShare.Tests
         [Fact]
         public void EveryChangeEventNamesAPropertyOfItsItemClass()
         {
-            string model = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "src", "Model");
+            string model = ViewPageTests.Source("Model");
             foreach (string file in Directory.GetFiles(model, "*.cs"))
             {
                 string code = File.ReadAllText(file);

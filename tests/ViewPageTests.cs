@@ -10,7 +10,7 @@ namespace CShare.Tests
 {
     public class ViewPageTests
     {
-        private static string Source(string name)
+        internal static string Source(string name)
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "src", name);
         }
