@@ -8,7 +8,7 @@ namespace CShare.Model
     /// <summary>
     /// Contains all network configuration variables.
     /// </summary>
-    public class NetworkConfigurationMaganer
+    public class NetworkConfigurationManager
     {
         #region Global Variables
         // Network variables
@@ -27,7 +27,7 @@ namespace CShare.Model
         /// <summary>
         /// Constructor
         /// </summary>
-        public NetworkConfigurationMaganer()
+        public NetworkConfigurationManager()
         {
             // An empty array rather than null, so Length and foreach work before any interface is
             // loaded.
