@@ -17,7 +17,7 @@ namespace CShare.Model
             // Both address strings start empty rather than null, so callers can compare them or
             // read their length without a null check.
             IPAddress = string.Empty;
-            NwConfigId = 404;
+            NwConfigId = LornedexConstants.NOT_CONFIGURED;
             IfaceType = NetworkInterfaceType.Unknown;
             IpAddressToConnect = string.Empty;
             IsConnectionFailed = false;
