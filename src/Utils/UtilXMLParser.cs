@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using CShare.LanguageSupport;
 using CShare.Model;
-using CShare.Properties;
 
 namespace CShare.Utils
 {
@@ -12,15 +11,12 @@ namespace CShare.Utils
         /// Pads minor to two digits and build to three, leaving major unpadded; (5, 2, 7) gives
         /// "5.02 (007)".
         /// </summary>
-        private string GetFormattedString_SWVersion(int _nMajorVersion, int _nMinorVersion, int _nBuildNumver)
+        private string GetFormattedString_SWVersion(int _nMajorVersion, int _nMinorVersion, int _nBuildNumber)
         {
             
-            var strXX = "";
-            var strYY = "";
-            var strZZZ = "";
-            strXX = _nMajorVersion.ToString();
-            strYY = _nMinorVersion.ToString("D2");
-            strZZZ = _nBuildNumver.ToString("D3");
+            var strXX = _nMajorVersion.ToString();
+            var strYY = _nMinorVersion.ToString("D2");
+            var strZZZ = _nBuildNumber.ToString("D3");
             return strXX + "." + strYY + " (" + strZZZ + ")";
         }
 
@@ -33,7 +29,6 @@ namespace CShare.Utils
             var resultString = new string[2];
             resultString[0] = CollaborateShare.InvalidBuildDateSender;
             resultString[1] = CollaborateShare.InvalidVersionNumberSender;
-            var invalidVersonNum = CollaborateShare.InvalidVersionNumberSender;
 
             try
             {
