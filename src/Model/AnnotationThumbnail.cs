@@ -1,4 +1,3 @@
-using Newtonsoft.Json.Linq;
 using System.ComponentModel;
 using System.Windows.Media.Imaging;
 
