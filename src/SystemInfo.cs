@@ -38,8 +38,7 @@ namespace CShare
 
             // NativeName is in the culture's own language and reflects the thread that constructs
             // this object.
-            System.Globalization.CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
-            CurrentCulture = ci.NativeName;
+            CurrentCulture = System.Threading.Thread.CurrentThread.CurrentCulture.NativeName;
         }
     }
 }
