@@ -287,7 +287,7 @@ namespace CShare
                                     #endregion
 
                                     #region Application
-                                    case StreamType.AppSteam:
+                                    case StreamType.AppStream:
                                         {
                                             SetSharedItemStatus(GenericIntValue, StreamStatusEnum.Playing, PauseSharedImage);
                                             break;
@@ -368,7 +368,7 @@ namespace CShare
                                     #endregion
 
                                     #region Application
-                                    case StreamType.AppSteam:
+                                    case StreamType.AppStream:
                                         {
                                             SetSharedItemStatus(GenericIntValue, StreamStatusEnum.Paused, ResumeSharedImage);
                                             break;
@@ -435,7 +435,7 @@ namespace CShare
                                     #endregion
 
                                     #region StreamType.Application
-                                    case StreamType.AppSteam:
+                                    case StreamType.AppStream:
                                         {
                                             ResetSharedStreamUI();
                                             if (StreamAutoPlayProcessorObj != null)

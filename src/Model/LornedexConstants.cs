@@ -144,7 +144,7 @@ namespace CShare.Model
             public enum StreamType
             {
                 IncomingStream = 0,
-                AppSteam,
+                AppStream,
                 FullStream,
                 MediaFile
             }
