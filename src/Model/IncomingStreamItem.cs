@@ -24,7 +24,7 @@ namespace CShare.Model
         /// Backing field for StreamStatus. The name raised on change is "StreamStatus", not the
         /// field name.
         /// </summary>
-        LornedexHeader.ePP_PPCast_StreamStatus streamStaus;
+        LornedexHeader.ePP_PPCast_StreamStatus streamStatus;
         private SolidColorBrush statusHighlight;
 
         private Thickness incomingStreamMargin;
@@ -116,12 +116,12 @@ namespace CShare.Model
         }
         public LornedexHeader.ePP_PPCast_StreamStatus StreamStatus
         {
-            get { return streamStaus; }
+            get { return streamStatus; }
             set
             {
-                if (value != streamStaus)
+                if (value != streamStatus)
                 {
-                    streamStaus = value;
+                    streamStatus = value;
                     OnPropertyChanged("StreamStatus");
                 }
             }
