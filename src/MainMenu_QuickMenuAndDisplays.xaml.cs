@@ -74,13 +74,13 @@ namespace CShare
             {   
                 wi.HoverImageVisibility = Visibility.Visible;
                 wi.opacity = 1.0;
-                wi.EnbleStatus = true;
+                wi.EnableStatus = true;
                 wi.ShareStatus = "Share";
             }
         }
 
         /// <summary>
-        /// Only the hover image is reset on leave. Opacity, EnbleStatus and ShareStatus keep the
+        /// Only the hover image is reset on leave. Opacity, EnableStatus and ShareStatus keep the
         /// values set on enter.
         /// </summary>
         private void WPanel_Apps_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)

@@ -153,16 +153,16 @@ namespace CShare.Model
             }
         }
 
-        bool Enblestatus;
-        public bool EnbleStatus
+        bool enableStatus;
+        public bool EnableStatus
         {
-            get { return Enblestatus; }
+            get { return enableStatus; }
             set
             {
-                if (value != this.Enblestatus)
+                if (value != this.enableStatus)
                 {
-                    this.Enblestatus = value;
-                    OnPropertyChanged("EnbleStatus");
+                    this.enableStatus = value;
+                    OnPropertyChanged("EnableStatus");
                 }
             }
         }
