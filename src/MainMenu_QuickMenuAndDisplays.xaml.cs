@@ -56,7 +56,7 @@ namespace CShare
                                                  ThumbWidth = CalculateWidth(195d), 
                                                  WrapPanelHeight = CalculateHeight(202d), 
                                                  WrapPanelWidth = CalculateWidth(230d),
-                                                 LBLNothigSharedFontsize = Font_Size(27d),
+                                                 LBLNothingSharedFontsize = Font_Size(27d),
                                                  NothingShared = LanguageSupport.CollaborateShare.Nothing_Shared,
                                                  IconBorder = IconBorder,
                                                  WindowThumbnail = null,

@@ -267,7 +267,7 @@ namespace CShare
             SharedWindowItemCollection[LornedexConstants.STR_ZERO].WindowThumbnail = null;
             SharedWindowItemCollection[LornedexConstants.STR_ZERO].WindowHandle = 0;
             SharedWindowItemCollection[LornedexConstants.STR_ZERO].StreamStatus = LornedexConstants.StreamStatusEnum.NotPlaying;
-            SharedWindowItemCollection[LornedexConstants.STR_ZERO].LBLNothigSharedFontsize = Font_Size(LornedexConstants.SHAREPAGE_SHARED_ITEM_LBLNOTHING_SHARED_FONTSIZE);
+            SharedWindowItemCollection[LornedexConstants.STR_ZERO].LBLNothingSharedFontsize = Font_Size(LornedexConstants.SHAREPAGE_SHARED_ITEM_LBLNOTHING_SHARED_FONTSIZE);
             SharedWindowItemCollection[LornedexConstants.STR_ZERO].IconBorder = (SharedWindowItemCollection[0].StreamStatus == LornedexConstants.StreamStatusEnum.Paused
                  || SharedWindowItemCollection[LornedexConstants.STR_ZERO].StreamStatus == LornedexConstants.StreamStatusEnum.Playing) ? null : IconBorder;
             SharedWindowItemCollection[LornedexConstants.STR_ZERO].SharedItemBorderBrush = null;

@@ -121,16 +121,16 @@ namespace CShare.Model
             }
         }
 
-        private double _LBLNothigSharedFontsize;
-        public double LBLNothigSharedFontsize
+        private double _LBLNothingSharedFontsize;
+        public double LBLNothingSharedFontsize
         {
-            get { return _LBLNothigSharedFontsize; }
+            get { return _LBLNothingSharedFontsize; }
             set
             {
-                if (value != _LBLNothigSharedFontsize)
+                if (value != _LBLNothingSharedFontsize)
                 {
-                    _LBLNothigSharedFontsize = value;
-                    OnPropertyChanged("LBLNothigSharedFontsize");
+                    _LBLNothingSharedFontsize = value;
+                    OnPropertyChanged("LBLNothingSharedFontsize");
                 }
             }
         }
