@@ -1629,7 +1629,7 @@ namespace CShare
                                                             UpdatedObj.StreamControlVisibility = Visibility.Visible;
                                                             UpdatedObj.AnnotateVisibility = Visibility.Visible;
                                                             UpdatedObj.ViewLayoutVisibility = Visibility.Visible;
-                                                            UpdatedObj.SaveWhiteBoardVisiblity = Visibility.Visible;
+                                                            UpdatedObj.SaveWhiteBoardVisibility = Visibility.Visible;
                                                         }
                                                         var IndexVariable = ParticipantCollection.IndexOf(UpdatedObj);
                                                         if (IndexVariable != 0)
@@ -1642,7 +1642,7 @@ namespace CShare
                                                         UpdatedObj.StreamControlVisibility = Visibility.Collapsed;
                                                         UpdatedObj.AnnotateVisibility = Visibility.Collapsed;
                                                         UpdatedObj.ViewLayoutVisibility = Visibility.Collapsed;
-                                                        UpdatedObj.SaveWhiteBoardVisiblity = Visibility.Collapsed;
+                                                        UpdatedObj.SaveWhiteBoardVisibility = Visibility.Collapsed;
                                                     }
                                                     UpdatedObj.RxNameFirstChar = FirstAlphabet;
                                                 }

@@ -50,7 +50,7 @@ namespace CShare
                         participant.StreamControlVisibility = Visibility.Visible;
                         participant.AnnotateVisibility = Visibility.Visible;
                         participant.ViewLayoutVisibility = Visibility.Visible;
-                        participant.SaveWhiteBoardVisiblity = Visibility.Visible;
+                        participant.SaveWhiteBoardVisibility = Visibility.Visible;
                     }
                     else
                     {
@@ -71,7 +71,7 @@ namespace CShare
                     participant.ViewLayoutVisibility = DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout)
                         ? Visibility.Visible
                         : Visibility.Collapsed;
-                    participant.SaveWhiteBoardVisiblity = DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SaveWhiteBoard)
+                    participant.SaveWhiteBoardVisibility = DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SaveWhiteBoard)
                         ? Visibility.Visible
                         : Visibility.Collapsed;
                 }

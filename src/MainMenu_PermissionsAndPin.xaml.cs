@@ -187,7 +187,7 @@ namespace CShare
                                     senderMe.StreamControlVisibility = Visibility.Collapsed;
                                     senderMe.AnnotateVisibility = Visibility.Collapsed;
                                     senderMe.ViewLayoutVisibility = Visibility.Collapsed;
-                                    senderMe.SaveWhiteBoardVisiblity = Visibility.Collapsed;
+                                    senderMe.SaveWhiteBoardVisibility = Visibility.Collapsed;
                                     Participants_UserControl.DetermineSessionPermission(stCustomData.PermissionType, senderMe, 1);
                                 }
                             }

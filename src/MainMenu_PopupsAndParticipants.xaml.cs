@@ -558,7 +558,7 @@ namespace CShare
                     ,
                         ViewLayoutVisibility = _ViewLayoutVisibility
                     ,
-                        SaveWhiteBoardVisiblity = _SaveWhiteBoardVisibility
+                        SaveWhiteBoardVisibility = _SaveWhiteBoardVisibility
                     ,
                         IsSelfIP = _ParticipantInfo.IsSelfIP
                     ,

@@ -115,7 +115,7 @@ namespace CShare
                 ParticipantObj.StreamControlVisibility = Visibility.Collapsed;
                 ParticipantObj.ViewLayoutVisibility = Visibility.Collapsed;
                 ParticipantObj.AnnotateVisibility = Visibility.Collapsed;
-                ParticipantObj.SaveWhiteBoardVisiblity = Visibility.Collapsed;
+                ParticipantObj.SaveWhiteBoardVisibility = Visibility.Collapsed;
             }
         }
 

@@ -214,14 +214,14 @@ namespace CShare
                 CMD_SaveWhiteBoardLayoutChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
                 CMD_SaveWhiteBoardLayoutChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
 
-                Item.SaveWhiteBoardVisiblity = Visibility.Visible;
+                Item.SaveWhiteBoardVisibility = Visibility.Visible;
             }
             else
             {
                 CMD_SaveWhiteBoardLayoutChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
                 CMD_SaveWhiteBoardLayoutChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
 
-                Item.SaveWhiteBoardVisiblity = Visibility.Collapsed;
+                Item.SaveWhiteBoardVisibility = Visibility.Collapsed;
             }
         }
 

@@ -248,16 +248,16 @@ namespace CShare.Model
             }
         }
 
-        private Visibility _SaveWhiteBoardVisiblity;
-        public Visibility SaveWhiteBoardVisiblity
+        private Visibility _SaveWhiteBoardVisibility;
+        public Visibility SaveWhiteBoardVisibility
         {
-            get { return _SaveWhiteBoardVisiblity; }
+            get { return _SaveWhiteBoardVisibility; }
             set
             {
-                if (value != _SaveWhiteBoardVisiblity)
+                if (value != _SaveWhiteBoardVisibility)
                 {
-                    _SaveWhiteBoardVisiblity = value;
-                    OnPropertyChanged("SaveWhiteBoardVisiblity");
+                    _SaveWhiteBoardVisibility = value;
+                    OnPropertyChanged("SaveWhiteBoardVisibility");
                 }
             }
         }
