@@ -1803,7 +1803,7 @@ namespace CShare
                                 Log.Info("kPP_PPCast_Notify_streamMoved Begins");
                                 StreamMoved = true;
                                 EnableDisableDisplayIcons(true);
-                                UpdateDisplyStatus(DisplayProperties_Obj.TempDisplyId, ToolbarPage);
+                                UpdateDisplyStatus(DisplayProperties_Obj.TempDisplayId, ToolbarPage);
                                 Log.Info("kPP_PPCast_Notify_streamMoved Ends");
                                 break;
                             }

@@ -94,7 +94,7 @@ namespace CShare
                 if (SharedWindowItemCollection[0].StreamId > LornedexConstants.STR_ZERO)
                 {
                     DisplayProperties_Obj.OwnStreamId = AvStreams.nStreamId;
-                    SharedWindowItemCollection[0].DisplyId = AvStreams.nDisplayId;
+                    SharedWindowItemCollection[0].DisplayId = AvStreams.nDisplayId;
                     SetSharePageSpolightStatus(DisplayProperties_Obj.OwnStreamId);
                 }
                 UpdateDisplyStatus(AvStreams.nDisplayId, LornedexConstants.Page.Share);

@@ -413,7 +413,7 @@ namespace CShare
                             // The native move is requested only when the stream is not already on
                             // this display. Display icons stay disabled until a status update
                             // re-enables them.
-                            if (DisplayProperties_Obj.DisplyId != 0)
+                            if (DisplayProperties_Obj.DisplayId != 0)
                             {
                                 LornedexWrapperAPI.PPCast_MoveReceiverStream(StreamId);
                                 EnableDisableDisplayIcons(false);
@@ -440,7 +440,7 @@ namespace CShare
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetToolbarPosition();
                                 DisplayTwoGenericMethod();
                             }
-                            if (DisplayProperties_Obj.DisplyId != 1) 
+                            if (DisplayProperties_Obj.DisplayId != 1) 
                             {
                                 LornedexWrapperAPI.PPCast_MoveReceiverStream(StreamId);
                                 EnableDisableDisplayIcons(false);
@@ -455,9 +455,9 @@ namespace CShare
 
         private void DisplayOneGenericMethod()
         {
-            // TempDisplyId records which display the mosaic, projection and preview buttons act
+            // TempDisplayId records which display the mosaic, projection and preview buttons act
             // on; their click handlers pass it through.
-            DisplayProperties_Obj.TempDisplyId = 0;
+            DisplayProperties_Obj.TempDisplayId = 0;
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.StopTimer();
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_DisplyOneModes.Visibility = Visibility.Visible;
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.BD_IncomingStreamDisplayOne.BorderBrush = (SolidColorBrush)(new BrushConverter().ConvertFrom("#f58025"));
@@ -483,7 +483,7 @@ namespace CShare
 
         private void DisplayTwoGenericMethod()
         {
-            DisplayProperties_Obj.TempDisplyId = 1;
+            DisplayProperties_Obj.TempDisplayId = 1;
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.StopTimer();
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_DisplyTwoModes.Visibility = Visibility.Visible;
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.BD_IncomingStreamDisplayTwo.BorderBrush = (SolidColorBrush)(new BrushConverter().ConvertFrom("#f58025"));
@@ -492,17 +492,17 @@ namespace CShare
 
         private void CMD_ViewPageMosaic_Click(object sender, RoutedEventArgs e)
         {
-            SetMosaicMode(DisplayProperties_Obj.TempDisplyId);
+            SetMosaicMode(DisplayProperties_Obj.TempDisplayId);
         }
 
         private void CMD_ViewPageProjection_Click(object sender, RoutedEventArgs e)
         {
-            SetProjectionMode(DisplayProperties_Obj.TempDisplyId);
+            SetProjectionMode(DisplayProperties_Obj.TempDisplayId);
         }
 
         private void CMD_ViewPageProjectionPreview_Click(object sender, RoutedEventArgs e)
         {
-            SetProjectionPreviewMode(DisplayProperties_Obj.TempDisplyId);
+            SetProjectionPreviewMode(DisplayProperties_Obj.TempDisplayId);
         }
 
         private void GRD_Streams_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
@@ -725,15 +725,15 @@ namespace CShare
             // toolbar. Status for other streams is ignored.
             if (AvStreams.nStreamId == AirPlayStreamId)
             {
-                DisplayProperties_Obj.DisplyId = AvStreams.nDisplayId;
-                UpdateDisplyStatus(DisplayProperties_Obj.DisplyId, LornedexConstants.Page.View);
+                DisplayProperties_Obj.DisplayId = AvStreams.nDisplayId;
+                UpdateDisplyStatus(DisplayProperties_Obj.DisplayId, LornedexConstants.Page.View);
                 UpdateIncomingStreamPlayPauseStatus(AvStreams.streamStatus);
                 SetViewPageSpotlightStatus(AvStreams.nStreamId);
             }
             else if (AvStreams.nStreamId == IncomingPlayingStreamId)
             {
-                DisplayProperties_Obj.DisplyId = AvStreams.nDisplayId;
-                UpdateDisplyStatus(DisplayProperties_Obj.DisplyId, LornedexConstants.Page.View);
+                DisplayProperties_Obj.DisplayId = AvStreams.nDisplayId;
+                UpdateDisplyStatus(DisplayProperties_Obj.DisplayId, LornedexConstants.Page.View);
                 UpdateIncomingStreamPlayPauseStatus(AvStreams.streamStatus);
                 SetViewPageSpotlightStatus(AvStreams.nStreamId);
             }

@@ -211,7 +211,7 @@ namespace CShare
                 }
                 // Assumes SharedWindowItemCollection holds at least one item. The stream is moved
                 // only when the first shared window is not already on display 0.
-                if (MainMenu.GetInstance().SharedWindowItemCollection[0].DisplyId != 0)
+                if (MainMenu.GetInstance().SharedWindowItemCollection[0].DisplayId != 0)
                 {
                     MainMenu.GetInstance().MoveReceiverStream();
                 }
@@ -227,9 +227,9 @@ namespace CShare
         #endregion
         private void DisplayOneGenericMethod()
         {
-            // The menu's Mosaic, Fullscreen and Preview buttons act on TempDisplyId. Setting it
+            // The menu's Mosaic, Fullscreen and Preview buttons act on TempDisplayId. Setting it
             // here makes them target display 0.
-            MainMenu.GetInstance().DisplayProperties_Obj.TempDisplyId = 0;
+            MainMenu.GetInstance().DisplayProperties_Obj.TempDisplayId = 0;
             StopTimer();
             GRD_DisplyOneModes.Visibility = Visibility.Visible;
             BD_DisplayOne.BorderBrush = (SolidColorBrush)(new BrushConverter().ConvertFrom("#f58025"));
@@ -262,7 +262,7 @@ namespace CShare
                     DisplayTwoGenericMethod();
                 }
                 // The stream is moved unless the first shared window is already on display 1.
-                if (MainMenu.GetInstance().SharedWindowItemCollection[0].DisplyId != 1)
+                if (MainMenu.GetInstance().SharedWindowItemCollection[0].DisplayId != 1)
                 {
                     MainMenu.GetInstance().MoveReceiverStream();
                 }
@@ -284,7 +284,7 @@ namespace CShare
         private void DisplayTwoGenericMethod()
         {
             // Makes the shared mode buttons target display 1.
-            MainMenu.GetInstance().DisplayProperties_Obj.TempDisplyId = 1;
+            MainMenu.GetInstance().DisplayProperties_Obj.TempDisplayId = 1;
             StopTimer();
             GRD_DisplyTwoModes.Visibility = Visibility.Visible;
             BD_DisplyTwo.BorderBrush = (SolidColorBrush)(new BrushConverter().ConvertFrom("#f58025"));
@@ -399,7 +399,7 @@ namespace CShare
         private void CMD_Mosaic_Click(object sender, RoutedEventArgs e)
         {
             // Uses the display recorded when the menu was opened, then closes the menu.
-            MainMenu.GetInstance().SetMosaicMode(MainMenu.GetInstance().DisplayProperties_Obj.TempDisplyId);
+            MainMenu.GetInstance().SetMosaicMode(MainMenu.GetInstance().DisplayProperties_Obj.TempDisplayId);
             StopTimer();
         }
 
@@ -408,7 +408,7 @@ namespace CShare
         /// </summary>
         private void CMD_Preview_Click(object sender, RoutedEventArgs e)
         {
-            MainMenu.GetInstance().SetProjectionMode(MainMenu.GetInstance().DisplayProperties_Obj.TempDisplyId);
+            MainMenu.GetInstance().SetProjectionMode(MainMenu.GetInstance().DisplayProperties_Obj.TempDisplayId);
             StopTimer();
         }
 
@@ -417,7 +417,7 @@ namespace CShare
         /// </summary>
         private void CMD_ProjectionPreview_Click(object sender, RoutedEventArgs e)
         {
-            MainMenu.GetInstance().SetProjectionPreviewMode(MainMenu.GetInstance().DisplayProperties_Obj.TempDisplyId);
+            MainMenu.GetInstance().SetProjectionPreviewMode(MainMenu.GetInstance().DisplayProperties_Obj.TempDisplayId);
             StopTimer();
         }
 

@@ -11,7 +11,7 @@ namespace CShare.Model
         #region glabal variable
 
         public int OwnStreamId = -1;
-        public int DisplyId = -1;
+        public int DisplayId = -1;
         public int ReceiverDisplayCount = 0;
         /// <summary>
         /// One slot per display; -1 is the unset value.
@@ -24,7 +24,7 @@ namespace CShare.Model
         public bool IsSharePage = false;
         //rx list propertise
         public int SelectedRxAudio = -1;
-        public int TempDisplyId = -1;
+        public int TempDisplayId = -1;
         public DispatcherTimer Layout_timer;
         public int TimerCount = 0;
         public byte AudioSwitchOnOffStatus = 0;

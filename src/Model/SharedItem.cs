@@ -233,16 +233,16 @@ namespace CShare.Model
             }
         }
 
-        private int _DisplyId;
-        public int DisplyId
+        private int _DisplayId;
+        public int DisplayId
         {
-            get { return _DisplyId; }
+            get { return _DisplayId; }
             set
             {
-                if (value != _DisplyId)
+                if (value != _DisplayId)
                 {
-                    _DisplyId = value;
-                    OnPropertyChanged("DisplyId");
+                    _DisplayId = value;
+                    OnPropertyChanged("DisplayId");
                 }
             }
         }
