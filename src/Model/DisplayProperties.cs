@@ -8,7 +8,7 @@ namespace CShare.Model
     /// </summary>
     public class DisplayProperties
     {
-        #region glabal variable
+        #region Global Variables
 
         public int OwnStreamId = -1;
         public int DisplayId = -1;
