@@ -135,7 +135,7 @@ namespace CShare
             // Width is set before Left because Left depends on it. For example, with a work-area
             // right edge of 1920 and a width of 400, Left is 1520, which places the toolbar at the
             // top right.
-            Top = MainMenu.GetInstance().ScreenTop + 5;
+            Top = MainMenu.GetInstance().ScreenTop + CShare.Model.LornedexConstants.WINDOW_SCREEN_TOP;
             Width = MainMenu.GetInstance().ToolbarWidth;
             Left = System.Windows.SystemParameters.WorkArea.Right - Width;
         }

@@ -460,7 +460,7 @@ namespace CShare
 
             // The loading overlay is shown only when the send returns 0. On any other status the
             // checkbox keeps its new look, but no overlay is shown.
-            if (Status == 0) //SUCCESS
+            if (Status == LornedexConstants.LORNEDEX_JSON_SUCCESS)
             {
                 MainMenu.GetInstance().GRD_Loading.Visibility = System.Windows.Visibility.Visible;
             }

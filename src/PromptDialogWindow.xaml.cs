@@ -36,7 +36,7 @@ namespace CShare
 
             // Starting value only; NextButtonClickEvent replaces it with the ID of the first
             // network profile before submitting.
-            NwConfigID = 404;
+            NwConfigID = LornedexConstants.NOT_CONFIGURED;
 
             switch (DialogSelected)
             {
@@ -185,7 +185,7 @@ namespace CShare
                     while scanning, we are getting multiple NW Profile for same Receiver Instance
                     So take any one of the id
                  */
-                diagRetVal = MainMenu.GetInstance().PromptDialogSubmit(DialogState, ipAddress, 1, NwConfigID);
+                diagRetVal = MainMenu.GetInstance().PromptDialogSubmit(DialogState, ipAddress, LornedexConstants.PEER_RESOLVE_REQUEST, NwConfigID);
             }
             else
             {
