@@ -25,9 +25,7 @@ namespace CShare
             // has been created.
             WindowInteropHelper interopHelper = new WindowInteropHelper(temp_Windows);
             AboutWindowHandle = interopHelper.Handle;
-            // Narrowed via int to uint; a 64-bit handle outside int range throws
-            // OverflowException.
-            LornedexWrapperAPI.PPCast_ShowForeGround((uint)(int)AboutWindowHandle);
+            LornedexWrapperAPI.PPCast_ShowForeGround((uint)AboutWindowHandle);
         }
 
         private void Window_KeyDown(object sender, KeyEventArgs e)

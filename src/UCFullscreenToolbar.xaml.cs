@@ -457,7 +457,7 @@ namespace CShare
                         MainMenu.GetInstance().Show();
                         MainMenu.GetInstance().Focus();
                         MainMenu.GetInstance().Activate();
-                        LornedexWrapperAPI.PPCast_ShowForeGround((uint)(int)App.MainMenuWindowHandle);
+                        LornedexWrapperAPI.PPCast_ShowForeGround((uint)App.MainMenuWindowHandle);
                         FullScreenWindow.GetFullScreenWindowInstance().GRD_Pleasewait.Visibility = Visibility.Collapsed;
                         FullScreenWindow.GetFullScreenWindowInstance().ShowInTaskbar = false;
                         // The flag is cleared before SetCompactViewTemplate, so the template
