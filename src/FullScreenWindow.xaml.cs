@@ -131,7 +131,7 @@ namespace CShare
             // The native handle exists by the Loaded event, so it can be read here.
             FullScreenWindowHandle = h.Handle;
             //Set the mansurement of full screen toolbar fromthe mainwindow
-            UC_FullscreenToolbar.SetFullScreenToolbarMeaseurements();
+            UC_FullscreenToolbar.SetFullScreenToolbarMeasurements();
             // Width is set before Left because Left depends on it. For example, with a work-area
             // right edge of 1920 and a width of 400, Left is 1520, which places the toolbar at the
             // top right.

@@ -38,7 +38,7 @@ namespace CShare
 
         #region Measurements
 
-        internal void SetFullScreenToolbarMeaseurements()
+        internal void SetFullScreenToolbarMeasurements()
         {
             //Denerica_Border_And_Button;
             GenericBorderWidth = MainMenu.GetInstance().CalculateWidth(52.0);
@@ -207,7 +207,7 @@ namespace CShare
                 if (MainMenu.GetInstance().DisplayProperties_Obj.StreamsOnEachDisplay[0] > 1)
                 {
                     SetToolbarPosition();
-                    DisplayOneGenericMethod();
+                    ShowDisplayOneModes();
                 }
                 // Assumes SharedWindowItemCollection holds at least one item. The stream is moved
                 // only when the first shared window is not already on display 0.
@@ -225,7 +225,7 @@ namespace CShare
             MainMenu.GetInstance().ViewPageDisplayOne();
         }
         #endregion
-        private void DisplayOneGenericMethod()
+        private void ShowDisplayOneModes()
         {
             // The menu's Mosaic, Fullscreen and Preview buttons act on TempDisplyId. Setting it
             // here makes them target display 0.
@@ -259,7 +259,7 @@ namespace CShare
                 if (MainMenu.GetInstance().DisplayProperties_Obj.StreamsOnEachDisplay[1] > 1)
                 {
                     SetToolbarPosition();
-                    DisplayTwoGenericMethod();
+                    ShowDisplayTwoModes();
                 }
                 // The stream is moved unless the first shared window is already on display 1.
                 if (MainMenu.GetInstance().SharedWindowItemCollection[0].DisplyId != 1)
@@ -281,7 +281,7 @@ namespace CShare
             }
         }
 
-        private void DisplayTwoGenericMethod()
+        private void ShowDisplayTwoModes()
         {
             // Makes the shared mode buttons target display 1.
             MainMenu.GetInstance().DisplayProperties_Obj.TempDisplyId = 1;
@@ -406,7 +406,7 @@ namespace CShare
         /// <summary>
         /// Wired to both Fullscreen buttons in XAML, and it sets projection mode.
         /// </summary>
-        private void CMD_Preview_Click(object sender, RoutedEventArgs e)
+        private void CMD_Fullscreen_Click(object sender, RoutedEventArgs e)
         {
             MainMenu.GetInstance().SetProjectionMode(MainMenu.GetInstance().DisplayProperties_Obj.TempDisplyId);
             StopTimer();
