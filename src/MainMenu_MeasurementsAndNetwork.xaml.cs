@@ -64,13 +64,13 @@ namespace CShare
             UC_TitleBar.BD_Search.Margin = new Thickness(0, 0, CalculateWidth(40), 0);
             UC_TitleBar.BD_Search.Height = CalculateHeight(42);
             UC_TitleBar.BD_Search.Width = CalculateWidth(260);
-            UC_TitleBar.LBL_SearchTextBox.FontSize = Font_Size(18);
+            UC_TitleBar.TXT_Search.FontSize = Font_Size(18);
             UC_TitleBar.WaterMarkLblFont_Size= Font_Size(18);
-            UC_TitleBar.LBL_SearchTextBox.Margin = new Thickness(CalculateWidth(11), 0, 0, 0);
-            UC_TitleBar.LBL_SearchTextBox.Width = CalculateWidth(215);
+            UC_TitleBar.TXT_Search.Margin = new Thickness(CalculateWidth(11), 0, 0, 0);
+            UC_TitleBar.TXT_Search.Width = CalculateWidth(215);
             UC_TitleBar.CMD_Search.Width = UC_TitleBar.CMD_Search.Height = CalculateWidth(26);
             // Fixed limit that does not scale with the screen.
-            UC_TitleBar.LBL_SearchTextBox.MaxLength = 16;
+            UC_TitleBar.TXT_Search.MaxLength = 16;
 
             UC_TitleBar.Spanel_LogoutSession.Margin = new Thickness(0, 0, CalculateWidth(40), 0);
             UC_TitleBar.CMD_End.Margin = new Thickness(0, 0, CalculateWidth(10), 0);

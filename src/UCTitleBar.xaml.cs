@@ -121,10 +121,10 @@ namespace CShare
         private void CMD_Search_Click(object sender, RoutedEventArgs e)
         {
             // The button only acts as "clear" while it is enabled and the box holds text.
-            if ((CMD_Search.IsEnabled == true) && (LBL_SearchTextBox.Text.Length > 0))
+            if ((CMD_Search.IsEnabled == true) && (TXT_Search.Text.Length > 0))
             {
                 ResetSearchGrid();
-                LBL_SearchTextBox.Focus();
+                TXT_Search.Focus();
             }
         }
 
@@ -134,21 +134,21 @@ namespace CShare
         /// </summary>
         internal void ResetSearchGrid()
         {
-            LBL_SearchTextBox.Text = String.Empty;
+            TXT_Search.Text = String.Empty;
             this.CMD_Search.IsEnabled = false;
             this.CMD_Search.Template = (ControlTemplate)Resources["ControlTemplate_CMD_Search"];
             this.CMD_Search.ToolTip = CShare.LanguageSupport.CollaborateShare.Search;
-            MainMenu.GetInstance().SearchRxList(LBL_SearchTextBox.Text);
+            MainMenu.GetInstance().SearchRxList(TXT_Search.Text);
         }
 
-        private void LBL_Search_KeyUp(object sender, KeyEventArgs e)
+        private void TXT_Search_KeyUp(object sender, KeyEventArgs e)
         {
             // Filtering runs on every key release, including Backspace and Delete, which never
             // reach PreviewTextInput.
-            MainMenu.GetInstance().SearchRxList(LBL_SearchTextBox.Text);
+            MainMenu.GetInstance().SearchRxList(TXT_Search.Text);
             // With text, the button turns into an enabled clear button with the close glyph.
             // Otherwise it shows the disabled search glyph.
-            if (LBL_SearchTextBox.Text.Length > 0 && LBL_SearchTextBox.Text.Trim() != null)
+            if (TXT_Search.Text.Length > 0 && TXT_Search.Text.Trim() != null)
             {
                 this.CMD_Search.IsEnabled = true;
                 this.CMD_Search.Template = (ControlTemplate)Resources["ControlTemplate_CMD_SearchClose"];
@@ -196,7 +196,7 @@ namespace CShare
             }
         }
 
-        private void LBL_Search_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        private void TXT_Search_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             // Typed input may only hold letters, digits, whitespace and '.'. For example, typing
             // "-" is rejected.
@@ -206,7 +206,7 @@ namespace CShare
             }
         }
 
-        private void LBL_SearchTextBox_GotFocus(object sender, RoutedEventArgs e)
+        private void TXT_Search_GotFocus(object sender, RoutedEventArgs e)
         {
             // Capturing the mouse to the search border's subtree makes a press anywhere else raise
             // PreviewMouseDownOutsideCapturedElement. handledEventsToo=true means the handler runs
