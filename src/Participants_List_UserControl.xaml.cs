@@ -537,36 +537,36 @@ namespace CShare
             if (Items != null && Items.Count() > 0)
             {
                 var ItemsCount = Items.Count();
-                Int32 Count1 = 0, Count2 = 0;
+                Int32 CheckedCount = 0, NormalCount = 0;
 
                 foreach (ParticipantItem item in Items)
                 {
                     if (item.HostStreamControlCheckboxCheckedVisibility == System.Windows.Visibility.Visible)
                     {
-                        Count1++;
+                        CheckedCount++;
                     }
 
                     if (item.HostStreamControlCheckboxNormalVisibility == System.Windows.Visibility.Visible)
                     {
-                        Count2++;
+                        NormalCount++;
                     }
                 }
 
-                // Example with three remote attendees: two checked and one normal gives Count1 = 2
-                // and Count2 = 1. Neither count equals 3, so the header shows the mixed "remove"
+                // With three remote attendees, two checked and one normal give CheckedCount = 2 and
+                // NormalCount = 1. Neither count equals 3, so the header shows the mixed "remove"
                 // template. All three checked gives the checked template, and all three normal
                 // gives the empty one.
-                if (Count1 == ItemsCount)
+                if (CheckedCount == ItemsCount)
                 {
                     CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
                     CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
                 }
-                else if (Count2 == ItemsCount)
+                else if (NormalCount == ItemsCount)
                 {
                     CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
                     CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
                 }
-                else if (Count1 < ItemsCount || Count2 < ItemsCount)
+                else if (CheckedCount < ItemsCount || NormalCount < ItemsCount)
                 {
                     CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveNormal];
                     CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveNormal;
