@@ -108,7 +108,7 @@ namespace CShare
                 if (string.IsNullOrEmpty(userName) ||
                     !Regex.IsMatch(userName, @"^[\sa-zA-Z0-9]*$"))
                 {
-                    Validate_ProfileInfo(CollaborateShare.Only_Alphanumeric);
+                    ShowProfileInfoError(CollaborateShare.Only_Alphanumeric);
                     TXT_Popup_Input.Focus();
                     TXT_Popup_Input.SelectAll();
                     return;
@@ -135,7 +135,7 @@ namespace CShare
             }
         }
 
-        private void Validate_ProfileInfo(string ErrorString)
+        private void ShowProfileInfoError(string ErrorString)
         {
             LblInvalidString.Text = ErrorString;
             var timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(2) };

@@ -27,7 +27,7 @@ namespace CShare
         /// <summary>
         /// Placeholder name: input equal to it, ignoring case, keeps OK disabled.
         /// </summary>
-        private const string UserName = "Name";
+        private const string PlaceholderName = "Name";
 
         #endregion
 
@@ -81,7 +81,7 @@ namespace CShare
                     }
                     else
                     {
-                        Validate_ProfileInfoGRD(LanguageSupport.CollaborateShare.Image_Size_Not_matched);
+                        ShowProfileInfoError(LanguageSupport.CollaborateShare.Image_Size_Not_matched);
                         IMG_Profile_Pic.Focus();
                     }
                     Img.Dispose();
@@ -89,7 +89,7 @@ namespace CShare
             }
             catch (Exception ex)
             {
-                Validate_ProfileInfoGRD(LanguageSupport.CollaborateShare.Image_Invalid);
+                ShowProfileInfoError(LanguageSupport.CollaborateShare.Image_Invalid);
                 MainMenu.Log.Fatal("UserInfoWindow IMG_Profile_Pic_MouseLeftButtonDown() Method Exception:" + ex.ToString());
             }
         }
@@ -98,7 +98,7 @@ namespace CShare
         /// Shows the message for about two seconds, then clears it. Each call starts a separate
         /// timer that stops itself after its first tick.
         /// </summary>
-        private void Validate_ProfileInfoGRD(string ErrorString)
+        private void ShowProfileInfoError(string ErrorString)
         {
             LblInvalidString.Text = ErrorString;
             var timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(2) };
@@ -126,7 +126,7 @@ namespace CShare
                 if (string.IsNullOrEmpty(inputName) ||
                     !(System.Text.RegularExpressions.Regex.IsMatch(inputName, @"^[\sa-zA-Z0-9]*$")))
                 {
-                    Validate_ProfileInfoGRD(LanguageSupport.CollaborateShare.Only_Alphanumeric);
+                    ShowProfileInfoError(LanguageSupport.CollaborateShare.Only_Alphanumeric);
                     TXT_Popup_Input.Focus();
                     TXT_Popup_Input.SelectAll();
                     return;
@@ -210,11 +210,11 @@ namespace CShare
             {
                 if (CMD_OK.IsEnabled)
                 {
-                    Validate_ProfileInfoGRD(LanguageSupport.CollaborateShare.Warning_Ok_Proceed);
+                    ShowProfileInfoError(LanguageSupport.CollaborateShare.Warning_Ok_Proceed);
                 }
                 else
                 {
-                    Validate_ProfileInfoGRD(LanguageSupport.CollaborateShare.Warning_Ok_Valid_Name);
+                    ShowProfileInfoError(LanguageSupport.CollaborateShare.Warning_Ok_Valid_Name);
                 }
                 e.Cancel = true;
             }
@@ -280,7 +280,7 @@ namespace CShare
             // Needs more than two trimmed characters and must not be the placeholder; for example,
             // "Al" or "name" keeps OK disabled.
             if (TXT_Popup_Input.Text.Trim().Count() > 2 &&
-                !TXT_Popup_Input.Text.Trim().ToLower().Equals(UserName.ToLower()))
+                !TXT_Popup_Input.Text.Trim().ToLower().Equals(PlaceholderName.ToLower()))
             {
                 CMD_OK.IsEnabled = true;
                 CMD_OK.Background = (SolidColorBrush)new BrushConverter().ConvertFrom("#f58025");
