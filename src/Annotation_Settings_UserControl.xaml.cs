@@ -21,7 +21,7 @@ namespace CShare
         public event EventHandler colorpicker_GRD;
         public event EventHandler marker_GRD;
         public event EventHandler pen_GRD;
-        public event EventHandler Hide_GRd;
+        public event EventHandler Hide_GRD;
         public event EventHandler Clearall;
         public event EventHandler Redo;
         public event EventHandler Undo;
@@ -247,7 +247,7 @@ namespace CShare
             }
         }
 
-        private void Annotation_UserContro_Loaded(object sender, RoutedEventArgs e)
+        private void Annotation_UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             // Listen to key events. Removed first, so reloads and the second Loaded handler leave
             // one subscription.
@@ -331,9 +331,9 @@ namespace CShare
 
         private void CMD_Change_HostName_and_PIC(object sender, RoutedEventArgs e)
         {
-            // Change_HostSettings is raised before Hide_GRd, so its handlers run first.
+            // Change_HostSettings is raised before Hide_GRD, so its handlers run first.
             Change_HostSettings?.Invoke(this, e);
-            Hide_GRd?.Invoke(this, e);
+            Hide_GRD?.Invoke(this, e);
         }
 
         /// <summary>
@@ -349,10 +349,10 @@ namespace CShare
 
         private void CMD_LayoutSelection_Click(object sender, RoutedEventArgs e)
         {
-            // The layout image and Tag are flipped, and LayoutChanged is raised, before Hide_GRd
+            // The layout image and Tag are flipped, and LayoutChanged is raised, before Hide_GRD
             // is raised.
             AutoHide_and_QuickMenu_Toggler(sender, e);
-            Hide_GRd?.Invoke(this, e);
+            Hide_GRD?.Invoke(this, e);
         }
 
         private void CMD_Escape_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
