@@ -13,8 +13,8 @@ namespace CShare
         #region Variable Declaration
 
         /// <summary>
-        /// Each event is raised without a null check, so a handler must be attached to all three
-        /// before any button is clicked.
+        /// Raised after the clicked button has switched to its Enter template. The sender is this
+        /// control, not the button.
         /// </summary>
         public event EventHandler Erasersmall;
         public event EventHandler Erasermedium;
