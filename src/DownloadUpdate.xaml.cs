@@ -1,13 +1,5 @@
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Input;
-using System.Windows.Interop;
-using Hardcodet.Wpf.TaskbarNotification;
-using log4net;
-using CShare.Model;
-using CShare.LanguageSupport;
-using CShare;
 
 namespace CShare
 {

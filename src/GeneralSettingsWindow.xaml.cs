@@ -1,17 +1,11 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Forms;
-using System.Windows.Interop;
-using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using CShare.Model;
 using System.Collections.ObjectModel;
-using log4net;
-using CShare;
 using CShare.LanguageSupport;
 
 namespace CShare

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using CShare.Model;
 using System.ComponentModel;
 using System.Windows.Interop;
-using Xceed.Wpf.Toolkit;
 
 
 namespace CShare

@@ -2,16 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using System.Management;
-using System.Windows.Interop;
-using System.Windows.Media.Effects;
-using log4net;
-
-
-using CShare.Model;
-using System.Windows.Controls.Primitives;
-using Hardcodet.Wpf.TaskbarNotification;
-using System.Windows.Forms.Integration;
 
 
 

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CShare.LanguageSupport;
 using CShare.Model;
-using System.Windows.Interop;
 #endregion Namespace(s)
 
 namespace CShare

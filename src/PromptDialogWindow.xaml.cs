@@ -6,10 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using CShare;
 using CShare.LanguageSupport;
 using CShare.Model;
-using static CShare.LornedexWrapperAPI;
 
 namespace CShare
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Ink;
-using Brushes = System.Windows.Media.Brushes;
 
 namespace CShare
 {

@@ -1,7 +1,4 @@
-using Hardcodet.Wpf.TaskbarNotification;
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 
 namespace CShare
 {

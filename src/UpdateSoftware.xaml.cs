@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Input;
-using Hardcodet.Wpf.TaskbarNotification;
-using CShare.Utils;
 
 namespace CShare
 {

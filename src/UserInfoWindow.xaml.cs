@@ -1,9 +1,6 @@
-using CShare.LanguageSupport;
-using CShare.Model;
 using CShare.Properties;
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
@@ -12,7 +9,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using Xceed.Wpf.Toolkit;
 using Image = System.Drawing.Image;
 
 namespace CShare
