@@ -55,7 +55,7 @@ namespace CShare
                     else
                     {
                         Participants_UserControl.SetStreamPermission(participant, 0, 0);
-                        Participants_UserControl.SetAnnonatePermission(participant, 0);
+                        Participants_UserControl.SetAnnotatePermission(participant, 0);
                         Participants_UserControl.SetViewLayoutPermission(participant, 0);
                         Participants_UserControl.SetSaveWhiteBoardPermission(participant, 0);
                     }

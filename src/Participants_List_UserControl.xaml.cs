@@ -104,7 +104,7 @@ namespace CShare
         /// <summary>
         /// Sets the stream permission.
         /// </summary>
-        public void SetStreamPermission(ParticipantItem Item, Byte IsStreamControlEnabled, Byte IsBoardCastMsg)
+        public void SetStreamPermission(ParticipantItem Item, Byte IsStreamControlEnabled, Byte IsBroadcastMsg)
         {
             // Collapsed first so that on the host this per-row indicator always ends hidden. The
             // host sees the checked/normal checkbox pair instead, and an attendee sees only this
@@ -122,8 +122,8 @@ namespace CShare
                     Item.HostStreamControlCheckboxNormalVisibility = Visibility.Collapsed;
 
                     // The shared header checkbox is restyled only for broadcast messages
-                    // (IsBoardCastMsg == 1). Per-attendee updates leave it alone.
-                    if (IsBoardCastMsg == 1)
+                    // (IsBroadcastMsg == 1). Per-attendee updates leave it alone.
+                    if (IsBroadcastMsg == 1)
                     {
                         CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
                         CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
@@ -141,7 +141,7 @@ namespace CShare
                     Item.HostStreamControlCheckboxNormalVisibility = Visibility.Visible;
                     Item.HostStreamControlCheckboxCheckedVisibility = Visibility.Collapsed;
 
-                    if (IsBoardCastMsg == 1)
+                    if (IsBroadcastMsg == 1)
                     {
                         CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
                         CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
@@ -157,23 +157,23 @@ namespace CShare
         /// <summary>
         /// Sets the annotate permission.
         /// </summary>
-        /// <param name="IsAnnonateEnabled">The is annonate enabled.</param>
-        public void SetAnnonatePermission(ParticipantItem Item, Byte IsAnnonateEnabled)
+        /// <param name="IsAnnotateEnabled">The is annotate enabled.</param>
+        public void SetAnnotatePermission(ParticipantItem Item, Byte IsAnnotateEnabled)
         {
             // The header checkbox is restyled on every call, even on attendees and once per row in
             // the host loop. Within one call every row receives the same value, so the header ends
             // up matching it.
-            if (IsAnnonateEnabled > 0)
+            if (IsAnnotateEnabled > 0)
             {
-                CMD_AnnonateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
-                CMD_AnnonateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
+                CMD_AnnotateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
+                CMD_AnnotateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
 
                 Item.AnnotateVisibility = Visibility.Visible;
             }
             else
             {
-                CMD_AnnonateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
-                CMD_AnnonateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
+                CMD_AnnotateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
+                CMD_AnnotateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
 
                 Item.AnnotateVisibility = Visibility.Collapsed;
             }
@@ -228,8 +228,8 @@ namespace CShare
         /// </summary>
         /// <param name="NewPermission"></param>
         /// <param name="LocalItem"></param>
-        /// <param name="IsBoardCastMsg"></param>
-        public void DetermineSessionPermission(LornedexHeader.ePP_CShare_Permission NewPermission, ParticipantItem LocalItem, Byte IsBoardCastMsg)
+        /// <param name="IsBroadcastMsg"></param>
+        public void DetermineSessionPermission(LornedexHeader.ePP_CShare_Permission NewPermission, ParticipantItem LocalItem, Byte IsBroadcastMsg)
         {
             // NewPermission is treated as a bitmask, and each of the four rights is tested on its
             // own. Every call applies all four, so a bit missing from NewPermission revokes that
@@ -243,22 +243,22 @@ namespace CShare
             // for annotate and save whiteboard do nothing.
             if (isStrmPermissionEnable > 0)
             {
-                SetStreamPermission(LocalItem, (Byte)1, IsBoardCastMsg);
+                SetStreamPermission(LocalItem, (Byte)1, IsBroadcastMsg);
                 SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, (Byte)1);
             }
             else
             {
-                SetStreamPermission(LocalItem, (Byte)0, IsBoardCastMsg);
+                SetStreamPermission(LocalItem, (Byte)0, IsBroadcastMsg);
                 SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, (Byte)0);
             }
 
             if (isAnnoPermissionEnable > 0)
             {
-                SetAnnonatePermission(LocalItem, (Byte)1);
+                SetAnnotatePermission(LocalItem, (Byte)1);
             }
             else
             {
-                SetAnnonatePermission(LocalItem, (Byte)0);
+                SetAnnotatePermission(LocalItem, (Byte)0);
             }
 
             if (isViewLayoutPermissionEnable > 0)
@@ -361,7 +361,7 @@ namespace CShare
 
                 case LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_Annotate:
 
-                    SetAnnonatePermission(LocalItem, IsEnabled);
+                    SetAnnotatePermission(LocalItem, IsEnabled);
                     break;
 
                 case LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout:
@@ -388,9 +388,9 @@ namespace CShare
             // Only the four header checkboxes are reset, and every permission row keeps its state.
             // Resetting to the "empty normal" key lets the next MouseEnter move them to "empty
             // hover".
-            CMD_StreamControlChk.Template = CMD_AnnonateChk.Template = CMD_ViewRoomLayoutChk.Template = CMD_SaveWhiteBoardLayoutChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
+            CMD_StreamControlChk.Template = CMD_AnnotateChk.Template = CMD_ViewRoomLayoutChk.Template = CMD_SaveWhiteBoardLayoutChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
 
-            CMD_StreamControlChk.Tag = CMD_AnnonateChk.Tag = CMD_ViewRoomLayoutChk.Tag = CMD_SaveWhiteBoardLayoutChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
+            CMD_StreamControlChk.Tag = CMD_AnnotateChk.Tag = CMD_ViewRoomLayoutChk.Tag = CMD_SaveWhiteBoardLayoutChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
         }
 
         #endregion Internal User Defined Functions
@@ -439,7 +439,7 @@ namespace CShare
             {
                 ePermission = LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout;
             }
-            else if (clickedCommand.Name.Equals(CMD_AnnonateChk.Name))
+            else if (clickedCommand.Name.Equals(CMD_AnnotateChk.Name))
             {
                 ePermission = LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_Annotate;
             }
