@@ -243,42 +243,42 @@ namespace CShare
             // for annotate and save whiteboard do nothing.
             if (isStrmPermissionEnable > 0)
             {
-                SetStreamPermission(LocalItem, (Byte)1, IsBroadcastMsg);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, (Byte)1);
+                SetStreamPermission(LocalItem, 1, IsBroadcastMsg);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, 1);
             }
             else
             {
-                SetStreamPermission(LocalItem, (Byte)0, IsBroadcastMsg);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, (Byte)0);
+                SetStreamPermission(LocalItem, 0, IsBroadcastMsg);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, 0);
             }
 
             if (isAnnoPermissionEnable > 0)
             {
-                SetAnnotatePermission(LocalItem, (Byte)1);
+                SetAnnotatePermission(LocalItem, 1);
             }
             else
             {
-                SetAnnotatePermission(LocalItem, (Byte)0);
+                SetAnnotatePermission(LocalItem, 0);
             }
 
             if (isViewLayoutPermissionEnable > 0)
             {
-                SetViewLayoutPermission(LocalItem, (Byte)1);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, (Byte)1);
+                SetViewLayoutPermission(LocalItem, 1);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, 1);
             }
             else
             {
-                SetViewLayoutPermission(LocalItem, (Byte)0);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, (Byte)0);
+                SetViewLayoutPermission(LocalItem, 0);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, 0);
             }
 
             if (isSavePermissionEnable > 0)
             {
-                SetSaveWhiteBoardPermission(LocalItem, (Byte)1);
+                SetSaveWhiteBoardPermission(LocalItem, 1);
             }
             else
             {
-                SetSaveWhiteBoardPermission(LocalItem, (Byte)0);
+                SetSaveWhiteBoardPermission(LocalItem, 0);
             }
         }
 
@@ -356,7 +356,7 @@ namespace CShare
                     // A broadcast flag of 0 means a per-attendee change never touches the header
                     // stream checkbox. VerifyStreamControlCheckBox is what brings the header back
                     // in line.
-                    SetStreamPermission(LocalItem, IsEnabled, (Byte)0);
+                    SetStreamPermission(LocalItem, IsEnabled, 0);
                     break;
 
                 case LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_Annotate:
@@ -412,8 +412,8 @@ namespace CShare
             var ePermission = LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_Annotate;
             // DestType 0 is sent unless the click moves the checkbox to checked. Length is 1 here,
             // whereas the per-attendee click passes 0.
-            Byte DestType   = (Byte)0;
-            Byte Length     = (Byte)1;
+            Byte DestType   = 0;
+            Byte Length     = 1;
 
             // The click reads the hover tag set by MouseEnter, or the Normal tag when it comes
             // from the keyboard. Empty becomes checked hover and sends DestType 1. Checked or the
@@ -424,7 +424,7 @@ namespace CShare
                 clickedCommand.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover];
                 clickedCommand.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover;
 
-                DestType = (Byte)1;
+                DestType = 1;
             }
             else if (clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveHover)
                 || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveNormal))
