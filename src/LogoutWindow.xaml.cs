@@ -99,7 +99,7 @@ namespace CShare
             }
         }
 
-        private void RBTN_Stay_Click(object sender, RoutedEventArgs e)
+        private void RBTN_LogoutOption_Click(object sender, RoutedEventArgs e)
         {
             this.Lst_LogoutParticipant.Visibility = Visibility.Hidden;
 
