@@ -52,7 +52,7 @@ namespace CShare
         /// <summary>
         /// Sets the two lines of text and shows the buttons that ButtonType calls for.
         /// </summary>
-        public void SetBoxTest(string Title1, string Title2, LornedexHeader.CustomMessageBoxButton ButtonType)
+        public void SetBoxText(string Title1, string Title2, LornedexHeader.CustomMessageBoxButton ButtonType)
         {
             lblTitle1.Text = Title1;
             lblTitle2.Text = Title2;

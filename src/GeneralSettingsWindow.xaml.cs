@@ -132,7 +132,7 @@ namespace CShare
         /// <summary>
         /// Always re-encodes as PNG, whatever the source format.
         /// </summary>
-        private Byte[] BitmapImageToByteArray(System.Drawing.Image ImgIn)
+        private Byte[] ImageToByteArray(System.Drawing.Image ImgIn)
         {
             MemoryStream ms = new MemoryStream();
             ImgIn.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
@@ -148,7 +148,7 @@ namespace CShare
                 if (Bg_Image != null)
                 {
                     System.Drawing.Image Img = System.Drawing.Image.FromFile(Bg_Image.FilePath);
-                    Byte[] Img_byte = BitmapImageToByteArray(Img);
+                    Byte[] Img_byte = ImageToByteArray(Img);
                     Img.Dispose();
                     // Base64 adds a third: 300,000 PNG bytes become 400,000 characters.
                     CShare.Properties.Settings.Default.BackgroundImage = Convert.ToBase64String(Img_byte);

@@ -280,7 +280,7 @@ namespace CShare
                 WinOwner.Activate();
                 GRD_LoadingMasked.Visibility = Visibility.Visible;
                 CommonUserPromptDialog userPromptWindow = CommonUserPromptDialog.GetInstance();
-                userPromptWindow.SetBoxTest(Title1, Title2, ButtonType);
+                userPromptWindow.SetBoxText(Title1, Title2, ButtonType);
                 userPromptWindow.Owner = WinOwner;
                 userPromptWindow.ShowDialog();
                 GRD_LoadingMasked.Visibility = Visibility.Hidden;
