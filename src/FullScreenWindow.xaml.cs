@@ -1,7 +1,5 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Forms;
 using System.Windows.Interop;
 
 namespace CShare
@@ -131,11 +129,11 @@ namespace CShare
             // The native handle exists by the Loaded event, so it can be read here.
             FullScreenWindowHandle = h.Handle;
             //Set the mansurement of full screen toolbar fromthe mainwindow
-            UC_FullscreenToolbar.SetFullScreenToolbarMeaseurements();
+            UC_FullscreenToolbar.SetFullScreenToolbarMeasurements();
             // Width is set before Left because Left depends on it. For example, with a work-area
             // right edge of 1920 and a width of 400, Left is 1520, which places the toolbar at the
             // top right.
-            Top = MainMenu.GetInstance().ScreenTop + 5;
+            Top = MainMenu.GetInstance().ScreenTop + CShare.Model.LornedexConstants.WINDOW_SCREEN_TOP;
             Width = MainMenu.GetInstance().ToolbarWidth;
             Left = System.Windows.SystemParameters.WorkArea.Right - Width;
         }

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using CShare.Model;
 using System.ComponentModel;
 using System.Windows.Interop;
-using Xceed.Wpf.Toolkit;
 
 
 namespace CShare
@@ -100,7 +99,7 @@ namespace CShare
             }
         }
 
-        private void RBTN_Stay_Click(object sender, RoutedEventArgs e)
+        private void RBTN_LogoutOption_Click(object sender, RoutedEventArgs e)
         {
             this.Lst_LogoutParticipant.Visibility = Visibility.Hidden;
 

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CShare.LanguageSupport;
 using CShare.Model;
-using System.Windows.Interop;
 #endregion Namespace(s)
 
 namespace CShare
@@ -106,7 +104,7 @@ namespace CShare
         /// <summary>
         /// Sets the stream permission.
         /// </summary>
-        public void SetStreamPermission(ParticipantItem Item, Byte IsStreamControlEnabled, Byte IsBoardCastMsg)
+        public void SetStreamPermission(ParticipantItem Item, Byte IsStreamControlEnabled, Byte IsBroadcastMsg)
         {
             // Collapsed first so that on the host this per-row indicator always ends hidden. The
             // host sees the checked/normal checkbox pair instead, and an attendee sees only this
@@ -124,8 +122,8 @@ namespace CShare
                     Item.HostStreamControlCheckboxNormalVisibility = Visibility.Collapsed;
 
                     // The shared header checkbox is restyled only for broadcast messages
-                    // (IsBoardCastMsg == 1). Per-attendee updates leave it alone.
-                    if (IsBoardCastMsg == 1)
+                    // (IsBroadcastMsg == 1). Per-attendee updates leave it alone.
+                    if (IsBroadcastMsg == 1)
                     {
                         CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
                         CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
@@ -143,7 +141,7 @@ namespace CShare
                     Item.HostStreamControlCheckboxNormalVisibility = Visibility.Visible;
                     Item.HostStreamControlCheckboxCheckedVisibility = Visibility.Collapsed;
 
-                    if (IsBoardCastMsg == 1)
+                    if (IsBroadcastMsg == 1)
                     {
                         CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
                         CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
@@ -159,23 +157,23 @@ namespace CShare
         /// <summary>
         /// Sets the annotate permission.
         /// </summary>
-        /// <param name="IsAnnonateEnabled">The is annonate enabled.</param>
-        public void SetAnnonatePermission(ParticipantItem Item, Byte IsAnnonateEnabled)
+        /// <param name="IsAnnotateEnabled">The is annotate enabled.</param>
+        public void SetAnnotatePermission(ParticipantItem Item, Byte IsAnnotateEnabled)
         {
             // The header checkbox is restyled on every call, even on attendees and once per row in
             // the host loop. Within one call every row receives the same value, so the header ends
             // up matching it.
-            if (IsAnnonateEnabled > 0)
+            if (IsAnnotateEnabled > 0)
             {
-                CMD_AnnonateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
-                CMD_AnnonateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
+                CMD_AnnotateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
+                CMD_AnnotateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
 
                 Item.AnnotateVisibility = Visibility.Visible;
             }
             else
             {
-                CMD_AnnonateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
-                CMD_AnnonateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
+                CMD_AnnotateChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
+                CMD_AnnotateChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
 
                 Item.AnnotateVisibility = Visibility.Collapsed;
             }
@@ -230,8 +228,8 @@ namespace CShare
         /// </summary>
         /// <param name="NewPermission"></param>
         /// <param name="LocalItem"></param>
-        /// <param name="IsBoardCastMsg"></param>
-        public void DetermineSessionPermission(LornedexHeader.ePP_CShare_Permission NewPermission, ParticipantItem LocalItem, Byte IsBoardCastMsg)
+        /// <param name="IsBroadcastMsg"></param>
+        public void DetermineSessionPermission(LornedexHeader.ePP_CShare_Permission NewPermission, ParticipantItem LocalItem, Byte IsBroadcastMsg)
         {
             // NewPermission is treated as a bitmask, and each of the four rights is tested on its
             // own. Every call applies all four, so a bit missing from NewPermission revokes that
@@ -245,42 +243,42 @@ namespace CShare
             // for annotate and save whiteboard do nothing.
             if (isStrmPermissionEnable > 0)
             {
-                SetStreamPermission(LocalItem, (Byte)1, IsBoardCastMsg);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, (Byte)1);
+                SetStreamPermission(LocalItem, 1, IsBroadcastMsg);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, 1);
             }
             else
             {
-                SetStreamPermission(LocalItem, (Byte)0, IsBoardCastMsg);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, (Byte)0);
+                SetStreamPermission(LocalItem, 0, IsBroadcastMsg);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_StreamControl, 0);
             }
 
             if (isAnnoPermissionEnable > 0)
             {
-                SetAnnonatePermission(LocalItem, (Byte)1);
+                SetAnnotatePermission(LocalItem, 1);
             }
             else
             {
-                SetAnnonatePermission(LocalItem, (Byte)0);
+                SetAnnotatePermission(LocalItem, 0);
             }
 
             if (isViewLayoutPermissionEnable > 0)
             {
-                SetViewLayoutPermission(LocalItem, (Byte)1);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, (Byte)1);
+                SetViewLayoutPermission(LocalItem, 1);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, 1);
             }
             else
             {
-                SetViewLayoutPermission(LocalItem, (Byte)0);
-                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, (Byte)0);
+                SetViewLayoutPermission(LocalItem, 0);
+                SetToolbarControlsPermission(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout, 0);
             }
 
             if (isSavePermissionEnable > 0)
             {
-                SetSaveWhiteBoardPermission(LocalItem, (Byte)1);
+                SetSaveWhiteBoardPermission(LocalItem, 1);
             }
             else
             {
-                SetSaveWhiteBoardPermission(LocalItem, (Byte)0);
+                SetSaveWhiteBoardPermission(LocalItem, 0);
             }
         }
 
@@ -358,12 +356,12 @@ namespace CShare
                     // A broadcast flag of 0 means a per-attendee change never touches the header
                     // stream checkbox. VerifyStreamControlCheckBox is what brings the header back
                     // in line.
-                    SetStreamPermission(LocalItem, IsEnabled, (Byte)0);
+                    SetStreamPermission(LocalItem, IsEnabled, 0);
                     break;
 
                 case LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_Annotate:
 
-                    SetAnnonatePermission(LocalItem, IsEnabled);
+                    SetAnnotatePermission(LocalItem, IsEnabled);
                     break;
 
                 case LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout:
@@ -390,9 +388,9 @@ namespace CShare
             // Only the four header checkboxes are reset, and every permission row keeps its state.
             // Resetting to the "empty normal" key lets the next MouseEnter move them to "empty
             // hover".
-            CMD_StreamControlChk.Template = CMD_AnnonateChk.Template = CMD_ViewRoomLayoutChk.Template = CMD_SaveWhiteBoardLayoutChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
+            CMD_StreamControlChk.Template = CMD_AnnotateChk.Template = CMD_ViewRoomLayoutChk.Template = CMD_SaveWhiteBoardLayoutChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
 
-            CMD_StreamControlChk.Tag = CMD_AnnonateChk.Tag = CMD_ViewRoomLayoutChk.Tag = CMD_SaveWhiteBoardLayoutChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
+            CMD_StreamControlChk.Tag = CMD_AnnotateChk.Tag = CMD_ViewRoomLayoutChk.Tag = CMD_SaveWhiteBoardLayoutChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
         }
 
         #endregion Internal User Defined Functions
@@ -414,8 +412,8 @@ namespace CShare
             var ePermission = LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_Annotate;
             // DestType 0 is sent unless the click moves the checkbox to checked. Length is 1 here,
             // whereas the per-attendee click passes 0.
-            Byte DestType   = (Byte)0;
-            Byte Length     = (Byte)1;
+            Byte DestType   = 0;
+            Byte Length     = 1;
 
             // The click reads the hover tag set by MouseEnter, or the Normal tag when it comes
             // from the keyboard. Empty becomes checked hover and sends DestType 1. Checked or the
@@ -426,7 +424,7 @@ namespace CShare
                 clickedCommand.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover];
                 clickedCommand.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover;
 
-                DestType = (Byte)1;
+                DestType = 1;
             }
             else if (clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedHover) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveHover)
                 || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal) || clickedCommand.Tag.Equals(LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveNormal))
@@ -441,7 +439,7 @@ namespace CShare
             {
                 ePermission = LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout;
             }
-            else if (clickedCommand.Name.Equals(CMD_AnnonateChk.Name))
+            else if (clickedCommand.Name.Equals(CMD_AnnotateChk.Name))
             {
                 ePermission = LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_Annotate;
             }
@@ -460,7 +458,7 @@ namespace CShare
 
             // The loading overlay is shown only when the send returns 0. On any other status the
             // checkbox keeps its new look, but no overlay is shown.
-            if (Status == 0) //SUCCESS
+            if (Status == LornedexConstants.LORNEDEX_JSON_SUCCESS)
             {
                 MainMenu.GetInstance().GRD_Loading.Visibility = System.Windows.Visibility.Visible;
             }
@@ -537,36 +535,36 @@ namespace CShare
             if (Items != null && Items.Count() > 0)
             {
                 var ItemsCount = Items.Count();
-                Int32 Count1 = 0, Count2 = 0;
+                Int32 CheckedCount = 0, NormalCount = 0;
 
                 foreach (ParticipantItem item in Items)
                 {
                     if (item.HostStreamControlCheckboxCheckedVisibility == System.Windows.Visibility.Visible)
                     {
-                        Count1++;
+                        CheckedCount++;
                     }
 
                     if (item.HostStreamControlCheckboxNormalVisibility == System.Windows.Visibility.Visible)
                     {
-                        Count2++;
+                        NormalCount++;
                     }
                 }
 
-                // Example with three remote attendees: two checked and one normal gives Count1 = 2
-                // and Count2 = 1. Neither count equals 3, so the header shows the mixed "remove"
+                // With three remote attendees, two checked and one normal give CheckedCount = 2 and
+                // NormalCount = 1. Neither count equals 3, so the header shows the mixed "remove"
                 // template. All three checked gives the checked template, and all three normal
                 // gives the empty one.
-                if (Count1 == ItemsCount)
+                if (CheckedCount == ItemsCount)
                 {
                     CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal];
                     CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxCheckedNormal;
                 }
-                else if (Count2 == ItemsCount)
+                else if (NormalCount == ItemsCount)
                 {
                     CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal];
                     CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxEmptyNormal;
                 }
-                else if (Count1 < ItemsCount || Count2 < ItemsCount)
+                else if (CheckedCount < ItemsCount || NormalCount < ItemsCount)
                 {
                     CMD_StreamControlChk.Template = (ControlTemplate)this.Resources[LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveNormal];
                     CMD_StreamControlChk.Tag = LanguageSupport.CollaborateShare.Permission_Style_CMD_CheckBoxRemoveNormal;

@@ -6,10 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using CShare;
 using CShare.LanguageSupport;
 using CShare.Model;
-using static CShare.LornedexWrapperAPI;
 
 namespace CShare
 {
@@ -36,7 +34,7 @@ namespace CShare
 
             // Starting value only; NextButtonClickEvent replaces it with the ID of the first
             // network profile before submitting.
-            NwConfigID = 404;
+            NwConfigID = LornedexConstants.NOT_CONFIGURED;
 
             switch (DialogSelected)
             {
@@ -185,7 +183,7 @@ namespace CShare
                     while scanning, we are getting multiple NW Profile for same Receiver Instance
                     So take any one of the id
                  */
-                diagRetVal = MainMenu.GetInstance().PromptDialogSubmit(DialogState, ipAddress, 1, NwConfigID);
+                diagRetVal = MainMenu.GetInstance().PromptDialogSubmit(DialogState, ipAddress, LornedexConstants.PEER_RESOLVE_REQUEST, NwConfigID);
             }
             else
             {
