@@ -139,7 +139,7 @@ namespace CShare
                                             // that.
                                             string RxName = string.Copy(Marshal.PtrToStringAnsi(connectionSuccessObj.RxName));
                                             Log.Info("Connected Rx Name=" + RxName);
-                                            SaveStaticIPAdress(RxName);
+                                            SaveStaticIPAddress(RxName);
 
                                             UC_TitleBar.LBL_RxConnectedInfo.Text = RxName;
                                             // The first character feeds the avatar label. An empty
@@ -724,7 +724,7 @@ namespace CShare
                                 ResetAtteendeesCountBackground();
                                 UC_TitleBar.CMD_End.Visibility = Visibility.Collapsed;
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetViewPageToolbarControlsVisibility(Visibility.Collapsed);
-                                ManuplateSharePageToolbarControls();
+                                ManipulateSharePageToolbarControls();
                                 Log.Info("kPP_PPCast_Notify_flipHostRelinquishRoleSuccess Ends");
                                 break;
                             }
@@ -1325,7 +1325,7 @@ namespace CShare
                                 MenuBar_Usercontrol.LBL_ParticipantCount.Foreground = Brushes.White;
                                 UC_TitleBar.CMD_End.Visibility = Visibility.Visible;
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetViewPageToolbarControlsVisibility(Visibility.Visible);
-                                ManuplateSharePageToolbarControls();
+                                ManipulateSharePageToolbarControls();
                                 Log.Info("kPP_PPCast_Notify_flipHostChanged Ends");
                                 break;
                             }
@@ -1803,7 +1803,7 @@ namespace CShare
                                 Log.Info("kPP_PPCast_Notify_streamMoved Begins");
                                 StreamMoved = true;
                                 EnableDisableDisplayIcons(true);
-                                UpdateDisplyStatus(DisplayProperties_Obj.TempDisplyId, ToolbarPage);
+                                UpdateDisplayStatus(DisplayProperties_Obj.TempDisplyId, ToolbarPage);
                                 Log.Info("kPP_PPCast_Notify_streamMoved Ends");
                                 break;
                             }

@@ -51,11 +51,11 @@ namespace CShare
                     // sets neither, so the last value stays.
                     if (WindowState == System.Windows.WindowState.Maximized) 
                     {
-                        SetQucikMenuIconWidthHalf(23);
+                        SetQuickMenuIconWidthHalf(23);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(29);
+                        SetQuickMenuIconWidthHalf(29);
                     }
 
                     CenterPoint = MenuBar_Usercontrol.GRD_View.TranslatePoint(new System.Windows.Point(0, 0), this);
@@ -63,33 +63,33 @@ namespace CShare
                 case "GRD_Share":
                     if (WindowState == WindowState.Maximized)
                     {
-                        SetQucikMenuIconWidthHalf(21);
+                        SetQuickMenuIconWidthHalf(21);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(27);
+                        SetQuickMenuIconWidthHalf(27);
                     }
                     CenterPoint = MenuBar_Usercontrol.GRD_Share.TranslatePoint(new System.Windows.Point(0, 0), this);
                     break;
                 case "GRD_Whiteboard":
                     if (WindowState == WindowState.Maximized)
                     {
-                        SetQucikMenuIconWidthHalf(21);
+                        SetQuickMenuIconWidthHalf(21);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(27);
+                        SetQuickMenuIconWidthHalf(27);
                     }
                     CenterPoint = MenuBar_Usercontrol.GRD_Whiteboard.TranslatePoint(new System.Windows.Point(0, 0), this);
                     break;
                 case "GRD_Participants":
                     if (WindowState == WindowState.Maximized)
                     {
-                        SetQucikMenuIconWidthHalf(25);
+                        SetQuickMenuIconWidthHalf(25);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(30);
+                        SetQuickMenuIconWidthHalf(30);
                     }
                     CenterPoint = MenuBar_Usercontrol.GRD_Participants.TranslatePoint(new System.Windows.Point(0, 0), this);
                     break;
@@ -117,7 +117,7 @@ namespace CShare
 
 
         //HELPS TO SET THE POLYLINE INDICATION
-        private void SetQucikMenuIconWidthHalf(double width)
+        private void SetQuickMenuIconWidthHalf(double width)
         {
             QuickMenu_Icon_GRD_Width_Half = CalculateWidth(width);
         }
@@ -679,7 +679,7 @@ namespace CShare
             GRD_WhiteBoard.White_Menuitem.IsChecked = false;
         }
 
-        private void ChnageColorPicker_Color(object sender, RoutedPropertyChangedEventArgs<Color> e)
+        private void ChangeColorPicker_Color(object sender, RoutedPropertyChangedEventArgs<Color> e)
         {
         }
 

@@ -116,15 +116,15 @@ namespace CShare
         {
             // Deinitialization runs on a background thread so the UI thread does not wait for it.
             // Disposing the worker at the end of the using block does not cancel the queued work.
-            using (BackgroundWorker DicsonnectionWorker = new BackgroundWorker())
+            using (BackgroundWorker DisconnectionWorker = new BackgroundWorker())
             {
 
-                DicsonnectionWorker.DoWork += (object obj, DoWorkEventArgs args) =>
+                DisconnectionWorker.DoWork += (object obj, DoWorkEventArgs args) =>
                 {
                     this.Deinitialization();
                 };
 
-                DicsonnectionWorker.RunWorkerAsync();
+                DisconnectionWorker.RunWorkerAsync();
             }
         }
         #endregion
@@ -517,7 +517,7 @@ namespace CShare
 
                 LornedexHeader.ePP_PPCast_StreamStatus IncomingToPlayingStreamStatus = SelectedStreamItem.StreamStatus;
                 int DisplayID = SelectedStreamItem.DisplayID;
-                UpdateDisplyStatus(DisplayID, LornedexConstants.Page.View);
+                UpdateDisplayStatus(DisplayID, LornedexConstants.Page.View);
                 
                 UpdateIncomingStreamPlayPauseStatus(IncomingToPlayingStreamStatus);
 
@@ -712,7 +712,7 @@ namespace CShare
         }
 
 
-        private void CMD_ControlDisplyTwoRxAudio_Click(object sender, RoutedEventArgs e)
+        private void CMD_ControlDisplayTwoRxAudio_Click(object sender, RoutedEventArgs e)
         {
             MuteUnmuteRxDisplayTwoAudio();
         }

@@ -472,7 +472,7 @@ namespace CShare
             SetPolyLinePosition_MenubarGrid();
             // The receiver measurements must be computed first, because the loop below copies them
             // into every existing item. Items added later need the same values applied.
-            SetReceiverListMeasuremets();
+            SetReceiverListMeasurements();
             if (_Collections.Count > 0)
             {
                 foreach (ReceiverItem RxItem in _Collections)

@@ -161,7 +161,7 @@ namespace CShare
         /// <summary>
         /// Setting Measurements for Receiver List
         /// </summary>
-        private void SetReceiverListMeasuremets()
+        private void SetReceiverListMeasurements()
         {
             //High resolution margins
             if (TotalScreenHeight > 1080)

@@ -215,7 +215,7 @@ namespace CShare
 
         //Disable Display Indicators that show which of the displays are active, also check which is the current toolbar page
         //and apply the appropiate indicator
-        public void UpdateDisplyStatus(int DisplyId, LornedexConstants.Page ToolbarPage)
+        public void UpdateDisplayStatus(int DisplyId, LornedexConstants.Page ToolbarPage)
         {
                // The ToolbarPage parameter hides the member of the same name, so the page passed
                // in decides which indicator is set.

@@ -30,7 +30,7 @@ namespace CShare
     public partial class MainMenu : Window, INotifyPropertyChanged
     {
         #region User Defined Methods
-        private void SaveStaticIPAdress(string Rx_Name)
+        private void SaveStaticIPAddress(string Rx_Name)
         {
             if (Array_RxConnectionRequest != null)
             {
@@ -397,7 +397,7 @@ namespace CShare
             if ((_ConnectionRequestObj != null) && (_ConnectionRequestObj.Count() > 0))
             {
                 DefaultNwConfigID = _ConnectionRequestObj.FirstOrDefault().NwConfigId;
-                // The chosen request is flagged as in progress. SaveStaticIPAdress later persists
+                // The chosen request is flagged as in progress. SaveStaticIPAddress later persists
                 // only a flagged request that has not failed.
                 _ConnectionRequestObj.FirstOrDefault().IsRequestInProgress = true;
             }

@@ -95,15 +95,15 @@ namespace CShare
                 {
                     DisplayProperties_Obj.OwnStreamId = AvStreams.nStreamId;
                     SharedWindowItemCollection[0].DisplyId = AvStreams.nDisplayId;
-                    SetSharePageSpolightStatus(DisplayProperties_Obj.OwnStreamId);
+                    SetSharePageSpotlightStatus(DisplayProperties_Obj.OwnStreamId);
                 }
-                UpdateDisplyStatus(AvStreams.nDisplayId, LornedexConstants.Page.Share);
+                UpdateDisplayStatus(AvStreams.nDisplayId, LornedexConstants.Page.Share);
                 ShareStreamAdded = true;
             }
             return ShareStreamAdded;
         }
 
-        private void SetSharePageSpolightStatus(int OwnStreamId)
+        private void SetSharePageSpotlightStatus(int OwnStreamId)
         {
             // The first call only sets the flag and returns, leaving the spotlight button as it
             // is. The display scan runs only on later calls.
@@ -378,7 +378,7 @@ namespace CShare
                     MediaFileType = LornedexConstants.SelectedMediaFileType.None;
                     HideToolbarGrids();
                     FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_SharedStreamControls.Visibility = Visibility.Visible;
-                    ManuplateSharePageToolbarControls();
+                    ManipulateSharePageToolbarControls();
                     SetToolbarPosition();
                     SetCompactViewTemplate();
                     ShowFullscreenWindow();
@@ -407,7 +407,7 @@ namespace CShare
                         SharedWindowItemCollection[LornedexConstants.STR_ZERO].WindowThumbnail = ShareWindowItem.ImageThumbnail;
                         SharedWindowItemCollection[LornedexConstants.STR_ZERO].SharedItemBackground = System.Windows.Media.Brushes.Black;
                     }
-                    ManuplateSharePageToolbarControls();
+                    ManipulateSharePageToolbarControls();
                     SetToolbarPosition();
                     SharedWindowItemCollection[LornedexConstants.STR_ZERO].IconBorder = null;
                     ShareWindowItem = null;
@@ -447,7 +447,7 @@ namespace CShare
             FullScreenWindow.GetFullScreenWindowInstance().LBL_PLeaseWait.Text = "";
         }
 
-        internal void ManuplateSharePageToolbarControls()
+        internal void ManipulateSharePageToolbarControls()
         {
             // The host always gets the stream controls. Other participants get them only while
             // IsStreamControlPermissionEnabled is above zero.
@@ -584,7 +584,7 @@ namespace CShare
             PauseOrPlaystream();
         }
 
-        private void CMD_StopSharedITem_Click(object sender, RoutedEventArgs e)
+        private void CMD_StopSharedItem_Click(object sender, RoutedEventArgs e)
         {
             StopStream();
         }

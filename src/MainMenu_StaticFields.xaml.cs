@@ -19,7 +19,7 @@ namespace CShare
 {
     public partial class MainMenu : Window, INotifyPropertyChanged
     {
-        #region Golabal Variables
+        #region Global Variables
 
         public static readonly log4net.ILog Log = log4net.LogManager.GetLogger(typeof(MainMenu));
         /// <summary>

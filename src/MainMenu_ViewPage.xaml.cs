@@ -219,7 +219,7 @@ namespace CShare
             return image;
         }
 
-        private void GRD_IncomingStreamIteam_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void GRD_IncomingStreamItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             IncomingStreamItem item = (sender as System.Windows.Controls.Grid).DataContext as IncomingStreamItem;
             if(item != null)
@@ -726,14 +726,14 @@ namespace CShare
             if (AvStreams.nStreamId == AirPlayStreamId)
             {
                 DisplayProperties_Obj.DisplyId = AvStreams.nDisplayId;
-                UpdateDisplyStatus(DisplayProperties_Obj.DisplyId, LornedexConstants.Page.View);
+                UpdateDisplayStatus(DisplayProperties_Obj.DisplyId, LornedexConstants.Page.View);
                 UpdateIncomingStreamPlayPauseStatus(AvStreams.streamStatus);
                 SetViewPageSpotlightStatus(AvStreams.nStreamId);
             }
             else if (AvStreams.nStreamId == IncomingPlayingStreamId)
             {
                 DisplayProperties_Obj.DisplyId = AvStreams.nDisplayId;
-                UpdateDisplyStatus(DisplayProperties_Obj.DisplyId, LornedexConstants.Page.View);
+                UpdateDisplayStatus(DisplayProperties_Obj.DisplyId, LornedexConstants.Page.View);
                 UpdateIncomingStreamPlayPauseStatus(AvStreams.streamStatus);
                 SetViewPageSpotlightStatus(AvStreams.nStreamId);
             }

@@ -304,7 +304,7 @@ namespace CShare
                     // The stored flag is updated before the toolbar call, and this runs on host
                     // and attendee alike.
                     MainMenu.GetInstance().IsStreamControlPermissionEnabled = IsPermissionEnabled;
-                    MainMenu.GetInstance().ManuplateSharePageToolbarControls();
+                    MainMenu.GetInstance().ManipulateSharePageToolbarControls();
 
                     break;
 
