@@ -89,7 +89,7 @@ namespace CShare
         private PromptDialogWindow PromptDialogWindow_Obj;
         private UserInfoWindow UserInfoWindow_Obj;
         private StatisticsWindow StatisticsWindow_Obj;
-        public NetworkConfigurationMaganer _NetworkConfigurationMaganerObj;
+        public NetworkConfigurationMaganer _NetworkConfigurationManagerObj;
         public DisplayProperties DisplayProperties_Obj;
         private StreamAutoPlayProcessor StreamAutoPlayProcessorObj;
         internal IncomingPlayingSenderInfo IncomingPlayingSenderInfoObj;
@@ -248,8 +248,8 @@ namespace CShare
 
             // The field holds a fresh instance while PopulateAvailableNetworkIfaces runs. The
             // instance that method returns then replaces it.
-            _NetworkConfigurationMaganerObj = new NetworkConfigurationMaganer();
-            _NetworkConfigurationMaganerObj = PopulateAvailableNetworkIfaces();
+            _NetworkConfigurationManagerObj = new NetworkConfigurationMaganer();
+            _NetworkConfigurationManagerObj = PopulateAvailableNetworkIfaces();
             DisplayProperties_Obj = new DisplayProperties();
 
             // Only the interval is set here, with no Tick handler and no Start. Whatever uses this

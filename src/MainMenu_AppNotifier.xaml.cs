@@ -78,14 +78,14 @@ namespace CShare
                                             // Only IPs already in the map get their config id
                                             // recorded. An address the map does not know is not
                                             // added here.
-                                            if (_NetworkConfigurationMaganerObj.IPAndConfigIdMap.ContainsKey(IpAddress))
+                                            if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(IpAddress))
                                             {
-                                                _NetworkConfigurationMaganerObj.IPAndConfigIdMap[IpAddress] = netForOne.ConfigurationId;
+                                                _NetworkConfigurationManagerObj.IPAndConfigIdMap[IpAddress] = netForOne.ConfigurationId;
                                             }
                                             // Scanning starts on the new configuration only while
                                             // no connection exists. A session created after
                                             // connecting does not restart discovery.
-                                            if(!_NetworkConfigurationMaganerObj.IsConnectionEstablished)
+                                            if(!_NetworkConfigurationManagerObj.IsConnectionEstablished)
                                             {
                                                 StartScan(netForOne.ConfigurationId);
                                             }
@@ -130,9 +130,9 @@ namespace CShare
                                             GRD_Loading.Visibility = Visibility.Collapsed;
                                             ConnectionSuccesProperty connectionSuccessObj = (ConnectionSuccesProperty)Marshal.PtrToStructure(GenericPtrInfo, typeof(ConnectionSuccesProperty));
                                             Log.Info("Session Created on session id=" + connectionSuccessObj.nSessionId);
-                                            _NetworkConfigurationMaganerObj.SessionId = connectionSuccessObj.nSessionId;
-                                            _NetworkConfigurationMaganerObj.ConnectedNetworkConfigId = connectionSuccessObj.nNwConfigId;
-                                            _NetworkConfigurationMaganerObj.IsConnectionEstablished = true;
+                                            _NetworkConfigurationManagerObj.SessionId = connectionSuccessObj.nSessionId;
+                                            _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = connectionSuccessObj.nNwConfigId;
+                                            _NetworkConfigurationManagerObj.IsConnectionEstablished = true;
                                             // Each string is copied into managed memory first. The
                                             // three native strings and the outer block are freed
                                             // further down, and none of them may be read after
@@ -147,8 +147,8 @@ namespace CShare
                                             // goes straight to the catch block and the rest of
                                             // this case does not run.
                                             UC_TitleBar.LBL_RxConnectedInfoFirstChar.Text = UC_TitleBar.LBL_RxConnectedInfo.Text.Substring(0, 1);
-                                            _NetworkConfigurationMaganerObj.ConnectedRXIPAddress = string.Copy(Marshal.PtrToStringAnsi(connectionSuccessObj.RxIpAddress));
-                                            _NetworkConfigurationMaganerObj.ConnectedSelfIPAddress = string.Copy(Marshal.PtrToStringAnsi(connectionSuccessObj.PcIp));
+                                            _NetworkConfigurationManagerObj.ConnectedRXIPAddress = string.Copy(Marshal.PtrToStringAnsi(connectionSuccessObj.RxIpAddress));
+                                            _NetworkConfigurationManagerObj.ConnectedSelfIPAddress = string.Copy(Marshal.PtrToStringAnsi(connectionSuccessObj.PcIp));
                                             LornedexWrapperAPI.PPCast_FreeMemory(connectionSuccessObj.RxIpAddress);
                                             LornedexWrapperAPI.PPCast_FreeMemory(connectionSuccessObj.RxName);
                                             LornedexWrapperAPI.PPCast_FreeMemory(connectionSuccessObj.PcIp);
@@ -179,7 +179,7 @@ namespace CShare
                                             // session only frees the block.
                                             UInt32 SessionCloseId = (UInt32)Marshal.ReadInt32(GenericPtrInfo);
                                             Log.Info("Session Closed on session id=" + SessionCloseId);
-                                            if (_NetworkConfigurationMaganerObj.SessionId == SessionCloseId)
+                                            if (_NetworkConfigurationManagerObj.SessionId == SessionCloseId)
                                             {
                                                 Log.Info("Both Session id matched procedd remove network");
                                                 bool IsSessionDestroyed = false;
@@ -646,7 +646,7 @@ namespace CShare
                                 DeviceInfo info = (DeviceInfo)Marshal.PtrToStructure(new IntPtr(((IntPtr)GenericPtrInfo).ToInt64()), typeof(DeviceInfo));
                                 // The config id of the receiver asking for a PIN is kept, so the
                                 // PIN submitted from the open popup goes to that configuration.
-                                _NetworkConfigurationMaganerObj.ConnectedNetworkConfigId = (UInt32)GenericIntValue;
+                                _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = (UInt32)GenericIntValue;
                                 LornedexWrapperAPI.PPCast_FreeMemory(info.FriendlyName);
                                 LornedexWrapperAPI.PPCast_FreeMemory(GenericPtrInfo);
                                 Log.Info("kPP_PPCast_Notify_flipRequestPINAuthentication Ends");
@@ -1856,12 +1856,12 @@ namespace CShare
                                 // carries only the config id. If several IPs share the id, only
                                 // the first match is removed. If none match, the map is left as is
                                 // and the event is still signalled.
-                                var currentItem = from x in _NetworkConfigurationMaganerObj.IPAndConfigIdMap where x.Value == GenericIntValue select x;
+                                var currentItem = from x in _NetworkConfigurationManagerObj.IPAndConfigIdMap where x.Value == GenericIntValue select x;
                                 if (currentItem != null)
                                 {
                                     if (currentItem.Count() > 0)
                                     {
-                                        _NetworkConfigurationMaganerObj.IPAndConfigIdMap.Remove(currentItem.FirstOrDefault().Key);
+                                        _NetworkConfigurationManagerObj.IPAndConfigIdMap.Remove(currentItem.FirstOrDefault().Key);
                                     }
                                 }
                                 bool IsRemoved = false;

@@ -163,7 +163,7 @@ namespace CShare
 
             // 404 marks a network with no configuration id, so no scan is stopped for it. The same
             // value is skipped again when scans restart.
-            foreach (KeyValuePair<string, uint> item in _NetworkConfigurationMaganerObj.IPAndConfigIdMap)
+            foreach (KeyValuePair<string, uint> item in _NetworkConfigurationManagerObj.IPAndConfigIdMap)
             {
                 if (item.Value != 404)
                 {
@@ -194,7 +194,7 @@ namespace CShare
             // The custom channel is built from the connected receiver and self addresses, so
             // ConnectedRXIPAddress must be set before this runs. ResumeScanning destroys the
             // channel with the same address before clearing it.
-            LornedexWrapperAPI.PPCast_CreateCustomChannel(_NetworkConfigurationMaganerObj.ConnectedRXIPAddress, _NetworkConfigurationMaganerObj.ConnectedSelfIPAddress);
+            LornedexWrapperAPI.PPCast_CreateCustomChannel(_NetworkConfigurationManagerObj.ConnectedRXIPAddress, _NetworkConfigurationManagerObj.ConnectedSelfIPAddress);
 
 
             ToolbarPage = LornedexConstants.Page.Share;
@@ -241,7 +241,7 @@ namespace CShare
                 Participants_UserControl.ResetAllCheckBoxPermissionUI();  //Resetting all the checkbox permission UI.
 
                 // A nonzero return counts as failure. It is only logged, and the reset continues.
-                if (LornedexWrapperAPI.PPCast_DestroyCustomChannel(_NetworkConfigurationMaganerObj.ConnectedRXIPAddress) != 0)
+                if (LornedexWrapperAPI.PPCast_DestroyCustomChannel(_NetworkConfigurationManagerObj.ConnectedRXIPAddress) != 0)
                 {
                     Log.Fatal("Method - Destroy Custom Channel Failed");
                 }
@@ -278,12 +278,12 @@ namespace CShare
 
                 // The receiver is shown again from the address before the address is cleared just
                 // below. Swapping these two steps would pass an empty address.
-                if (!string.IsNullOrEmpty(_NetworkConfigurationMaganerObj.ConnectedRXIPAddress))
+                if (!string.IsNullOrEmpty(_NetworkConfigurationManagerObj.ConnectedRXIPAddress))
                 {
-                    ShowStaticReceiver(_NetworkConfigurationMaganerObj.ConnectedRXIPAddress);
+                    ShowStaticReceiver(_NetworkConfigurationManagerObj.ConnectedRXIPAddress);
                 }
 
-                _NetworkConfigurationMaganerObj.ConnectedRXIPAddress = string.Empty;
+                _NetworkConfigurationManagerObj.ConnectedRXIPAddress = string.Empty;
 
                 ViewBox_Polyline.Visibility = Visibility.Hidden;
                 
@@ -352,11 +352,11 @@ namespace CShare
 
             // 404 is also the "not connected" value for the configuration id and session id. It is
             // set on every resume, whether or not logout ran.
-            _NetworkConfigurationMaganerObj.ConnectedNetworkConfigId = 404;
-            _NetworkConfigurationMaganerObj.IsConnectionEstablished = false;
-            _NetworkConfigurationMaganerObj.SessionId = 404;
+            _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = 404;
+            _NetworkConfigurationManagerObj.IsConnectionEstablished = false;
+            _NetworkConfigurationManagerObj.SessionId = 404;
 
-            foreach (KeyValuePair<string, uint> item in _NetworkConfigurationMaganerObj.IPAndConfigIdMap)
+            foreach (KeyValuePair<string, uint> item in _NetworkConfigurationManagerObj.IPAndConfigIdMap)
             {
                 if (item.Value != 404)
                 {

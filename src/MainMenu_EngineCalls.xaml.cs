@@ -368,7 +368,7 @@ namespace CShare
                     break;
 
                 case LornedexConstants.PopDialog.PinEntry:
-                    FlipRequestPINAuthentication(GenericName, _NetworkConfigurationMaganerObj.ConnectedNetworkConfigId);
+                    FlipRequestPINAuthentication(GenericName, _NetworkConfigurationManagerObj.ConnectedNetworkConfigId);
                     break;
                 case LornedexConstants.PopDialog.CreateParty:
                     break;

@@ -557,10 +557,10 @@ namespace CShare
                 var newNwMgnr = PopulateAvailableNetworkIfaces();
 
                 //Figure out added adapters
-                IEnumerable<NetworkIface> addedOrModified = newNwMgnr._NetworkInterface.Except(_NetworkConfigurationMaganerObj._NetworkInterface);
+                IEnumerable<NetworkIface> addedOrModified = newNwMgnr._NetworkInterface.Except(_NetworkConfigurationManagerObj._NetworkInterface);
 
                 //Figure out removed adapters
-                IEnumerable<NetworkIface> removed = _NetworkConfigurationMaganerObj._NetworkInterface.Except(newNwMgnr._NetworkInterface);
+                IEnumerable<NetworkIface> removed = _NetworkConfigurationManagerObj._NetworkInterface.Except(newNwMgnr._NetworkInterface);
                
                 // IpAddress/ConfigurationIds are created only for the set of NetworkIfaceces known to the core
                 // IP's are adapter specific and we made an assumption that in CD's use case not more than one IP will be assigned to one NIC
@@ -579,13 +579,13 @@ namespace CShare
                             // core for it.
                             uint _ConfigurationId = 404;
                             //If the count of IpAddressAndID is zero. Core does not aware of any network Interfaces
-                            if (_NetworkConfigurationMaganerObj.IPAndConfigIdMap.ContainsKey(removedIp.IPAddress))
+                            if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(removedIp.IPAddress))
                             {
-                                _ConfigurationId = _NetworkConfigurationMaganerObj.IPAndConfigIdMap[removedIp.IPAddress];
+                                _ConfigurationId = _NetworkConfigurationManagerObj.IPAndConfigIdMap[removedIp.IPAddress];
                                 // Only the adapter carrying the connected configuration forces a
                                 // logout and disconnect before removal; other adapters go straight
                                 // to removal.
-                                if (_NetworkConfigurationMaganerObj.ConnectedNetworkConfigId == _ConfigurationId)
+                                if (_NetworkConfigurationManagerObj.ConnectedNetworkConfigId == _ConfigurationId)
                                 {
                                     //Ungraceful termination of the nw. May have reassociation to other NW later.
                                     //Disconnect the session so that network switch fron one NW to another NW will have slave registered with masterdevice/
@@ -634,9 +634,9 @@ namespace CShare
                             Log.Info("Connect Netowrk interface Begins...");
                             // An IP that already has an id keeps it; only a new IP is entered with
                             // 404 before the core is notified.
-                            if (!_NetworkConfigurationMaganerObj.IPAndConfigIdMap.ContainsKey(addedIp.IPAddress))
+                            if (!_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(addedIp.IPAddress))
                             {
-                                _NetworkConfigurationMaganerObj.IPAndConfigIdMap.Add(addedIp.IPAddress, 404);
+                                _NetworkConfigurationManagerObj.IPAndConfigIdMap.Add(addedIp.IPAddress, 404);
                             }
                             NotifyNewInterfaceToCore(addedIp);
                             // Blocks without a timeout for each added adapter in turn; the cache
@@ -649,11 +649,11 @@ namespace CShare
                         }
 
                         //Update the local cache
-                        _NetworkConfigurationMaganerObj._NetworkInterface = newNwMgnr._NetworkInterface;
+                        _NetworkConfigurationManagerObj._NetworkInterface = newNwMgnr._NetworkInterface;
                         // The adapter list and the type map are replaced outright, but
                         // IPAndConfigIdMap is kept because it carries the ids; it is only pruned
                         // below.
-                        _NetworkConfigurationMaganerObj.IPAndIFaceTypeMap = newNwMgnr.IPAndIFaceTypeMap;
+                        _NetworkConfigurationManagerObj.IPAndIFaceTypeMap = newNwMgnr.IPAndIFaceTypeMap;
 
                         //Clean up stale entries from IpAndConfigIdMap
                         var availableIpList = newNwMgnr.IPAndConfigIdMap.Select(x => x.Key).ToList();
@@ -661,17 +661,17 @@ namespace CShare
                         // inside the loop does not change a collection being enumerated. Example:
                         // the map holds A and B and the adapters are now A and C; after the added
                         // loop the map holds A, B and C, and pruning drops B.
-                        var currentIpList = _NetworkConfigurationMaganerObj.IPAndConfigIdMap.Select(x => x.Key).ToList();
+                        var currentIpList = _NetworkConfigurationManagerObj.IPAndConfigIdMap.Select(x => x.Key).ToList();
                         IEnumerable<string> removedIpList = currentIpList.Except(availableIpList);
                         if (removedIpList != null && removedIpList.Count() > 0)
                         {
                             foreach(var stalEntry in removedIpList)
                             {
                                 Log.Info("attempt to remove unavailble Ip address from existing list");
-                                if (_NetworkConfigurationMaganerObj.IPAndConfigIdMap.ContainsKey(stalEntry))
+                                if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(stalEntry))
                                 {
                                     Log.Info($"Removing unavailble Ip address=>{stalEntry}");
-                                    _NetworkConfigurationMaganerObj.IPAndConfigIdMap.Remove(stalEntry);
+                                    _NetworkConfigurationManagerObj.IPAndConfigIdMap.Remove(stalEntry);
                                 }
                             }
                         }

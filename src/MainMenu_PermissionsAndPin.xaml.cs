@@ -23,7 +23,7 @@ namespace CShare
     {
         private void RequestDefaultSettings()
         {
-            if (LornedexWrapperAPI.PPCast_SendCustomData(_NetworkConfigurationMaganerObj.ConnectedRXIPAddress, LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SessionPermission, 0, 0, _NetworkConfigurationMaganerObj.ConnectedSelfIPAddress) == 0)
+            if (LornedexWrapperAPI.PPCast_SendCustomData(_NetworkConfigurationManagerObj.ConnectedRXIPAddress, LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SessionPermission, 0, 0, _NetworkConfigurationManagerObj.ConnectedSelfIPAddress) == 0)
             {
                 GRD_Loading.Visibility = Visibility.Visible;
             }
@@ -281,7 +281,7 @@ namespace CShare
                 IsPinPopupPerforming = true;
 
                 Popup_PIN.IsOpen = false;
-                FlipRequestPINAuthentication(TXT_Pin.Text.Trim(), _NetworkConfigurationMaganerObj.ConnectedNetworkConfigId);
+                FlipRequestPINAuthentication(TXT_Pin.Text.Trim(), _NetworkConfigurationManagerObj.ConnectedNetworkConfigId);
                 return;
             }
             else if (TXT_Pin.Text.Trim().Count() <= 0)
@@ -310,7 +310,7 @@ namespace CShare
             IsPinPopupPerforming = true;
 
             Popup_PIN.IsOpen = false;
-            FlipRequestPINAuthentication(TXT_Pin.Text.Trim(), _NetworkConfigurationMaganerObj.ConnectedNetworkConfigId);
+            FlipRequestPINAuthentication(TXT_Pin.Text.Trim(), _NetworkConfigurationManagerObj.ConnectedNetworkConfigId);
         }
 
         private void Popup_PIN_Opened(object sender, EventArgs e)

@@ -766,7 +766,7 @@ namespace CShare
             {
                 this.IsConnectViaIpPopupPerforming = true;
                 this.Popup_ConnectViaIP.IsOpen = false;
-                this.FlipRequestPINAuthentication(this.TXT_PIN_ConnectViaIp.Text.Trim(), this._NetworkConfigurationMaganerObj.ConnectedNetworkConfigId);
+                this.FlipRequestPINAuthentication(this.TXT_PIN_ConnectViaIp.Text.Trim(), this._NetworkConfigurationManagerObj.ConnectedNetworkConfigId);
                 return;
             }
             if ((this.TXT_PIN_ConnectViaIp.Text.Trim().Count() <= 0))
@@ -795,7 +795,7 @@ namespace CShare
             this.IsConnectViaIpPopupPerforming = true;
             this.Popup_ConnectViaIP.IsOpen = false;
             // The PIN is checked against the network configuration of the current connection.
-            this.FlipRequestPINAuthentication(this.TXT_PIN_ConnectViaIp.Text.Trim(), this._NetworkConfigurationMaganerObj.ConnectedNetworkConfigId);
+            this.FlipRequestPINAuthentication(this.TXT_PIN_ConnectViaIp.Text.Trim(), this._NetworkConfigurationManagerObj.ConnectedNetworkConfigId);
         }
 
         private void ConnectViaIP_Submit()

@@ -125,7 +125,7 @@ namespace CShare
             int pos = 0;
             // The position in IPAndConfigIdMap is used as an index into _NetworkInterface, so both
             // must list interfaces in the same order.
-            foreach (KeyValuePair<string, uint> _kv in _NetworkConfigurationMaganerObj.IPAndConfigIdMap)
+            foreach (KeyValuePair<string, uint> _kv in _NetworkConfigurationManagerObj.IPAndConfigIdMap)
             {
                 // This picks the first interface still at 404 whose IP is not empty. If there is
                 // none, nothing is configured.
@@ -142,7 +142,7 @@ namespace CShare
                 return;
             }
             else {
-                NotifyNewInterfaceToCore(_NetworkConfigurationMaganerObj._NetworkInterface[IFaceIdx]);
+                NotifyNewInterfaceToCore(_NetworkConfigurationManagerObj._NetworkInterface[IFaceIdx]);
             }
         }
 
@@ -419,7 +419,7 @@ namespace CShare
                 ArrayObj[i] = new RxConnectionRequest();
             }
             int pos = 0;
-            foreach (KeyValuePair<string, string> _kv in _NetworkConfigurationMaganerObj.IPAndIFaceTypeMap)
+            foreach (KeyValuePair<string, string> _kv in _NetworkConfigurationManagerObj.IPAndIFaceTypeMap)
             {
                 RxConnectionRequest RxObject = ArrayObj[pos]; 
                 // Only the exact strings "Ethernet" and "Wi-Fi" set IfaceType. Any other value
@@ -439,9 +439,9 @@ namespace CShare
             // An IP with no entry in IPAndConfigIdMap keeps its NwConfigId default.
             foreach (RxConnectionRequest _rx in ArrayObj)
             {
-                if (_NetworkConfigurationMaganerObj.IPAndConfigIdMap.ContainsKey(_rx.IPAddress))
+                if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(_rx.IPAddress))
                 {
-                    _rx.NwConfigId = _NetworkConfigurationMaganerObj.IPAndConfigIdMap[_rx.IPAddress];
+                    _rx.NwConfigId = _NetworkConfigurationManagerObj.IPAndConfigIdMap[_rx.IPAddress];
                 }
             }
             return ArrayObj;

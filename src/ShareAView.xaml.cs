@@ -200,7 +200,7 @@ namespace CShare
 					try
 					{
 						Log.Info("Method:txtPOPUP Begins...");
-						bool flag2 = this._NetworkConfigurationMaganerObj.IPAndIFaceTypeMap.Count < 1;
+						bool flag2 = this._NetworkConfigurationManagerObj.IPAndIFaceTypeMap.Count < 1;
 						if (flag2)
 						{
 							this.SetToastMsg(LanguageSupport.CollaborateShare.Network_Interface_Not_Found);
