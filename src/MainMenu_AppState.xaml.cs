@@ -165,7 +165,7 @@ namespace CShare
             // value is skipped again when scans restart.
             foreach (KeyValuePair<string, uint> item in _NetworkConfigurationManagerObj.IPAndConfigIdMap)
             {
-                if (item.Value != 404)
+                if (item.Value != LornedexConstants.NOT_CONFIGURED)
                 {
                     StopScan(item.Value);
                 }
@@ -352,13 +352,13 @@ namespace CShare
 
             // 404 is also the "not connected" value for the configuration id and session id. It is
             // set on every resume, whether or not logout ran.
-            _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = 404;
+            _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = LornedexConstants.NOT_CONFIGURED;
             _NetworkConfigurationManagerObj.IsConnectionEstablished = false;
-            _NetworkConfigurationManagerObj.SessionId = 404;
+            _NetworkConfigurationManagerObj.SessionId = LornedexConstants.NOT_CONFIGURED;
 
             foreach (KeyValuePair<string, uint> item in _NetworkConfigurationManagerObj.IPAndConfigIdMap)
             {
-                if (item.Value != 404)
+                if (item.Value != LornedexConstants.NOT_CONFIGURED)
                 {
                     StartScan(item.Value);
                 }
@@ -523,7 +523,7 @@ namespace CShare
             // gives 0.3 (Poor), 15 fps gives 0.5 (Normal) and 30 fps gives 1.0 (Good). A rate
             // above 30 fps gives more than 1, which matches no branch, so the icon and tooltip
             // keep their previous value. A rate of zero or below shows Poor.
-            NetworkStrength = (double)ActualFrameRate / 30;
+            NetworkStrength = ActualFrameRate / LornedexConstants.MAX_TARGET_FRAMERATE;
 
             if (NetworkStrength <= 0.3)
             {

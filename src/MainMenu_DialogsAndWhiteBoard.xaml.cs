@@ -384,7 +384,7 @@ namespace CShare
             ResetQuickMenuIconsOpacity();
             // All quick-menu icons are reset first, so only the whiteboard icon is left dimmed as
             // the selected one.
-            MenuBar_Usercontrol.GRD_WhiteBoardOpacity.Opacity = 0.1;
+            MenuBar_Usercontrol.GRD_WhiteBoardOpacity.Opacity = LornedexConstants.HomePage_SharePlus_Clickedopacity;
             MenuBar_Usercontrol.Ln_Whiteboard.Visibility = Visibility.Visible;
             HideFullscreenWindow();
             Log.Info("MenuBar_Usercontrol_EntMyWhiteBoard Ends...");

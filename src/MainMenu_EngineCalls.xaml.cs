@@ -354,7 +354,7 @@ namespace CShare
         /// whatever happens. The default nNwConfigID is used only when the caller leaves it out,
         /// and only IP entry uses it.
         /// </summary>
-        public int PromptDialogSubmit(LornedexConstants.PopDialog DialogSelected, string GenericName, byte IsResolvePeer, uint nNwConfigID = 404)
+        public int PromptDialogSubmit(LornedexConstants.PopDialog DialogSelected, string GenericName, byte IsResolvePeer, uint nNwConfigID = LornedexConstants.NOT_CONFIGURED)
         {
             int result = -1;
             switch (DialogSelected)

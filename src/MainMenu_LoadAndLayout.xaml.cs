@@ -46,8 +46,8 @@ namespace CShare
             IntPtr systemMenu = LornedexWrapperAPI.GetSystemMenu(interopHelper.Handle, false);
             // The item ID 1000 must match case 1000 in WndProc, or choosing About from the system
             // menu does nothing.
-            LornedexWrapperAPI.InsertMenu(systemMenu, 0, 1024, 1000, LanguageSupport.CollaborateShare.About);
-            LornedexWrapperAPI.InsertMenu(systemMenu, 1, 3072, 0, string.Empty);
+            LornedexWrapperAPI.InsertMenu(systemMenu, 0, LornedexConstants.MF_BYPOSITION | LornedexConstants.MF_STRING, LornedexConstants.ABOUT_MENU_ID, LanguageSupport.CollaborateShare.About);
+            LornedexWrapperAPI.InsertMenu(systemMenu, 1, LornedexConstants.MF_BYPOSITION | LornedexConstants.MF_SEPARATOR, 0, string.Empty);
             HwndSource hwndSource = HwndSource.FromHwnd(interopHelper.Handle);
             hwndSource.AddHook(WndProc);
 
@@ -220,15 +220,15 @@ namespace CShare
             // Only command IDs 1000 and 1001 are marked handled. Every other system command, such
             // as move, minimize or close, still gets default processing, and the hook always
             // returns zero.
-            if (msg == 0x0112)
+            if (msg == LornedexConstants.WM_SYSCOMMAND)
             {
                 switch (wParam.ToInt32())
                 {
-                    case 1000:
+                    case LornedexConstants.ABOUT_MENU_ID:
                         GetInstance().Popup_About.IsOpen = true;
                         handled = true;
                         break;
-                    case 1001:
+                    case LornedexConstants.SETTINGS_MENU_ID:
                         UCTitleBar.ShowGeneralSettingsWindow();
                         handled = true;
                         break;
@@ -454,8 +454,8 @@ namespace CShare
 
             // The minimum size is 60% of the working area. For example, 1920 x 1040 gives 1152 x
             // 624.
-            this.MinWidth = ScreenWidth * 0.6;
-            this.MinHeight = ScreenHeight * 0.6;
+            this.MinWidth = ScreenWidth * LornedexConstants.MIN_APP_WIDTH_PERCENTAGE;
+            this.MinHeight = ScreenHeight * LornedexConstants.MIN_APP_HEIGHT_PERCENTAGE;
 
             // The window is sized to its minimum and centered only once. After that the flag is
             // cleared, so later calls keep the user's size and position.

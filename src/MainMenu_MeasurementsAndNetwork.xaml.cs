@@ -1,4 +1,5 @@
 using static CShare.LornedexStructure;
+using CShare.Model;
 using log4net;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -70,7 +71,7 @@ namespace CShare
             UC_TitleBar.LBL_SearchTextBox.Width = CalculateWidth(215);
             UC_TitleBar.CMD_Search.Width = UC_TitleBar.CMD_Search.Height = CalculateWidth(26);
             // Fixed limit that does not scale with the screen.
-            UC_TitleBar.LBL_SearchTextBox.MaxLength = 16;
+            UC_TitleBar.LBL_SearchTextBox.MaxLength = LornedexConstants.RX_LIST_SEARCH_MAX_CHARCTERS;
 
             UC_TitleBar.Spanel_LogoutSession.Margin = new Thickness(0, 0, CalculateWidth(40), 0);
             UC_TitleBar.CMD_End.Margin = new Thickness(0, 0, CalculateWidth(10), 0);
@@ -97,7 +98,7 @@ namespace CShare
 
             MyAppsWrapPanelMargin = new Thickness(0, 0, CalculateWidth(52), CalculateHeight(30));
             MyAppsWindowTitleFontsize = Font_Size(18);
-            MyAppsIMGThumbnailWidth = CalculateWidth(195);
+            MyAppsIMGThumbnailWidth = CalculateWidth(LornedexConstants.MYAPPS_THUMBNAILWIDTH);
             MyAppsIMGThumbnailHeight = CalculateHeight(160);
             MyAppsWrapPanelWidth = CalculateWidth(230);
             MyAppsWrapPanelHeight = CalculateHeight(202);
@@ -289,8 +290,7 @@ namespace CShare
         {
             // Scales a reference width against a 1920-wide screen and floors the result. Example:
             // ScreenWidth 1366 and width 480 give 341.5, which becomes 341.
-            double _Width = (ScreenWidth * width) / 1920;
-            return Math.Floor(_Width);
+            return Math.Floor((ScreenWidth * width) / LornedexConstants.BASE_WIDTH);
         }
 
         /// <summary>
@@ -302,8 +302,7 @@ namespace CShare
         {
             // Height is scaled against 1153. Example: TotalScreenHeight 768 and height 76 give
             // 58368 / 1153 = 50.6, which becomes 50.
-            double _Height = (TotalScreenHeight * height) / 1153;
-            return Math.Floor(_Height);
+            return Math.Floor((TotalScreenHeight * height) / LornedexConstants.BASE_HEIGHT);
         }
         #endregion
 
@@ -367,10 +366,10 @@ namespace CShare
                 _NetworkConfigManager._NetworkInterface[iCount].MacAddress = MACaddress;
                 // Every IP is entered with 404 here; the network-change handler reads only the
                 // keys of this map, to prune stale IPs.
-                _NetworkConfigManager.IPAndConfigIdMap.Add(IPAddress, 404);
+                _NetworkConfigManager.IPAndConfigIdMap.Add(IPAddress, LornedexConstants.NOT_CONFIGURED);
                 iCount++;
                 //Max 2 Network Interfaces is linted
-                if (iCount == 2) 
+                if (iCount == LornedexConstants.MAXIMUM_INTERFACE_LIMIT) 
                 {
                     // Adapters after the second are ignored.
                     break;
@@ -577,7 +576,7 @@ namespace CShare
                             // Starts as 404, the value new IPs are entered with. A removed adapter
                             // whose IP is not in the map is skipped, so nothing is sent to the
                             // core for it.
-                            uint _ConfigurationId = 404;
+                            uint _ConfigurationId = LornedexConstants.NOT_CONFIGURED;
                             //If the count of IpAddressAndID is zero. Core does not aware of any network Interfaces
                             if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(removedIp.IPAddress))
                             {
@@ -636,7 +635,7 @@ namespace CShare
                             // 404 before the core is notified.
                             if (!_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(addedIp.IPAddress))
                             {
-                                _NetworkConfigurationManagerObj.IPAndConfigIdMap.Add(addedIp.IPAddress, 404);
+                                _NetworkConfigurationManagerObj.IPAndConfigIdMap.Add(addedIp.IPAddress, LornedexConstants.NOT_CONFIGURED);
                             }
                             NotifyNewInterfaceToCore(addedIp);
                             // Blocks without a timeout for each added adapter in turn; the cache

@@ -56,7 +56,7 @@ namespace CShare
                                                  ThumbWidth = CalculateWidth(195d), 
                                                  WrapPanelHeight = CalculateHeight(202d), 
                                                  WrapPanelWidth = CalculateWidth(230d),
-                                                 LBLNothigSharedFontsize = Font_Size(27d),
+                                                 LBLNothigSharedFontsize = Font_Size(LornedexConstants.SHAREPAGE_SHARED_ITEM_LBLNOTHING_SHARED_FONTSIZE),
                                                  NothingShared = LanguageSupport.CollaborateShare.Nothing_Shared,
                                                  IconBorder = IconBorder,
                                                  WindowThumbnail = null,
@@ -73,7 +73,7 @@ namespace CShare
             if (wi != null)
             {   
                 wi.HoverImageVisibility = Visibility.Visible;
-                wi.opacity = 1.0;
+                wi.opacity = LornedexConstants.MYAPPS_OPACITY;
                 wi.EnbleStatus = true;
                 wi.ShareStatus = "Share";
             }
@@ -163,7 +163,7 @@ namespace CShare
             // would wipe out the 0.10 opacity.
             ResetQuickMenuIconsOpacity();
 
-            MenuBar_Usercontrol.GRD_AttendeesOpacity.Opacity = 0.10;
+            MenuBar_Usercontrol.GRD_AttendeesOpacity.Opacity = LornedexConstants.HomePage_SharePlus_Clickedopacity;
             MenuBar_Usercontrol.Ln_Attendees.Visibility = Visibility.Visible;
             HideFullscreenWindow();
         }

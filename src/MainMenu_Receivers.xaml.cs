@@ -129,7 +129,7 @@ namespace CShare
             {
                 // This picks the first interface still at 404 whose IP is not empty. If there is
                 // none, nothing is configured.
-                if ((_kv.Value == 404) && (_kv.Key != string.Empty))
+                if ((_kv.Value == LornedexConstants.NOT_CONFIGURED) && (_kv.Key != string.Empty))
                 {
                     IFaceIdx = pos;
                     Log.Info(string.Concat("nSelectedIface:", IFaceIdx));
@@ -308,7 +308,7 @@ namespace CShare
                     StatusIconWidthandHeight = RxListStatusIconWidthAndHeight,
                     ReceiverItemFontSize = RxListNameFontsize,
                     ReceiverImage = ReceiverImage,
-                    DisplayTimeOut = 3,
+                    DisplayTimeOut = LornedexConstants.RX_LIST_DISPLAY_TIME_OUT,
                     OnlineStatus =(_devInfo.PartyCreated==1) ? new BrushConverter().ConvertFrom("#be8406") as SolidColorBrush : new BrushConverter().ConvertFrom("#06be36") as SolidColorBrush,
                     FlipAccessControlMode = _devInfo.FlipAccessControlMode,
                     ReceiverName = _devInfo.FriendlyName,
@@ -366,7 +366,7 @@ namespace CShare
                     IpAddress = "192.168.777.777",
                     PointerDevicesParam = IntPtr.Zero,
                     ReceiverTypeProperty = LornedexHeader.ReceiverType.LIVE,
-                    DisplayTimeOut = 3,
+                    DisplayTimeOut = LornedexConstants.RX_LIST_DISPLAY_TIME_OUT,
                     VersionInfo = GetUpdateStatus(400100u, 400100u, LornedexHeader.ePP_PPCast_VersionUpdate.kPP_PPCast_VersionUpdate_NotRequired),
                     UpdateInfo = GetUpdateAvailableImage(GetUpdateStatus(400100u, 400100u, LornedexHeader.ePP_PPCast_VersionUpdate.kPP_PPCast_VersionUpdate_NotRequired))
                 });
@@ -390,7 +390,7 @@ namespace CShare
 
         public uint GetDefaultNwConfigID_ConnectionRequestObj(ref RxConnectionRequest[] RxConnectionRequestObj)
         {
-            uint DefaultNwConfigID = 404;
+            uint DefaultNwConfigID = LornedexConstants.NOT_CONFIGURED;
             // Prefer the first Ethernet request. If there is none, use slot 0, which throws on an
             // empty array.
             var _ConnectionRequestObj = RxConnectionRequestObj.Where(x => x.IfaceType == NetworkInterfaceType.Ethernet);
@@ -467,7 +467,7 @@ namespace CShare
             TM_AutomatedRxQuery = new System.Timers.Timer();
             TM_AutomatedRxQuery.Elapsed += new ElapsedEventHandler(TM_AutomatedRxQuery_Elapsed);
             // 60000 ms, so the saved receivers are checked once a minute.
-            TM_AutomatedRxQuery.Interval = 60000;
+            TM_AutomatedRxQuery.Interval = LornedexConstants.AUTOMATED_RX_STATUS_QUERY_INTERVEL;
             TM_AutomatedRxQuery.Enabled = true;
             TM_AutomatedRxQuery.Start();
         }
@@ -530,7 +530,7 @@ namespace CShare
                     // 404 is the value GetDefaultNwConfigID_ConnectionRequestObj starts from. If
                     // it is still 404, no interface gave a config id, so this IP is skipped and
                     // its requests are cleared.
-                    if (NwConfigID != 404)
+                    if (NwConfigID != LornedexConstants.NOT_CONFIGURED)
                     {
 
                         // PromptDialogSubmit runs on the UI thread. This thread waits only for the
@@ -644,7 +644,7 @@ namespace CShare
             {
                 HideFullscreenWindow();
             }
-            MenuBar_Usercontrol.GRD_ViewOpacity.Opacity = 0.1;
+            MenuBar_Usercontrol.GRD_ViewOpacity.Opacity = LornedexConstants.HomePage_SharePlus_Clickedopacity;
             MenuBar_Usercontrol.Ln_View.Visibility = Visibility.Visible;
             SetPolylinePosition(ref MenuBar_Usercontrol.GRD_View);
             Log.Info("MenuBar_Usercontrol_EntLive Ends... ");

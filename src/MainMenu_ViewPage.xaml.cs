@@ -29,7 +29,7 @@ namespace CShare
             // changes under the pointer. Tag records which state is shown.
             if (EnableDisableState)
             {
-                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = 1.0;
+                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = LornedexConstants.Spotlight_Enabled_Opacity;
                 if (FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.IsMouseOver)
                 {
                     FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Template = this.Resources["CMD_StreamSpotlightedEnter"] as ControlTemplate;
@@ -43,7 +43,7 @@ namespace CShare
             }
             else
             {
-                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = 0.4;
+                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = LornedexConstants.Spotlight_Disabled_Opacity;
                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Template = this.Resources["CMD_StreamNotSpotlighted"] as ControlTemplate;
                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Tag = "CMD_StreamNotSpotlighted";
             }
@@ -164,7 +164,7 @@ namespace CShare
         private void DisableViewPageSpotLightButton()
         {
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamSpotlight.IsEnabled = false;
-            FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamSpotlight.Opacity = 0.4;
+            FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamSpotlight.Opacity = LornedexConstants.Spotlight_Disabled_Opacity;
         }
 
         private void LoadStreamPreview(LornedexStructure.CapturePreview pCapturePreview)
