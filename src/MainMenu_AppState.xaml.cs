@@ -32,13 +32,12 @@ namespace CShare
         /// <summary>
         /// This method will add the network interface to the ppcast layer via ppcast exposed API
         /// </summary>
-        /// <param name="_Iface">LornedexStructure.NetworkIface Structure</param>
-        private void NotifyNewInterfaceToCore(LornedexStructure.NetworkIface _Iface)
+        /// <param name="iface">LornedexStructure.NetworkIface Structure</param>
+        private void NotifyNewInterfaceToCore(LornedexStructure.NetworkIface iface)
         {
             // The buffer is freed as soon as PPCast_AddNetworkIface returns, so the pointer passed
             // in is valid only for the length of that call. StructureToPtr gets false because the
             // block was just allocated and holds no earlier structure to release.
-            LornedexStructure.NetworkIface iface = _Iface;
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(iface));
             Marshal.StructureToPtr(iface, ptr, false);
             Log.Info("iface is:" + iface.IPAddress + " " + iface.MacAddress);
@@ -109,7 +108,7 @@ namespace CShare
                 Show();
                 this.Focus();
                 Activate();
-                LornedexWrapperAPI.PPCast_ShowForeGround((uint)(int)App.MainMenuWindowHandle);
+                LornedexWrapperAPI.PPCast_ShowForeGround((uint)App.MainMenuWindowHandle);
                 IsAppInCompactView = false;
             }
             Show();
@@ -768,8 +767,7 @@ namespace CShare
         public System.Drawing.Image ByteArrayToImage(byte[] byteArrayIn)  // convert bit arrat to image
         {
             MemoryStream ms = new MemoryStream(byteArrayIn);
-            System.Drawing.Image returnImage = System.Drawing.Image.FromStream(ms);
-            return returnImage;
+            return System.Drawing.Image.FromStream(ms);
         }
 
 

@@ -40,11 +40,10 @@ namespace CShare
             // Force a layout pass so TranslatePoint below reads the item positions after the
             // latest resize or visibility change.
             GRD_MenuBar.UpdateLayout(); 
-            Grid TempGrd = Grid_MenuBar;
             System.Windows.Point CenterPoint = new System.Windows.Point(0, 0);
             // A name not listed leaves CenterPoint at (0,0) and keeps the half-width from the
             // previous call.
-            switch (TempGrd.Name.ToString())
+            switch (Grid_MenuBar.Name)
             {
                 case "GRD_View":
                     // The icon half-width differs between maximized and normal. A minimized window
@@ -111,7 +110,6 @@ namespace CShare
                 new System.Windows.Point(WindowState == WindowState.Maximized ? ScreenWidth : this.Width, CalculateWidth(20))
             };
             polyline.Points = polygonPoints;
-            TempGrd = null;
             polygonPoints = null;
         }
 
@@ -209,10 +207,9 @@ namespace CShare
                 // after ShowDialog returns.
                 lblLoadingText.Text = "";
                 GRD_Loading.Visibility = Visibility.Visible;
-                int logoutCount = ParticipantCollection.Count;
                 // More than one participant means someone besides this user. The list offers only
                 // non-host participants and preselects the first when any exist.
-                if (logoutCount > 1)
+                if (ParticipantCollection.Count > 1)
                 {
                     LogoutWindow_Obj.SetDefaultRadioSelected(isHost, true);
                     LogoutWindow_Obj.RBTN_Logout.IsChecked = true;
@@ -243,7 +240,7 @@ namespace CShare
             }
             catch (Exception ex)
             {
-                Log.Fatal("Method:Show_settingsWindow() Exception", ex);
+                Log.Fatal("Method:Show_AboutWindow() Exception", ex);
                 MessageBox.Show(ex.ToString());
             }
 
@@ -427,7 +424,7 @@ namespace CShare
             GRD_WhiteBoard.BorderBrush = (Brush)brushConverter.ConvertFrom("#7b7b7b");
             GRD_WhiteBoard.CMD_Share.Template = (ControlTemplate)Resources["CMD_Play_Stream"];
             GRD_WhiteBoard.CMD_StopStream.Visibility = Visibility.Collapsed;
-            GRD_WhiteBoard.Ink_Canvas.Background = (Brush)Brushes.White;
+            GRD_WhiteBoard.Ink_Canvas.Background = Brushes.White;
 
         }
 
@@ -667,14 +664,14 @@ namespace CShare
         
         private void MenuItem_White_clicked(object sender, EventArgs e)
         {
-            GRD_WhiteBoard.Ink_Canvas.Background = (Brush)Brushes.White;
+            GRD_WhiteBoard.Ink_Canvas.Background = Brushes.White;
             GRD_WhiteBoard.Black_Menuitem.IsChecked = false;
             GRD_WhiteBoard.White_Menuitem.IsChecked = true;
         }
 
         private void MenuItem_Black_clicked(object sender, EventArgs e)
         {
-            GRD_WhiteBoard.Ink_Canvas.Background = (Brush)Brushes.Black;
+            GRD_WhiteBoard.Ink_Canvas.Background = Brushes.Black;
             GRD_WhiteBoard.Black_Menuitem.IsChecked = true;
             GRD_WhiteBoard.White_Menuitem.IsChecked = false;
         }
@@ -689,16 +686,16 @@ namespace CShare
         {
             // Relabels the Yes/No buttons as Accept/Reject without changing the result values
             // tested below.
-            Style noNoButtonStyle = new Style();
-            noNoButtonStyle.Setters.Add(new Setter(MessageBox.YesButtonContentProperty, "Accept"));
-            noNoButtonStyle.Setters.Add(new Setter(MessageBox.NoButtonContentProperty, "Reject"));
-            noNoButtonStyle.Setters.Add(new Setter(HorizontalAlignmentProperty, HorizontalAlignment.Center));
-            noNoButtonStyle.Setters.Add(new Setter(VerticalAlignmentProperty, VerticalAlignment.Center));
+            Style acceptRejectButtonStyle = new Style();
+            acceptRejectButtonStyle.Setters.Add(new Setter(MessageBox.YesButtonContentProperty, "Accept"));
+            acceptRejectButtonStyle.Setters.Add(new Setter(MessageBox.NoButtonContentProperty, "Reject"));
+            acceptRejectButtonStyle.Setters.Add(new Setter(HorizontalAlignmentProperty, HorizontalAlignment.Center));
+            acceptRejectButtonStyle.Setters.Add(new Setter(VerticalAlignmentProperty, VerticalAlignment.Center));
 
 
             // The default result is Cancel. Closing the box without choosing sends neither answer.
             // Accept sends 1 and Reject sends 0 for this sender.
-            MessageBoxResult result = MessageBox.Show(this, "Do you accept " + sender.FriendlyName + " @ " + sender.PcIP, "Authorize", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Cancel, noNoButtonStyle);
+            MessageBoxResult result = MessageBox.Show(this, "Do you accept " + sender.FriendlyName + " @ " + sender.PcIP, "Authorize", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Cancel, acceptRejectButtonStyle);
             if (result == MessageBoxResult.Yes)
             {
                 LornedexWrapperAPI.PPCast_Sender_PeerAuthorize(1, sender.pSenderIn);
@@ -809,8 +806,8 @@ namespace CShare
                 Marshal.FreeHGlobal(pstDevInfocs);
                 Marshal.FreeHGlobal(configFileLocationInfocs);
                 // Streaming areas go black once the library is started.
-                GRD_StreamingArea.Background = (Brush)Brushes.Black;
-                WFH_StreamingArea.Background = (Brush)Brushes.Black;
+                GRD_StreamingArea.Background = Brushes.Black;
+                WFH_StreamingArea.Background = Brushes.Black;
                 Log.Info("Method:InitializePPCast() Ends...");
             }
 			catch (Exception ex)

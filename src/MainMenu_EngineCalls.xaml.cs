@@ -424,10 +424,10 @@ namespace CShare
         /// LogoutAction is stored before the call so it is already set when the outcome is handled.
         /// Returns the native result, 0 on success.
         /// </summary>
-        public int RelinquishRole(ParticipantItem _ParticipantItem, LornedexHeader.PerformLogout _LogoutAction)
+        public int RelinquishRole(ParticipantItem _ParticipantItem, LornedexHeader.PerformLogout logoutAction)
         {
             int result = -1;
-            LogoutAction = _LogoutAction;
+            LogoutAction = logoutAction;
 
             // The participant item is read under ParticipantListLock. The make-host handler
             // already holds this lock, and Monitor locks can be re-entered by the same thread.
@@ -515,11 +515,9 @@ namespace CShare
                     SetViewPageSpotlightStatus(IncomingToPlayStreamId);
                 }
 
-                LornedexHeader.ePP_PPCast_StreamStatus IncomingToPlayingStreamStatus = SelectedStreamItem.StreamStatus;
-                int DisplayID = SelectedStreamItem.DisplayID;
-                UpdateDisplayStatus(DisplayID, LornedexConstants.Page.View);
+                UpdateDisplayStatus(SelectedStreamItem.DisplayID, LornedexConstants.Page.View);
                 
-                UpdateIncomingStreamPlayPauseStatus(IncomingToPlayingStreamStatus);
+                UpdateIncomingStreamPlayPauseStatus(SelectedStreamItem.StreamStatus);
 
                 Log.Info("IncomingPlayingStreamId=" + IncomingPlayingStreamId);
                 Log.Info("IncomingToPlayStreamId=" + IncomingToPlayStreamId);
@@ -931,9 +929,8 @@ namespace CShare
         {
             // Padding keeps numeric order equal to version order, so 2.10.000 (210000) compares
             // above 2.09.999 (209999).
-            String strVersion = _nMajorVersion.ToString() + _nMinorVersion.ToString("D2").ToString() + _nBuildNumber.ToString("D3").ToString();
-            uint nVersion = System.Convert.ToUInt32(strVersion);
-            return nVersion;
+            String strVersion = _nMajorVersion.ToString() + _nMinorVersion.ToString("D2") + _nBuildNumber.ToString("D3");
+            return System.Convert.ToUInt32(strVersion);
         }
         #endregion
 
@@ -967,31 +964,31 @@ namespace CShare
                 uint nCurVersion = 0;
 
                 String strConfigFile = LornedexConstants.BaseDirectory + "Collaborate_Build_Information.xml";
-                XmlDocument tpp_PPCast_Document = new XmlDocument();
+                XmlDocument buildInfoDocument = new XmlDocument();
                 // With no resolver, the file is read without fetching any external DTD or entity.
-                tpp_PPCast_Document.XmlResolver = null;
-                tpp_PPCast_Document.Load(strConfigFile);
+                buildInfoDocument.XmlResolver = null;
+                buildInfoDocument.Load(strConfigFile);
 
                 // A missing node leaves a null here, and reading InnerText then throws, which the
                 // catch turns into InvalidVersionSender.
-                XmlNode NodeConfiguration = tpp_PPCast_Document.SelectSingleNode("Collaborate/MajorVersion");
-                XmlNode Tx = tpp_PPCast_Document.SelectSingleNode("Collaborate/MinorVersion");
-                XmlNode Rx = tpp_PPCast_Document.SelectSingleNode("Collaborate/BuildNumber");
+                XmlNode majorVersionNode = buildInfoDocument.SelectSingleNode("Collaborate/MajorVersion");
+                XmlNode minorVersionNode = buildInfoDocument.SelectSingleNode("Collaborate/MinorVersion");
+                XmlNode buildNumberNode = buildInfoDocument.SelectSingleNode("Collaborate/BuildNumber");
                 // These bounds keep the packed number within 7 digits, matching the receiver range
                 // checked above.
-                if (uint.TryParse(NodeConfiguration.InnerText, out nMajor) == false || nMajor < 0 || nMajor > 99)
+                if (uint.TryParse(majorVersionNode.InnerText, out nMajor) == false || nMajor < 0 || nMajor > 99)
                 {
                     result = LornedexHeader.ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                     return result;
                 }
 
-                if (uint.TryParse(Tx.InnerText, out nMinor) == false || nMinor < 0 || nMinor > 99)
+                if (uint.TryParse(minorVersionNode.InnerText, out nMinor) == false || nMinor < 0 || nMinor > 99)
                 {
                     result = LornedexHeader.ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                     return result;
                 }
 
-                if (uint.TryParse(Rx.InnerText, out nBuild) == false || nBuild < 0 || nBuild > 999)
+                if (uint.TryParse(buildNumberNode.InnerText, out nBuild) == false || nBuild < 0 || nBuild > 999)
                 {
                     result = LornedexHeader.ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                     return result;

@@ -463,10 +463,8 @@ namespace CShare
             {
                 this.Width = this.MinWidth;
                 this.Height = this.MinHeight;
-                var windowWidth = this.Width;
-                var windowHeight = this.Height;
-                Left = (ScreenWidth / 2) - (windowWidth / 2);
-                Top = (ScreenHeight / 2) - (windowHeight / 2);
+                Left = (ScreenWidth / 2) - (this.Width / 2);
+                Top = (ScreenHeight / 2) - (this.Height / 2);
                 AssigningAppBoundaries = false;
             }
             SetPolyLinePosition_MenubarGrid();

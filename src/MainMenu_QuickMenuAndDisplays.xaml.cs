@@ -276,9 +276,9 @@ namespace CShare
         /// <summary>
         /// Clears all three layout borders of one display. Ids other than 0 or 1 change nothing.
         /// </summary>
-        private void MakeAllLayoutBackgroundAsTransparent(uint DisaplayId)
+        private void MakeAllLayoutBackgroundAsTransparent(uint DisplayId)
         {
-            switch (DisaplayId)
+            switch (DisplayId)
             {
                 case 0:
                     //Mosaic
@@ -380,10 +380,10 @@ namespace CShare
             if (Lst_Stream.SelectedIndex > -1)
             {
                 // The stream's own StreamID is sent, not its position in the list.
-                int index = (Lst_Stream.SelectedItem as IncomingStreamItem).StreamID;
+                int streamId = (Lst_Stream.SelectedItem as IncomingStreamItem).StreamID;
                 // StreamMoved is set only when the call returns 0. On failure it keeps its earlier
                 // value.
-                if (LornedexWrapperAPI.PPCast_MoveReceiverStream(index) == 0)
+                if (LornedexWrapperAPI.PPCast_MoveReceiverStream(streamId) == 0)
                 {
                     StreamMoved = true;
                 }

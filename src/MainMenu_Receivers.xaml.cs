@@ -432,7 +432,7 @@ namespace CShare
                 {
                     RxObject.IfaceType = NetworkInterfaceType.Wireless80211;
                 }
-                RxObject.IPAddress = _kv.Key.ToString();
+                RxObject.IPAddress = _kv.Key;
                 pos += 1;
             }
 
@@ -481,42 +481,42 @@ namespace CShare
             {
                 return;
             }
-            Thread _ClsAPI = new Thread(AutomatedReceiverStatusQuery);
-            _ClsAPI.SetApartmentState(ApartmentState.STA);
-            _ClsAPI.Start();
+            Thread queryThread = new Thread(AutomatedReceiverStatusQuery);
+            queryThread.SetApartmentState(ApartmentState.STA);
+            queryThread.Start();
         }
 
         private void AutomatedReceiverStatusQuery()
         {
             IEnumerable<String> StaticRxList = null;
-            String[] StaticRxList1 = new String[] { };
+            String[] StaticRxIps = new String[] { };
             // Take a snapshot of the STATIC receiver IPs on the UI thread, where _Collections is
             // changed. The Wait below makes this thread block until the copy is filled in.
-            DispatcherOperation QuerStaticRxList = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, (Action)(() =>
+            DispatcherOperation QueryStaticRxList = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, (Action)(() =>
             {
                 lock (ReceiverListLock)
                 {
-                    // With one item or fewer, nothing is copied. StaticRxList1 stays empty and no
+                    // With one item or fewer, nothing is copied. StaticRxIps stays empty and no
                     // query runs this tick.
                     if (_Collections.Count > 1)
                     {
                         StaticRxList = _Collections.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC).Select(Y => Y.IpAddress);
                         // Copy the IPs into an array. The loop further down then never enumerates
                         // the lazy query over _Collections from this background thread.
-                        Array.Resize(ref StaticRxList1, StaticRxList.Count());
+                        Array.Resize(ref StaticRxIps, StaticRxList.Count());
                         int pos = 0;
                         foreach (String Ipaddress in StaticRxList)
                         {
-                            StaticRxList1[pos] = Ipaddress;
+                            StaticRxIps[pos] = Ipaddress;
                             pos++;
                         }
                     }
                 }
             }));
-            QuerStaticRxList.Wait();
-            if ((StaticRxList1 != null) && (StaticRxList1.Count() > 0))
+            QueryStaticRxList.Wait();
+            if ((StaticRxIps != null) && (StaticRxIps.Count() > 0))
             {
-                foreach (string RxIp in StaticRxList1)
+                foreach (string RxIp in StaticRxIps)
                 {
                     // Build a fresh request set for each IP. The ref calls below may set the field
                     // to null.

@@ -17,7 +17,7 @@ using System.IO;
 
 namespace CShare
 {
-    public partial class MainMenu : Window, INotifyPropertyChanged, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class MainMenu : Window, INotifyPropertyChanged
     {
 
         #region Changed buttons wether dexkotop or compact view to full screen view.
@@ -153,12 +153,12 @@ namespace CShare
         {
             long WindowInfoSize = Marshal.SizeOf(typeof(LornedexStructure.WindowInfo));
             List<LornedexStructure.C_WindowInfo> TemporaryWindowList = new List<LornedexStructure.C_WindowInfo>();
-            for (int WndowIndex = 0; WndowIndex < ArraySize; WndowIndex++)
+            for (int WindowIndex = 0; WindowIndex < ArraySize; WindowIndex++)
             {
                 // Native entries sit back to back at a stride of Marshal.SizeOf(WindowInfo). For
                 // example, with a 24-byte struct, entry 3 is read at pWindowInfo + 72. The address
                 // is computed with ToInt64, so it also works on a 64-bit process.
-                LornedexStructure.WindowInfo WindowItemCollection = (LornedexStructure.WindowInfo)Marshal.PtrToStructure(new IntPtr(pWindowInfo.ToInt64() + (WindowInfoSize * WndowIndex)),
+                LornedexStructure.WindowInfo windowInfo = (LornedexStructure.WindowInfo)Marshal.PtrToStructure(new IntPtr(pWindowInfo.ToInt64() + (WindowInfoSize * WindowIndex)),
                             typeof(LornedexStructure.WindowInfo));
                 #region Exclude List of Application Windows
 
@@ -199,26 +199,26 @@ namespace CShare
                 // This runs before the exclusion check because the shared window is in the exclude
                 // list and would otherwise be skipped. While it is playing, this pass is the only
                 // place its thumbnail gets refreshed.
-                if (SharedWindowItemCollection[0].StreamStatus == LornedexConstants.StreamStatusEnum.Playing && SharedWindowItemCollection[0].WindowHandle == WindowItemCollection.Handle)
+                if (SharedWindowItemCollection[0].StreamStatus == LornedexConstants.StreamStatusEnum.Playing && SharedWindowItemCollection[0].WindowHandle == windowInfo.Handle)
                 {
-                    SharedWindowItemCollection[0].WindowThumbnail = GetBitmapFromByteArray(WindowItemCollection.imgbyte, WindowItemCollection.length);
+                    SharedWindowItemCollection[0].WindowThumbnail = GetBitmapFromByteArray(windowInfo.imgbyte, windowInfo.length);
                 }
                 #endregion
 
-                if (!ExcludeWindowsHList.Contains(WindowItemCollection.Handle))
+                if (!ExcludeWindowsHList.Contains(windowInfo.Handle))
                 {
                     TemporaryWindowList.Add(new LornedexStructure.C_WindowInfo()
                     {
-                        Handle = WindowItemCollection.Handle,
-                        WindowName = string.Copy(Marshal.PtrToStringAnsi(WindowItemCollection.WindowName)),
-                        WindowThumbnail = GetBitmapFromByteArray(WindowItemCollection.imgbyte, WindowItemCollection.length)
+                        Handle = windowInfo.Handle,
+                        WindowName = string.Copy(Marshal.PtrToStringAnsi(windowInfo.WindowName)),
+                        WindowThumbnail = GetBitmapFromByteArray(windowInfo.imgbyte, windowInfo.length)
                     });
                 }
                 // This method owns the native buffers. The name and image are freed only after
                 // PtrToStringAnsi and GetBitmapFromByteArray have copied them into managed memory.
                 // Moving these frees above those copies would read freed memory.
-                LornedexWrapperAPI.PPCast_FreeMemory(WindowItemCollection.WindowName);
-                LornedexWrapperAPI.PPCast_FreeMemory(WindowItemCollection.imgbyte);
+                LornedexWrapperAPI.PPCast_FreeMemory(windowInfo.WindowName);
+                LornedexWrapperAPI.PPCast_FreeMemory(windowInfo.imgbyte);
             }
             // The array block itself is freed last, after every entry has been read. The caller
             // must not use pWindowInfo once this returns.
@@ -483,8 +483,7 @@ namespace CShare
 
         private void CMD_ShareItem_Click(object sender, RoutedEventArgs e)
         {
-            Button Identify_Item = sender as Button;
-            IdentifySharePageSelectedItemButton = Identify_Item;
+            IdentifySharePageSelectedItemButton = sender as Button;
             // The clicked tile's DataContext is the WindowItem to share. It stays in
             // ShareWindowItem until SetSharedItemStatus reports Playing.
             ShareWindowItem = ((sender as Button).DataContext as WindowItem);

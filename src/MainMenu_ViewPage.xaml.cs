@@ -178,8 +178,7 @@ namespace CShare
                 {
                     if(item.StreamID == pCapturePreview.streamId)
                     {
-                        BitmapImage img = ConvertByteArrayToBitmap(pCapturePreview);
-                        _IncomeStreamItems[Index].ImageThumbnail = img;
+                        _IncomeStreamItems[Index].ImageThumbnail = ConvertByteArrayToBitmap(pCapturePreview);
                         break;
                     }
                     Index++;
@@ -192,8 +191,7 @@ namespace CShare
             {
                 if (DisplayProperties_Obj.OwnStreamId == pCapturePreview.streamId)
                 {
-                    BitmapImage img = ConvertByteArrayToBitmap(pCapturePreview);
-                    SharedWindowItemCollection[0].WindowThumbnail = img;
+                    SharedWindowItemCollection[0].WindowThumbnail = ConvertByteArrayToBitmap(pCapturePreview);
                 }
             }
         }
@@ -603,8 +601,7 @@ namespace CShare
                     }
                     else
                     {
-                        var IdleTime_Obj = GetIdleTime();
-                        if (IdleTime_Obj > 3000)
+                        if (GetIdleTime() > 3000)
                         {
                             HideFullScreenElements_ViewPage();
                             StopViewPageTimer();
