@@ -175,7 +175,7 @@ namespace CShare
         /// control bound to it, that must be the UI thread unless cross-thread access has been
         /// enabled for the collection.
         /// </summary>
-        private ObservableCollection<ReceiverItem> _Collections = new ObservableCollection<ReceiverItem>();
+        private ObservableCollection<ReceiverItem> _ReceiverItems = new ObservableCollection<ReceiverItem>();
         private ObservableCollection<IncomingStreamItem> _IncomeStreamItems = new ObservableCollection<IncomingStreamItem>();
         private ObservableCollection<WindowItem> WindowItemCollections = new ObservableCollection<WindowItem>();
         private ObservableCollection<ParticipantItem> RelinguishSender = new ObservableCollection<ParticipantItem>();

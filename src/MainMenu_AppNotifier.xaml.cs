@@ -985,7 +985,7 @@ namespace CShare
                                                         // matching STATIC receiver is marked with the
                                                         // InvalidVersionSender state. No error window is
                                                         // shown on this path.
-                                                        var StaticLastImprovedItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
+                                                        var StaticLastImprovedItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
                                                         if (StaticLastImprovedItem != null)
                                                         {
                                                             if (StaticLastImprovedItem.Count() > 0)
@@ -1350,7 +1350,7 @@ namespace CShare
                                 lock (ReceiverListLock)
                                 {
                                     List<C_DeviceInfo> TemporaryReceiverList = CreateTemporaryReceiverList(GenericPtrInfo, GenericIntValue);
-                                    var LiveRxExist = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE select x;
+                                    var LiveRxExist = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE select x;
                                     // When no live receiver is listed yet, every discovered device
                                     // is loaded directly. Otherwise the current and new lists are
                                     // compared by trimmed IP address.
@@ -1364,7 +1364,7 @@ namespace CShare
                                     else
                                     {
                                         var ExistingItemsList = TemporaryReceiverList.Select(x => x.PcIP.Trim()).ToList();
-                                        var CollectionList = _Collections.Where(y => y.ReceiverTypeProperty == ReceiverType.LIVE).Select(y1 => y1.IpAddress.Trim()).ToList();
+                                        var CollectionList = _ReceiverItems.Where(y => y.ReceiverTypeProperty == ReceiverType.LIVE).Select(y1 => y1.IpAddress.Trim()).ToList();
                                         // Except yields distinct addresses, so duplicate IPs in
                                         // either list are handled once.
                                         var ToBeRemovedItems = CollectionList.Except(ExistingItemsList);
@@ -1373,7 +1373,7 @@ namespace CShare
                                         {
                                             foreach (string toberemoved in ToBeRemovedItems)
                                             {
-                                                var reMovablePriviousItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
+                                                var reMovablePriviousItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
                                                 if (reMovablePriviousItem != null)
                                                 {
                                                     if (reMovablePriviousItem.Count() > 0)
@@ -1394,13 +1394,13 @@ namespace CShare
                                                             {
                                                                 // The item owns its native device block, so the
                                                                 // block is freed before the item leaves
-                                                                // _Collections. After Remove, nothing here refers to
+                                                                // _ReceiverItems. After Remove, nothing here refers to
                                                                 // that pointer any more.
                                                                 if (receiverinfoObj.PointerDevicesParam != IntPtr.Zero)
                                                                 {
                                                                     LornedexWrapperAPI.PPCast_DeviceInfoFree(receiverinfoObj.PointerDevicesParam);
                                                                 }
-                                                                _Collections.Remove(receiverinfoObj);
+                                                                _ReceiverItems.Remove(receiverinfoObj);
                                                                 if (receiverinfoObj.IsClicked)
                                                                 {
                                                                     ClosePopupOnConnectionSuccess();
@@ -1414,7 +1414,7 @@ namespace CShare
                                         }
                                         foreach (LornedexStructure.C_DeviceInfo tobeupdated in TemporaryReceiverList)
                                         {
-                                            var receiverObj = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(tobeupdated.PcIP) select x;
+                                            var receiverObj = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(tobeupdated.PcIP) select x;
                                             if (receiverObj != null)
                                             {
                                                 if (receiverObj.Count() > 0)
@@ -1499,17 +1499,17 @@ namespace CShare
                                     // The CONNECT_VIA_IP entry is moved to the end after every
                                     // update, so it always stays the last item in the receiver
                                     // list.
-                                    if (_Collections.Count > 1)
+                                    if (_ReceiverItems.Count > 1)
                                     {
-                                        var ConnectViaIpUpdate = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.CONNECT_VIA_IP select x;
+                                        var ConnectViaIpUpdate = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.CONNECT_VIA_IP select x;
                                         if (ConnectViaIpUpdate != null)
                                         {
                                             if (ConnectViaIpUpdate.Count() > 0)
                                             {
-                                                int priviousIndex = _Collections.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
-                                                if (priviousIndex != _Collections.Count - 1)
+                                                int priviousIndex = _ReceiverItems.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
+                                                if (priviousIndex != _ReceiverItems.Count - 1)
                                                 {
-                                                    _Collections.Move(priviousIndex, _Collections.Count - 1);
+                                                    _ReceiverItems.Move(priviousIndex, _ReceiverItems.Count - 1);
                                                 }
                                             }
                                         }
@@ -2028,7 +2028,7 @@ namespace CShare
                                 {
                                     lock (ReceiverListLock)
                                     {
-                                        var StaticLastImprovedItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
+                                        var StaticLastImprovedItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
                                         if (StaticLastImprovedItem != null)
                                         {
                                             if (StaticLastImprovedItem.Count() > 0)

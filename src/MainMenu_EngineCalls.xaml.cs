@@ -787,9 +787,9 @@ namespace CShare
 
                 if (string.IsNullOrEmpty(Search))
                 {
-                    foreach (ReceiverItem tpp_PPCast_DeviceInfo in _Collections)
+                    foreach (ReceiverItem tpp_PPCast_DeviceInfo in _ReceiverItems)
                     {
-                        _Collections.IndexOf(tpp_PPCast_DeviceInfo);
+                        _ReceiverItems.IndexOf(tpp_PPCast_DeviceInfo);
                     }
                     result = true;
                 }

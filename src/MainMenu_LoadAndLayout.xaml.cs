@@ -471,9 +471,9 @@ namespace CShare
             // The receiver measurements must be computed first, because the loop below copies them
             // into every existing item. Items added later need the same values applied.
             SetReceiverListMeasurements();
-            if (_Collections.Count > 0)
+            if (_ReceiverItems.Count > 0)
             {
-                foreach (ReceiverItem RxItem in _Collections)
+                foreach (ReceiverItem RxItem in _ReceiverItems)
                 {
                     RxItem.WrapPanelWidth = RxListWrapPanelWidth;
                     RxItem.WrapPanelHeight = RxListWrapPanelHeight;

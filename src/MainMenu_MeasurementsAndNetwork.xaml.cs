@@ -428,7 +428,7 @@ namespace CShare
         /// </summary>
         private void InitializeCollectionsItemSources()
         {
-            Lst_Receiver.ItemsSource = _Collections;
+            Lst_Receiver.ItemsSource = _ReceiverItems;
             this.LoadStaticReceiverList();
             DefaultReceiveritem();
             Lst_SharedStreams.ItemsSource = SharedWindowItemCollection;

@@ -322,7 +322,7 @@ namespace CShare
         /// </summary>
         private void RemoveAllShadows()
         {
-            foreach (ReceiverItem _RxObj in _Collections)
+            foreach (ReceiverItem _RxObj in _ReceiverItems)
             {
                 _RxObj.DropShadowEffectOpacity = 0.4;
             }
@@ -332,8 +332,8 @@ namespace CShare
         {
             // _Rx is a lazy query. Each FirstOrDefault re-runs the filter and returns the first
             // item still clicked, so each pass clears one item and the loop ends with none
-            // clicked. _Collections itself is not modified, so the enumeration keeps running.
-            IEnumerable<ReceiverItem> _Rx = _Collections.Where(x => x.IsClicked);
+            // clicked. _ReceiverItems itself is not modified, so the enumeration keeps running.
+            IEnumerable<ReceiverItem> _Rx = _ReceiverItems.Where(x => x.IsClicked);
             if ((_Rx != null)
                         && (_Rx.Count() > 0))
             {

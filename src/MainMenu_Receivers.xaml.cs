@@ -95,14 +95,14 @@ namespace CShare
         /// </summary>
         private void ClearReceiverList()
         {
-            List<ReceiverItem> _ReceiverItemList = _Collections.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE).ToList();
+            List<ReceiverItem> _ReceiverItemList = _ReceiverItems.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE).ToList();
             foreach (var item in _ReceiverItemList)
             {
                 // LIVE items own the native device info pointer, so it is freed before the item is
                 // dropped. Items with IntPtr.Zero are skipped.
                 if (item.PointerDevicesParam != IntPtr.Zero)
                     LornedexWrapperAPI.PPCast_DeviceInfoFree(item.PointerDevicesParam);
-                _Collections.Remove(item);
+                _ReceiverItems.Remove(item);
             }
         }
 
@@ -151,7 +151,7 @@ namespace CShare
         /// </summary>
         private void DefaultReceiveritem()
         {
-            _Collections.Add(new ReceiverItem()
+            _ReceiverItems.Add(new ReceiverItem()
             {
                 WrapPanelHeight = RxListWrapPanelHeight,
                 WrapPanelWidth = RxListWrapPanelWidth,
@@ -179,10 +179,10 @@ namespace CShare
         private void RemoveStaticReceiverList(string IpAddress)
         {
             // Only the first STATIC item with this IP is removed.
-            var _ReceiverItemList = _Collections.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
+            var _ReceiverItemList = _ReceiverItems.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
             if ((_ReceiverItemList != null) && (_ReceiverItemList.Count() > 0))
             {
-                _Collections.Remove(_ReceiverItemList.FirstOrDefault());
+                _ReceiverItems.Remove(_ReceiverItemList.FirstOrDefault());
             }
         }
 
@@ -227,17 +227,17 @@ namespace CShare
                         CShare.Properties.Settings.Default.Save();
                 }
             }
-            var _ReceiverItemList = _Collections.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
+            var _ReceiverItemList = _ReceiverItems.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
             if ((_ReceiverItemList != null) && (_ReceiverItemList.Count() > 0))
             {
-                _Collections.Remove(_ReceiverItemList.FirstOrDefault());
+                _ReceiverItems.Remove(_ReceiverItemList.FirstOrDefault());
             }
         }
 
         private bool IsLiveRxExist(string IPAddress)
         {
             bool IsExist = false;
-            var _ReceiverItemList = _Collections.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE) && (x.IpAddress.Equals(IPAddress)));
+            var _ReceiverItemList = _ReceiverItems.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE) && (x.IpAddress.Equals(IPAddress)));
             if ((_ReceiverItemList != null) && (_ReceiverItemList.Count() > 0))
             {
                 IsExist = true;
@@ -250,12 +250,12 @@ namespace CShare
 
             // Any item that is not LIVE and has this IP blocks the add. That covers STATIC tiles
             // and the connect-by-IP item. A LIVE item with the same IP does not block it.
-            var _ReceiverItemList = _Collections.Where(x => ((x.IpAddress.Equals(IpAddress)) && (!(x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE))));
+            var _ReceiverItemList = _ReceiverItems.Where(x => ((x.IpAddress.Equals(IpAddress)) && (!(x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE))));
             if (_ReceiverItemList.Count() == 0)
             {
                 // Static receivers go to the front of the list. Rx_Name must not be empty, because
                 // Substring(0, 1) throws on it.
-                _Collections.Insert(0, new ReceiverItem
+                _ReceiverItems.Insert(0, new ReceiverItem
                 {
                     WrapPanelWidth = RxListWrapPanelWidth,
                     WrapPanelHeight = RxListWrapPanelHeight,
@@ -295,7 +295,7 @@ namespace CShare
                 // An empty FriendlyName throws in Substring. The catch below logs it, the item is
                 // not added, and the static tile is not removed. OnlineStatus uses one colour when
                 // PartyCreated is 1 and another otherwise.
-                _Collections.Add(new ReceiverItem()
+                _ReceiverItems.Add(new ReceiverItem()
                 {
                     WrapPanelWidth = RxListWrapPanelWidth,
                     WrapPanelHeight = RxListWrapPanelHeight,
@@ -347,7 +347,7 @@ namespace CShare
         {
             for (int i = 0; i < Count; i++)
             {
-                _Collections.Add(new ReceiverItem
+                _ReceiverItems.Add(new ReceiverItem
                 {
                     WrapPanelWidth = RxListWrapPanelWidth,
                     WrapPanelHeight = RxListWrapPanelHeight,
@@ -490,7 +490,7 @@ namespace CShare
         {
             IEnumerable<String> StaticRxList = null;
             String[] StaticRxIps = new String[] { };
-            // Take a snapshot of the STATIC receiver IPs on the UI thread, where _Collections is
+            // Take a snapshot of the STATIC receiver IPs on the UI thread, where _ReceiverItems is
             // changed. The Wait below makes this thread block until the copy is filled in.
             DispatcherOperation QueryStaticRxList = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, (Action)(() =>
             {
@@ -498,11 +498,11 @@ namespace CShare
                 {
                     // With one item or fewer, nothing is copied. StaticRxIps stays empty and no
                     // query runs this tick.
-                    if (_Collections.Count > 1)
+                    if (_ReceiverItems.Count > 1)
                     {
-                        StaticRxList = _Collections.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC).Select(Y => Y.IpAddress);
+                        StaticRxList = _ReceiverItems.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC).Select(Y => Y.IpAddress);
                         // Copy the IPs into an array. The loop further down then never enumerates
-                        // the lazy query over _Collections from this background thread.
+                        // the lazy query over _ReceiverItems from this background thread.
                         Array.Resize(ref StaticRxIps, StaticRxList.Count());
                         int pos = 0;
                         foreach (String Ipaddress in StaticRxList)

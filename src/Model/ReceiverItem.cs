@@ -7,7 +7,7 @@ using System.Windows.Media.Imaging;
 namespace CShare.Model
 {
     /// <summary>
-    /// One receiver tile of the receiver list (_Collections). Each setter raises PropertyChanged only
+    /// One receiver tile of the receiver list (_ReceiverItems). Each setter raises PropertyChanged only
     /// when the value really changes, so the list's item template refreshes on real updates.
     /// </summary>
     class ReceiverItem : INotifyPropertyChanged
