@@ -102,11 +102,11 @@ namespace CShare
                                             bool IsConnected = false;
                                             // Set is called until it reports true, and each
                                             // attempt is logged. A thread blocked on
-                                            // MRE_NetworkConnected is only released once the event
+                                            // ResetEvent_NetworkConnected is only released once the event
                                             // is actually signalled.
                                             while (!IsConnected)
                                             {
-                                                IsConnected = MRE_NetworkConnected.Set();
+                                                IsConnected = ResetEvent_NetworkConnected.Set();
                                                 Log.Info("Set - IsConnected status " + IsConnected);
                                             }
                                             Log.Info("kPP_PPCast_SessionStat_SessionCreated Ends");
@@ -183,13 +183,13 @@ namespace CShare
                                             {
                                                 Log.Info("Both Session id matched procedd remove network");
                                                 bool IsSessionDestroyed = false;
-                                                // Signals MRE_Configured_NwConf_Disconnected,
+                                                // Signals ResetEvent_Configured_NwConf_Disconnected,
                                                 // retrying until Set reports success, so whoever
                                                 // waits for the configured network session to go
                                                 // away can continue.
                                                 while (!IsSessionDestroyed)
                                                 {
-                                                    IsSessionDestroyed = MRE_Configured_NwConf_Disconnected.Set();
+                                                    IsSessionDestroyed = ResetEvent_Configured_NwConf_Disconnected.Set();
                                                     Log.Info("Set - IsSessionDestroyed status" + IsSessionDestroyed);
                                                 }
                                                 // LogoutFlag is raised before the application is
@@ -995,10 +995,10 @@ namespace CShare
                                                         }
                                                         CleanRxConnectionRequestInstance(ref AutomatedRxConnectionRequestObj);
                                                         // Releases whatever is waiting on
-                                                        // ResetEvent_AutomaterRx, so the automated
+                                                        // ResetEvent_AutomatedRx, so the automated
                                                         // connection sequence can move to its next step. The
                                                         // return skips the manual-path handling below.
-                                                        ResetEvent_AutomaterRx.Set();
+                                                        ResetEvent_AutomatedRx.Set();
                                                         return;
                                                     }
                                                 }
@@ -1169,12 +1169,12 @@ namespace CShare
                                             Log.Fatal("kPP_PPCast_Error_RemoveNetworkIfaceSession");
                                             bool IsRemovedFailed = false;
                                             // A failed interface removal signals the same
-                                            // MRE_NetworkConnectionRemoved as a successful one.
+                                            // ResetEvent_NetworkConnectionRemoved as a successful one.
                                             // The waiting side is released either way and does not
                                             // hang on a failure.
                                             while (!IsRemovedFailed)
                                             {
-                                                IsRemovedFailed = MRE_NetworkConnectionRemoved.Set();
+                                                IsRemovedFailed = ResetEvent_NetworkConnectionRemoved.Set();
                                                 Log.Info("Set - IsRemovedFailed " + IsRemovedFailed);
                                             }
                                             break;
@@ -1870,7 +1870,7 @@ namespace CShare
                                 // IPAndConfigIdMap.
                                 while (!IsRemoved)
                                 {
-                                    IsRemoved = MRE_NetworkConnectionRemoved.Set();
+                                    IsRemoved = ResetEvent_NetworkConnectionRemoved.Set();
                                     Log.Info("Set - IsRemoved " + IsRemoved);
                                 }
                                 break;
@@ -2022,7 +2022,7 @@ namespace CShare
                                 nNwConfigId = info.nNwCfgId;
                                 // An automated request only refreshes the status colour and update
                                 // badge of the matching static receiver and releases
-                                // ResetEvent_AutomaterRx. No connection is submitted and the
+                                // ResetEvent_AutomatedRx. No connection is submitted and the
                                 // version switch below is not consulted.
                                 if (AutomatedRxConnectionRequestObj != null)
                                 {
@@ -2039,7 +2039,7 @@ namespace CShare
                                         }
                                     }
                                     CleanRxConnectionRequestInstance(ref AutomatedRxConnectionRequestObj);
-                                    ResetEvent_AutomaterRx.Set();
+                                    ResetEvent_AutomatedRx.Set();
                                 }
                                 else
                                 {

@@ -600,7 +600,7 @@ namespace CShare
                                     // WaitOne has no timeout: the handler stops here until the
                                     // disconnect is signalled, and interface removal starts only
                                     // after that.
-                                    if (MRE_Configured_NwConf_Disconnected.WaitOne())
+                                    if (ResetEvent_Configured_NwConf_Disconnected.WaitOne())
                                     {
                                         Log.Info("MRE - Signaled for session closed");
                                     }
@@ -615,7 +615,7 @@ namespace CShare
                                     Log.Info("Called Remove Interface - waiting for response");
                                     // Blocks without a timeout until removal is signalled, so
                                     // adapters are removed one at a time.
-                                    if (MRE_NetworkConnectionRemoved.WaitOne())
+                                    if (ResetEvent_NetworkConnectionRemoved.WaitOne())
                                     {
                                         Log.Info("MRE - Signaled Network Removed");
                                     }
@@ -640,7 +640,7 @@ namespace CShare
                             NotifyNewInterfaceToCore(addedIp);
                             // Blocks without a timeout for each added adapter in turn; the cache
                             // is not updated until every wait has returned.
-                            if (MRE_NetworkConnected.WaitOne())
+                            if (ResetEvent_NetworkConnected.WaitOne())
                             {
                                 Log.Info("MRE - Signaled Iface added");
                             }

@@ -541,9 +541,9 @@ namespace CShare
                             PromptDialogSubmit(CShare.Model.LornedexConstants.PopDialog.IpEntry, RxIp, (int)LornedexHeader.eCONNECTION_TYPE.CONN_DIRECT, NwConfigID);
                         }));
                         QueryRxConnectionRequest.Wait();
-                        // Wait until ResetEvent_AutomaterRx is signalled, so that only one
+                        // Wait until ResetEvent_AutomatedRx is signalled, so that only one
                         // receiver is queried at a time. The next IP is not tried until then.
-                        ResetEvent_AutomaterRx.WaitOne();
+                        ResetEvent_AutomatedRx.WaitOne();
                     }
                     else
                     {

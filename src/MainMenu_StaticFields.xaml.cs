@@ -26,10 +26,10 @@ namespace CShare
         /// These four events start unsignaled, so a wait blocks until the first Set. Each Set
         /// releases only one waiting thread and then resets itself, so two waiters need two Sets.
         /// </summary>
-        private static System.Threading.AutoResetEvent MRE_NetworkConnectionRemoved = new System.Threading.AutoResetEvent(false);
-        private static System.Threading.AutoResetEvent MRE_NetworkConnected = new System.Threading.AutoResetEvent(false);
-        private static System.Threading.AutoResetEvent MRE_Configured_NwConf_Disconnected = new System.Threading.AutoResetEvent(false);
-        private static System.Threading.AutoResetEvent ResetEvent_AutomaterRx = new System.Threading.AutoResetEvent(false);
+        private static System.Threading.AutoResetEvent ResetEvent_NetworkConnectionRemoved = new System.Threading.AutoResetEvent(false);
+        private static System.Threading.AutoResetEvent ResetEvent_NetworkConnected = new System.Threading.AutoResetEvent(false);
+        private static System.Threading.AutoResetEvent ResetEvent_Configured_NwConf_Disconnected = new System.Threading.AutoResetEvent(false);
+        private static System.Threading.AutoResetEvent ResetEvent_AutomatedRx = new System.Threading.AutoResetEvent(false);
 
         /// <summary>
         /// Static, so every MainMenu window shares this one reference, and it stays null until
