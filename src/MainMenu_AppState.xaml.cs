@@ -2,26 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using System.Windows.Threading;
-using log4net;
 using Hardcodet.Wpf.TaskbarNotification;
-using Microsoft.Win32;
 using Window = System.Windows.Window;
 using CShare.Model;
 using CShare.LanguageSupport;
-using System.Resources;
-using System.Management;
 using CShare.Properties;
 
 namespace CShare

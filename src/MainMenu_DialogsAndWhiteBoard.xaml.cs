@@ -1,32 +1,19 @@
 namespace CShare
 {
     using System;
-    using System.Collections.Generic;
-    using System.Linq;
     using System.Linq;
     using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Controls.Primitives;
-    using System.Windows.Ink;
     using System.Windows.Input;
     using System.Windows.Media;
-    using System.Windows.Media.Animation;
-    using System.Windows.Shapes;
-    using System.Windows.Threading;
     using System.Runtime.InteropServices;
 
-    using Newtonsoft.Json;
-
-    using Xceed.Wpf.Toolkit;
     using CShare.Utils;
     using CShare.Model;
     using CShare.Model.WhiteBoard;
     using CShare.LanguageSupport;
-    using bool32 = System.Int32;
-    using SetConsoleCtrlHandler = System.Boolean;
     using MessageBox = Xceed.Wpf.Toolkit.MessageBox;
-    using System.Windows.Input.StylusPlugIns;
     using static LornedexHeader;
 
     #pragma warning disable 1591

@@ -2,25 +2,14 @@ namespace CShare
 {
     using CShare.Model;
     using CShare.Properties;
-    using log4net;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using System.IO;
-    using System.Security.Permissions;
     using System.Xml;
-    using Microsoft.Win32;
     using System.Windows;
     using System.Windows.Media.Imaging;
     using System.Windows.Controls;
-    using System.Windows.Input;
-    using System.Windows.Controls.Primitives;
-    using Xceed.Wpf.Toolkit;
     using System.Runtime.InteropServices;
-    using System.Windows.Forms.Integration;
-    using System.Threading;
-    using System.Windows.Media.Animation;
-    using System.Runtime.Serialization.Json;
 
     /// <summary>
     /// Interaction logic for MainMenu.xaml

@@ -1,20 +1,14 @@
 using System;
 using System.Windows;
-using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using System.Windows.Forms;
 using System.ComponentModel;
-using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using CShare.Utils;
 using CShare.Model;
-using log4net;
-using CShare.LanguageSupport;
 
 namespace CShare
 {

@@ -2,32 +2,19 @@ using static CShare.LornedexStructure;
 using CShare.Model;
 using log4net;
 using Microsoft.Win32;
-using Newtonsoft.Json;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Ports;
 using System.Linq;
 using System.Management;
-using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using System.Timers;
 using System.Windows;
-using System.Windows.Automation;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Input;
-using System.Windows.Interop;
-using System.Windows.Media.Animation;
-using System.Windows.Resources;
 using System.Windows.Threading;
-using Forms = System.Windows.Forms;
 
 namespace CShare
 {

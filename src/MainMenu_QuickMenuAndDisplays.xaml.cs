@@ -1,32 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Management;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Interop;
 using System.Windows.Media;
-using System.Windows.Threading;
-using Hardcodet.Wpf.TaskbarNotification;
-using Microsoft.Win32;
-using CShare;
-using System.Windows.Media.Effects;
-using System.Media;
-using Xceed.Wpf.Toolkit;
 
-using System.Windows.Forms;
-using System.Runtime.Remoting;
-using System.Diagnostics.Eventing.Reader;
-using System.Security.Cryptography;
-using System.Linq;
-using System.Windows.Documents;
-using System.Windows.Controls.Primitives;
 using CShare.Model;
-using System.Windows.Media.Animation;
-using Newtonsoft.Json.Linq;
-
 
 namespace CShare
 {

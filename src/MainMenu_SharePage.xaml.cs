@@ -1,19 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Drawing;
 
 using System.Runtime.InteropServices;
-using System.Timers;
 using CShare.Model;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using System.Windows.Media;
 using System.Windows;
-using System.Windows.Documents;
 using System.ComponentModel;
 using System.IO;
-
 
 namespace CShare
 {

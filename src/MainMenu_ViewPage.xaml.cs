@@ -4,19 +4,14 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Runtime.Remoting;
-using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using System.Windows.Threading;
 using CShare.LanguageSupport;
 using CShare.Model;
-using HorizontalAlignment = System.Windows.HorizontalAlignment;
-using Timer = System.Timers.Timer;
 using Window = System.Windows.Window;
 namespace CShare
 {
