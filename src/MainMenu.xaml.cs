@@ -47,8 +47,8 @@ namespace CShare
         private double IncomingstreamProfileHeight;
         private double IncomingStreamThumbnailWidth;
         private double IncomingStreamThumbnailHeight;
-        private double IncomingStreamDisplyThumbnailWidth;
-        private double IncomingStreamDisplyThumbnailHeight;
+        private double IncomingStreamDisplayThumbnailWidth;
+        private double IncomingStreamDisplayThumbnailHeight;
         private Thickness RxListWrapPanelMargin;
         private Thickness RxListGridMargin;
         private Thickness RxListLineMargin;
@@ -94,7 +94,7 @@ namespace CShare
         private StreamAutoPlayProcessor StreamAutoPlayProcessorObj;
         internal IncomingPlayingSenderInfo IncomingPlayingSenderInfoObj;
         internal GenericErrorMessageWindow GenericErrorMessageWindowObj;
-        private Thread NetworkConnection;
+        private Thread NetworkEventThread;
         private WindowItem ShareWindowItem;
         public ParticipantItem LastItemSelectedParticipantList;
         public ParticipantItem LastItemSelectedLeavePopup;

@@ -540,13 +540,13 @@ namespace CShare
         /// <summary>
         /// This method will Update Rx AudioStatus (Mute/UnMute) label and tooltip based on the Display Id
         /// </summary>
-        /// <param name="DisplyId"> Display number</param>
+        /// <param name="DisplayId"> Display number</param>
         /// <param name="AudioStatus">Current Audio State</param>
-        private void UpdateRxAudioStatus(int DisplyId, byte AudioStatus)
+        private void UpdateRxAudioStatus(int DisplayId, byte AudioStatus)
         {
-            switch (DisplyId)
+            switch (DisplayId)
             {
-                #region DislayOneAudio
+                #region DisplayOneAudio
                 case (int)DisplayType.DisplayOne:
                     // Any nonzero status selects the UnMute templates and sets the Tag to
                     // "MuteDisplayOneRxAudio". That Tag string is the value compared when display

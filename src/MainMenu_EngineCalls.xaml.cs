@@ -581,23 +581,23 @@ namespace CShare
         /// when the cached layout for that display already matches, and the cache is not updated
         /// here.
         /// </summary>
-        public void SetMosaicMode(Int32 DisplyID)
+        public void SetMosaicMode(Int32 DisplayID)
         {
-            if (DisplyID == 0)
+            if (DisplayID == 0)
             {
                 if (DisplayProperties_Obj.TempDisplayOneLayoutType == LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic)
                 {
                     return;
                 }
-                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplyID);
+                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplayID);
             }
-            if (DisplyID == 1)
+            if (DisplayID == 1)
             {
                 if (DisplayProperties_Obj.TempDisplayTwoLayoutType == LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic)
                 {
                     return;
                 }
-                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplyID);
+                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplayID);
             }
         }
 

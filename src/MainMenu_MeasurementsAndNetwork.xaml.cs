@@ -75,8 +75,8 @@ namespace CShare
             IncomingstreamMargin = new Thickness(CalculateWidth(12), 0, CalculateWidth(10), CalculateHeight(12));
             IncomingStreamWindowTitleMargin = new Thickness(CalculateWidth(5), 0, 0, 0);
             GRD_IncomeStreams.Margin= new Thickness(0, CalculateHeight(12), 0, 0);
-            IncomingStreamDisplyThumbnailWidth = CalculateWidth(22);
-            IncomingStreamDisplyThumbnailHeight = CalculateHeight(22);
+            IncomingStreamDisplayThumbnailWidth = CalculateWidth(22);
+            IncomingStreamDisplayThumbnailHeight = CalculateHeight(22);
 
             GRD_Share.Margin= new Thickness(CalculateWidth(40), CalculateHeight(20), CalculateWidth(40), CalculateHeight(20));
             LBL_SharedStreams.Margin = new Thickness(0, 0, 0, CalculateHeight(20));
@@ -245,7 +245,7 @@ namespace CShare
         {
             // All five title-bar buttons are square and sized from height, so they follow the same
             // scaling as the title bar's CalculateHeight(76).
-            var titleBarIconsHieghtAndWidth = CalculateHeight(38);
+            var titleBarIconsHeightAndWidth = CalculateHeight(38);
             UC_TitleBar.CMD_Close.Width =
                 UC_TitleBar.CMD_Close.Height =
                 UC_TitleBar.CMD_Logout.Width =
@@ -256,7 +256,7 @@ namespace CShare
                 UC_TitleBar.CMD_Restore.Height =
                 UC_TitleBar.CMD_Settings.Width =
                 UC_TitleBar.CMD_Settings.Height =
-                titleBarIconsHieghtAndWidth;
+                titleBarIconsHeightAndWidth;
 
             // These margins are fixed pixels and do not scale.
             UC_TitleBar.CMD_Restore.Margin = 
@@ -651,13 +651,13 @@ namespace CShare
                         IEnumerable<string> removedIpList = currentIpList.Except(availableIpList);
                         if (removedIpList != null && removedIpList.Count() > 0)
                         {
-                            foreach(var stalEntry in removedIpList)
+                            foreach(var staleEntry in removedIpList)
                             {
                                 Log.Info("attempt to remove unavailble Ip address from existing list");
-                                if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(stalEntry))
+                                if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(staleEntry))
                                 {
-                                    Log.Info($"Removing unavailble Ip address=>{stalEntry}");
-                                    _NetworkConfigurationManagerObj.IPAndConfigIdMap.Remove(stalEntry);
+                                    Log.Info($"Removing unavailble Ip address=>{staleEntry}");
+                                    _NetworkConfigurationManagerObj.IPAndConfigIdMap.Remove(staleEntry);
                                 }
                             }
                         }
@@ -669,11 +669,11 @@ namespace CShare
         private void InitializeEventHandlers()
         {
             // Have a thread to listen for network address change event
-            NetworkConnection = new Thread(new ThreadStart(EnableNetWorkEvent));
+            NetworkEventThread = new Thread(new ThreadStart(EnableNetWorkEvent));
             // The thread only subscribes and then ends. The handler runs on threads chosen by
             // NetworkChange, so the STA setting affects only the subscription call.
-            NetworkConnection.SetApartmentState(ApartmentState.STA);
-            NetworkConnection.Start();
+            NetworkEventThread.SetApartmentState(ApartmentState.STA);
+            NetworkEventThread.Start();
 
             MenuBar_Usercontrol.EntLive += new System.EventHandler(MenuBar_Usercontrol_EntLive);
             MenuBar_Usercontrol.EntMyApps += new System.EventHandler(MenuBar_Usercontrol_EntMyApps);

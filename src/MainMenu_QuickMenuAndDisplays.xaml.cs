@@ -196,7 +196,7 @@ namespace CShare
 
         //Disable Display Indicators that show which of the displays are active, also check which is the current toolbar page
         //and apply the appropiate indicator
-        public void UpdateDisplayStatus(int DisplyId, LornedexConstants.Page ToolbarPage)
+        public void UpdateDisplayStatus(int DisplayId, LornedexConstants.Page ToolbarPage)
         {
                // The ToolbarPage parameter hides the member of the same name, so the page passed
                // in decides which indicator is set.
@@ -207,7 +207,7 @@ namespace CShare
                            // Both indicators are collapsed first, so at most one is visible. An id
                            // other than 0 or 1 leaves them all collapsed.
                            CollapseAllViewPageDisplayIndicators();
-                           switch (DisplyId)
+                           switch (DisplayId)
                            {
                                case 0:
                                    FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.Ellipse_DisplayOneViewPage.Visibility = Visibility.Visible;
@@ -221,7 +221,7 @@ namespace CShare
                    case LornedexConstants.Page.Share:
                        {
                            CollapseAllSharePageDisplayIndicators();
-                           switch (DisplyId)
+                           switch (DisplayId)
                            {
                                case 0:
                                    FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.Ellipse_FullScreenDisplyOne.Visibility = Visibility.Visible;

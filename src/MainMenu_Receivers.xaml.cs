@@ -683,8 +683,8 @@ namespace CShare
                 StatusHighlight = (IncomingPlayingStreamId == AvStreams.nStreamId) ? new SolidColorBrush { Color = Colors.White } : new SolidColorBrush { Color = Colors.Transparent },
                 StreamStatus = AvStreams.streamStatus,
                 DisplayID = AvStreams.nDisplayId,
-                DisplayThumbnailWidth = IncomingStreamDisplyThumbnailWidth,
-                DisplayThumbnailHeight = IncomingStreamDisplyThumbnailHeight,
+                DisplayThumbnailWidth = IncomingStreamDisplayThumbnailWidth,
+                DisplayThumbnailHeight = IncomingStreamDisplayThumbnailHeight,
                 DisplayThumbnail = (AvStreams.nDisplayId == 0) ? (new BitmapImage(new Uri("ImageAssets/display1_onthumbnail_small.png", UriKind.Relative))) : new BitmapImage(new Uri("ImageAssets/display2_onthumbnail_small.png", UriKind.Relative)),
                 SenderNameFontSize = Font_Size(22),
                 IsPseudoType=AvStreams.IsPseudoType

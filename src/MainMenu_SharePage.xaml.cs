@@ -15,7 +15,7 @@ namespace CShare
     public partial class MainMenu : Window, INotifyPropertyChanged
     {
 
-        #region Changed buttons wether dexkotop or compact view to full screen view.
+        #region Changed buttons whether desktop or compact view to full screen view.
         private void MenuBar_Usercontrol_EntMyApps(object sender, EventArgs e)
         {
             Log.Info("Method MyApps Begins.");
@@ -575,7 +575,7 @@ namespace CShare
 
         private void CMD_PauseSharedItem_Click(object sender, RoutedEventArgs e)
         {
-            PauseOrPlaystream();
+            PauseOrPlayStream();
         }
 
         private void CMD_StopSharedItem_Click(object sender, RoutedEventArgs e)
@@ -583,7 +583,7 @@ namespace CShare
             StopStream();
         }
 
-        public void PauseOrPlaystream()
+        public void PauseOrPlayStream()
         {
             // In compact view, play, pause and stop always act on the own shared stream, whichever
             // page the toolbar shows.
@@ -699,11 +699,11 @@ namespace CShare
                     case LornedexConstants.Page.View:
                         if (AirPlayStreamId > -1) // AIRPLAY, CHROME CAST STREAM
                         {
-                            SetIncomingstreamSpotlight(AirPlayStreamId);
+                            SetIncomingStreamSpotlight(AirPlayStreamId);
                         }
                         else if (IncomingPlayingStreamId > -1)
                         {
-                            SetIncomingstreamSpotlight(IncomingPlayingStreamId);
+                            SetIncomingStreamSpotlight(IncomingPlayingStreamId);
                         }
                         break;
                     case LornedexConstants.Page.Share:
@@ -722,7 +722,7 @@ namespace CShare
             }
         }
 
-        private void SetIncomingstreamSpotlight(int StreamId)
+        private void SetIncomingStreamSpotlight(int StreamId)
         {
             if (IsValidStreamId(StreamId))
             {

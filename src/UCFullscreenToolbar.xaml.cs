@@ -433,7 +433,7 @@ namespace CShare
 
         private void CMD_PauseOrPlayStream_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            MainMenu.GetInstance().PauseOrPlaystream();
+            MainMenu.GetInstance().PauseOrPlayStream();
             StopTimer();
         }
 
