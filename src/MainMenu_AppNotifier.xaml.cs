@@ -102,11 +102,11 @@ namespace CShare
                                             bool IsConnected = false;
                                             // Set is called until it reports true, and each
                                             // attempt is logged. A thread blocked on
-                                            // MRE_NetworkConnected is only released once the event
+                                            // ResetEvent_NetworkConnected is only released once the event
                                             // is actually signalled.
                                             while (!IsConnected)
                                             {
-                                                IsConnected = MRE_NetworkConnected.Set();
+                                                IsConnected = ResetEvent_NetworkConnected.Set();
                                                 Log.Info("Set - IsConnected status " + IsConnected);
                                             }
                                             Log.Info("kPP_PPCast_SessionStat_SessionCreated Ends");
@@ -139,7 +139,7 @@ namespace CShare
                                             // that.
                                             string RxName = string.Copy(Marshal.PtrToStringAnsi(connectionSuccessObj.RxName));
                                             Log.Info("Connected Rx Name=" + RxName);
-                                            SaveStaticIPAdress(RxName);
+                                            SaveStaticIPAddress(RxName);
 
                                             UC_TitleBar.LBL_RxConnectedInfo.Text = RxName;
                                             // The first character feeds the avatar label. An empty
@@ -183,13 +183,13 @@ namespace CShare
                                             {
                                                 Log.Info("Both Session id matched procedd remove network");
                                                 bool IsSessionDestroyed = false;
-                                                // Signals MRE_Configured_NwConf_Disconnected,
+                                                // Signals ResetEvent_Configured_NwConf_Disconnected,
                                                 // retrying until Set reports success, so whoever
                                                 // waits for the configured network session to go
                                                 // away can continue.
                                                 while (!IsSessionDestroyed)
                                                 {
-                                                    IsSessionDestroyed = MRE_Configured_NwConf_Disconnected.Set();
+                                                    IsSessionDestroyed = ResetEvent_Configured_NwConf_Disconnected.Set();
                                                     Log.Info("Set - IsSessionDestroyed status" + IsSessionDestroyed);
                                                 }
                                                 // LogoutFlag is raised before the application is
@@ -724,7 +724,7 @@ namespace CShare
                                 ResetAtteendeesCountBackground();
                                 UC_TitleBar.CMD_End.Visibility = Visibility.Collapsed;
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetViewPageToolbarControlsVisibility(Visibility.Collapsed);
-                                ManuplateSharePageToolbarControls();
+                                ManipulateSharePageToolbarControls();
                                 Log.Info("kPP_PPCast_Notify_flipHostRelinquishRoleSuccess Ends");
                                 break;
                             }
@@ -985,7 +985,7 @@ namespace CShare
                                                         // matching STATIC receiver is marked with the
                                                         // InvalidVersionSender state. No error window is
                                                         // shown on this path.
-                                                        var StaticLastImprovedItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
+                                                        var StaticLastImprovedItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
                                                         if (StaticLastImprovedItem != null)
                                                         {
                                                             if (StaticLastImprovedItem.Count() > 0)
@@ -995,10 +995,10 @@ namespace CShare
                                                         }
                                                         CleanRxConnectionRequestInstance(ref AutomatedRxConnectionRequestObj);
                                                         // Releases whatever is waiting on
-                                                        // ResetEvent_AutomaterRx, so the automated
+                                                        // ResetEvent_AutomatedRx, so the automated
                                                         // connection sequence can move to its next step. The
                                                         // return skips the manual-path handling below.
-                                                        ResetEvent_AutomaterRx.Set();
+                                                        ResetEvent_AutomatedRx.Set();
                                                         return;
                                                     }
                                                 }
@@ -1169,12 +1169,12 @@ namespace CShare
                                             Log.Fatal("kPP_PPCast_Error_RemoveNetworkIfaceSession");
                                             bool IsRemovedFailed = false;
                                             // A failed interface removal signals the same
-                                            // MRE_NetworkConnectionRemoved as a successful one.
+                                            // ResetEvent_NetworkConnectionRemoved as a successful one.
                                             // The waiting side is released either way and does not
                                             // hang on a failure.
                                             while (!IsRemovedFailed)
                                             {
-                                                IsRemovedFailed = MRE_NetworkConnectionRemoved.Set();
+                                                IsRemovedFailed = ResetEvent_NetworkConnectionRemoved.Set();
                                                 Log.Info("Set - IsRemovedFailed " + IsRemovedFailed);
                                             }
                                             break;
@@ -1325,7 +1325,7 @@ namespace CShare
                                 MenuBar_Usercontrol.LBL_ParticipantCount.Foreground = Brushes.White;
                                 UC_TitleBar.CMD_End.Visibility = Visibility.Visible;
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetViewPageToolbarControlsVisibility(Visibility.Visible);
-                                ManuplateSharePageToolbarControls();
+                                ManipulateSharePageToolbarControls();
                                 Log.Info("kPP_PPCast_Notify_flipHostChanged Ends");
                                 break;
                             }
@@ -1350,7 +1350,7 @@ namespace CShare
                                 lock (ReceiverListLock)
                                 {
                                     List<C_DeviceInfo> TemporaryReceiverList = CreateTemporaryReceiverList(GenericPtrInfo, GenericIntValue);
-                                    var LiveRxExist = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE select x;
+                                    var LiveRxExist = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE select x;
                                     // When no live receiver is listed yet, every discovered device
                                     // is loaded directly. Otherwise the current and new lists are
                                     // compared by trimmed IP address.
@@ -1364,7 +1364,7 @@ namespace CShare
                                     else
                                     {
                                         var ExistingItemsList = TemporaryReceiverList.Select(x => x.PcIP.Trim()).ToList();
-                                        var CollectionList = _Collections.Where(y => y.ReceiverTypeProperty == ReceiverType.LIVE).Select(y1 => y1.IpAddress.Trim()).ToList();
+                                        var CollectionList = _ReceiverItems.Where(y => y.ReceiverTypeProperty == ReceiverType.LIVE).Select(y1 => y1.IpAddress.Trim()).ToList();
                                         // Except yields distinct addresses, so duplicate IPs in
                                         // either list are handled once.
                                         var ToBeRemovedItems = CollectionList.Except(ExistingItemsList);
@@ -1373,7 +1373,7 @@ namespace CShare
                                         {
                                             foreach (string toberemoved in ToBeRemovedItems)
                                             {
-                                                var reMovablePriviousItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
+                                                var reMovablePriviousItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
                                                 if (reMovablePriviousItem != null)
                                                 {
                                                     if (reMovablePriviousItem.Count() > 0)
@@ -1394,13 +1394,13 @@ namespace CShare
                                                             {
                                                                 // The item owns its native device block, so the
                                                                 // block is freed before the item leaves
-                                                                // _Collections. After Remove, nothing here refers to
+                                                                // _ReceiverItems. After Remove, nothing here refers to
                                                                 // that pointer any more.
                                                                 if (receiverinfoObj.PointerDevicesParam != IntPtr.Zero)
                                                                 {
                                                                     LornedexWrapperAPI.PPCast_DeviceInfoFree(receiverinfoObj.PointerDevicesParam);
                                                                 }
-                                                                _Collections.Remove(receiverinfoObj);
+                                                                _ReceiverItems.Remove(receiverinfoObj);
                                                                 if (receiverinfoObj.IsClicked)
                                                                 {
                                                                     ClosePopupOnConnectionSuccess();
@@ -1414,7 +1414,7 @@ namespace CShare
                                         }
                                         foreach (LornedexStructure.C_DeviceInfo tobeupdated in TemporaryReceiverList)
                                         {
-                                            var receiverObj = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(tobeupdated.PcIP) select x;
+                                            var receiverObj = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(tobeupdated.PcIP) select x;
                                             if (receiverObj != null)
                                             {
                                                 if (receiverObj.Count() > 0)
@@ -1499,17 +1499,17 @@ namespace CShare
                                     // The CONNECT_VIA_IP entry is moved to the end after every
                                     // update, so it always stays the last item in the receiver
                                     // list.
-                                    if (_Collections.Count > 1)
+                                    if (_ReceiverItems.Count > 1)
                                     {
-                                        var ConnectViaIpUpdate = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.CONNECT_VIA_IP select x;
+                                        var ConnectViaIpUpdate = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.CONNECT_VIA_IP select x;
                                         if (ConnectViaIpUpdate != null)
                                         {
                                             if (ConnectViaIpUpdate.Count() > 0)
                                             {
-                                                int priviousIndex = _Collections.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
-                                                if (priviousIndex != _Collections.Count - 1)
+                                                int priviousIndex = _ReceiverItems.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
+                                                if (priviousIndex != _ReceiverItems.Count - 1)
                                                 {
-                                                    _Collections.Move(priviousIndex, _Collections.Count - 1);
+                                                    _ReceiverItems.Move(priviousIndex, _ReceiverItems.Count - 1);
                                                 }
                                             }
                                         }
@@ -1803,7 +1803,7 @@ namespace CShare
                                 Log.Info("kPP_PPCast_Notify_streamMoved Begins");
                                 StreamMoved = true;
                                 EnableDisableDisplayIcons(true);
-                                UpdateDisplyStatus(DisplayProperties_Obj.TempDisplayId, ToolbarPage);
+                                UpdateDisplayStatus(DisplayProperties_Obj.TempDisplayId, ToolbarPage);
                                 Log.Info("kPP_PPCast_Notify_streamMoved Ends");
                                 break;
                             }
@@ -1870,7 +1870,7 @@ namespace CShare
                                 // IPAndConfigIdMap.
                                 while (!IsRemoved)
                                 {
-                                    IsRemoved = MRE_NetworkConnectionRemoved.Set();
+                                    IsRemoved = ResetEvent_NetworkConnectionRemoved.Set();
                                     Log.Info("Set - IsRemoved " + IsRemoved);
                                 }
                                 break;
@@ -2022,13 +2022,13 @@ namespace CShare
                                 nNwConfigId = info.nNwCfgId;
                                 // An automated request only refreshes the status colour and update
                                 // badge of the matching static receiver and releases
-                                // ResetEvent_AutomaterRx. No connection is submitted and the
+                                // ResetEvent_AutomatedRx. No connection is submitted and the
                                 // version switch below is not consulted.
                                 if (AutomatedRxConnectionRequestObj != null)
                                 {
                                     lock (ReceiverListLock)
                                     {
-                                        var StaticLastImprovedItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
+                                        var StaticLastImprovedItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
                                         if (StaticLastImprovedItem != null)
                                         {
                                             if (StaticLastImprovedItem.Count() > 0)
@@ -2039,7 +2039,7 @@ namespace CShare
                                         }
                                     }
                                     CleanRxConnectionRequestInstance(ref AutomatedRxConnectionRequestObj);
-                                    ResetEvent_AutomaterRx.Set();
+                                    ResetEvent_AutomatedRx.Set();
                                 }
                                 else
                                 {

@@ -2,26 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using System.Windows.Threading;
-using log4net;
 using Hardcodet.Wpf.TaskbarNotification;
-using Microsoft.Win32;
 using Window = System.Windows.Window;
 using CShare.Model;
 using CShare.LanguageSupport;
-using System.Resources;
-using System.Management;
 using CShare.Properties;
 
 namespace CShare
@@ -32,13 +22,12 @@ namespace CShare
         /// <summary>
         /// This method will add the network interface to the ppcast layer via ppcast exposed API
         /// </summary>
-        /// <param name="_Iface">LornedexStructure.NetworkIface Structure</param>
-        private void NotifyNewInterfaceToCore(LornedexStructure.NetworkIface _Iface)
+        /// <param name="iface">LornedexStructure.NetworkIface Structure</param>
+        private void NotifyNewInterfaceToCore(LornedexStructure.NetworkIface iface)
         {
             // The buffer is freed as soon as PPCast_AddNetworkIface returns, so the pointer passed
             // in is valid only for the length of that call. StructureToPtr gets false because the
             // block was just allocated and holds no earlier structure to release.
-            LornedexStructure.NetworkIface iface = _Iface;
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(iface));
             Marshal.StructureToPtr(iface, ptr, false);
             Log.Info("iface is:" + iface.IPAddress + " " + iface.MacAddress);
@@ -109,7 +98,7 @@ namespace CShare
                 Show();
                 this.Focus();
                 Activate();
-                LornedexWrapperAPI.PPCast_ShowForeGround((uint)(int)App.MainMenuWindowHandle);
+                LornedexWrapperAPI.PPCast_ShowForeGround((uint)App.MainMenuWindowHandle);
                 IsAppInCompactView = false;
             }
             Show();
@@ -165,7 +154,7 @@ namespace CShare
             // value is skipped again when scans restart.
             foreach (KeyValuePair<string, uint> item in _NetworkConfigurationManagerObj.IPAndConfigIdMap)
             {
-                if (item.Value != 404)
+                if (item.Value != LornedexConstants.NOT_CONFIGURED)
                 {
                     StopScan(item.Value);
                 }
@@ -352,13 +341,13 @@ namespace CShare
 
             // 404 is also the "not connected" value for the configuration id and session id. It is
             // set on every resume, whether or not logout ran.
-            _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = 404;
+            _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = LornedexConstants.NOT_CONFIGURED;
             _NetworkConfigurationManagerObj.IsConnectionEstablished = false;
-            _NetworkConfigurationManagerObj.SessionId = 404;
+            _NetworkConfigurationManagerObj.SessionId = LornedexConstants.NOT_CONFIGURED;
 
             foreach (KeyValuePair<string, uint> item in _NetworkConfigurationManagerObj.IPAndConfigIdMap)
             {
-                if (item.Value != 404)
+                if (item.Value != LornedexConstants.NOT_CONFIGURED)
                 {
                     StartScan(item.Value);
                 }
@@ -523,7 +512,7 @@ namespace CShare
             // gives 0.3 (Poor), 15 fps gives 0.5 (Normal) and 30 fps gives 1.0 (Good). A rate
             // above 30 fps gives more than 1, which matches no branch, so the icon and tooltip
             // keep their previous value. A rate of zero or below shows Poor.
-            NetworkStrength = (double)ActualFrameRate / 30;
+            NetworkStrength = ActualFrameRate / LornedexConstants.MAX_TARGET_FRAMERATE;
 
             if (NetworkStrength <= 0.3)
             {
@@ -551,13 +540,13 @@ namespace CShare
         /// <summary>
         /// This method will Update Rx AudioStatus (Mute/UnMute) label and tooltip based on the Display Id
         /// </summary>
-        /// <param name="DisplyId"> Display number</param>
+        /// <param name="DisplayId"> Display number</param>
         /// <param name="AudioStatus">Current Audio State</param>
-        private void UpdateRxAudioStatus(int DisplyId, byte AudioStatus)
+        private void UpdateRxAudioStatus(int DisplayId, byte AudioStatus)
         {
-            switch (DisplyId)
+            switch (DisplayId)
             {
-                #region DislayOneAudio
+                #region DisplayOneAudio
                 case (int)DisplayType.DisplayOne:
                     // Any nonzero status selects the UnMute templates and sets the Tag to
                     // "MuteDisplayOneRxAudio". That Tag string is the value compared when display
@@ -768,8 +757,7 @@ namespace CShare
         public System.Drawing.Image ByteArrayToImage(byte[] byteArrayIn)  // convert bit arrat to image
         {
             MemoryStream ms = new MemoryStream(byteArrayIn);
-            System.Drawing.Image returnImage = System.Drawing.Image.FromStream(ms);
-            return returnImage;
+            return System.Drawing.Image.FromStream(ms);
         }
 
 

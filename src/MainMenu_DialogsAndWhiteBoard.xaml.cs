@@ -1,32 +1,19 @@
 namespace CShare
 {
     using System;
-    using System.Collections.Generic;
-    using System.Linq;
     using System.Linq;
     using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Controls.Primitives;
-    using System.Windows.Ink;
     using System.Windows.Input;
     using System.Windows.Media;
-    using System.Windows.Media.Animation;
-    using System.Windows.Shapes;
-    using System.Windows.Threading;
     using System.Runtime.InteropServices;
 
-    using Newtonsoft.Json;
-
-    using Xceed.Wpf.Toolkit;
     using CShare.Utils;
     using CShare.Model;
     using CShare.Model.WhiteBoard;
     using CShare.LanguageSupport;
-    using bool32 = System.Int32;
-    using SetConsoleCtrlHandler = System.Boolean;
     using MessageBox = Xceed.Wpf.Toolkit.MessageBox;
-    using System.Windows.Input.StylusPlugIns;
     using static LornedexHeader;
 
     #pragma warning disable 1591
@@ -40,22 +27,21 @@ namespace CShare
             // Force a layout pass so TranslatePoint below reads the item positions after the
             // latest resize or visibility change.
             GRD_MenuBar.UpdateLayout(); 
-            Grid TempGrd = Grid_MenuBar;
             System.Windows.Point CenterPoint = new System.Windows.Point(0, 0);
             // A name not listed leaves CenterPoint at (0,0) and keeps the half-width from the
             // previous call.
-            switch (TempGrd.Name.ToString())
+            switch (Grid_MenuBar.Name)
             {
                 case "GRD_View":
                     // The icon half-width differs between maximized and normal. A minimized window
                     // sets neither, so the last value stays.
                     if (WindowState == System.Windows.WindowState.Maximized) 
                     {
-                        SetQucikMenuIconWidthHalf(23);
+                        SetQuickMenuIconWidthHalf(23);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(29);
+                        SetQuickMenuIconWidthHalf(29);
                     }
 
                     CenterPoint = MenuBar_Usercontrol.GRD_View.TranslatePoint(new System.Windows.Point(0, 0), this);
@@ -63,33 +49,33 @@ namespace CShare
                 case "GRD_Share":
                     if (WindowState == WindowState.Maximized)
                     {
-                        SetQucikMenuIconWidthHalf(21);
+                        SetQuickMenuIconWidthHalf(21);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(27);
+                        SetQuickMenuIconWidthHalf(27);
                     }
                     CenterPoint = MenuBar_Usercontrol.GRD_Share.TranslatePoint(new System.Windows.Point(0, 0), this);
                     break;
                 case "GRD_Whiteboard":
                     if (WindowState == WindowState.Maximized)
                     {
-                        SetQucikMenuIconWidthHalf(21);
+                        SetQuickMenuIconWidthHalf(21);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(27);
+                        SetQuickMenuIconWidthHalf(27);
                     }
                     CenterPoint = MenuBar_Usercontrol.GRD_Whiteboard.TranslatePoint(new System.Windows.Point(0, 0), this);
                     break;
                 case "GRD_Participants":
                     if (WindowState == WindowState.Maximized)
                     {
-                        SetQucikMenuIconWidthHalf(25);
+                        SetQuickMenuIconWidthHalf(25);
                     }
                     else if (WindowState == WindowState.Normal)
                     {
-                        SetQucikMenuIconWidthHalf(30);
+                        SetQuickMenuIconWidthHalf(30);
                     }
                     CenterPoint = MenuBar_Usercontrol.GRD_Participants.TranslatePoint(new System.Windows.Point(0, 0), this);
                     break;
@@ -111,13 +97,12 @@ namespace CShare
                 new System.Windows.Point(WindowState == WindowState.Maximized ? ScreenWidth : this.Width, CalculateWidth(20))
             };
             polyline.Points = polygonPoints;
-            TempGrd = null;
             polygonPoints = null;
         }
 
 
         //HELPS TO SET THE POLYLINE INDICATION
-        private void SetQucikMenuIconWidthHalf(double width)
+        private void SetQuickMenuIconWidthHalf(double width)
         {
             QuickMenu_Icon_GRD_Width_Half = CalculateWidth(width);
         }
@@ -209,10 +194,9 @@ namespace CShare
                 // after ShowDialog returns.
                 lblLoadingText.Text = "";
                 GRD_Loading.Visibility = Visibility.Visible;
-                int logoutCount = ParticipantCollection.Count;
                 // More than one participant means someone besides this user. The list offers only
                 // non-host participants and preselects the first when any exist.
-                if (logoutCount > 1)
+                if (ParticipantCollection.Count > 1)
                 {
                     LogoutWindow_Obj.SetDefaultRadioSelected(isHost, true);
                     LogoutWindow_Obj.RBTN_Logout.IsChecked = true;
@@ -243,7 +227,7 @@ namespace CShare
             }
             catch (Exception ex)
             {
-                Log.Fatal("Method:Show_settingsWindow() Exception", ex);
+                Log.Fatal("Method:Show_AboutWindow() Exception", ex);
                 MessageBox.Show(ex.ToString());
             }
 
@@ -384,7 +368,7 @@ namespace CShare
             ResetQuickMenuIconsOpacity();
             // All quick-menu icons are reset first, so only the whiteboard icon is left dimmed as
             // the selected one.
-            MenuBar_Usercontrol.GRD_WhiteBoardOpacity.Opacity = 0.1;
+            MenuBar_Usercontrol.GRD_WhiteBoardOpacity.Opacity = LornedexConstants.HomePage_SharePlus_Clickedopacity;
             MenuBar_Usercontrol.Ln_Whiteboard.Visibility = Visibility.Visible;
             HideFullscreenWindow();
             Log.Info("MenuBar_Usercontrol_EntMyWhiteBoard Ends...");
@@ -427,7 +411,7 @@ namespace CShare
             GRD_WhiteBoard.BorderBrush = (Brush)brushConverter.ConvertFrom("#7b7b7b");
             GRD_WhiteBoard.CMD_Share.Template = (ControlTemplate)Resources["CMD_Play_Stream"];
             GRD_WhiteBoard.CMD_StopStream.Visibility = Visibility.Collapsed;
-            GRD_WhiteBoard.Ink_Canvas.Background = (Brush)Brushes.White;
+            GRD_WhiteBoard.Ink_Canvas.Background = Brushes.White;
 
         }
 
@@ -667,19 +651,19 @@ namespace CShare
         
         private void MenuItem_White_clicked(object sender, EventArgs e)
         {
-            GRD_WhiteBoard.Ink_Canvas.Background = (Brush)Brushes.White;
+            GRD_WhiteBoard.Ink_Canvas.Background = Brushes.White;
             GRD_WhiteBoard.Black_Menuitem.IsChecked = false;
             GRD_WhiteBoard.White_Menuitem.IsChecked = true;
         }
 
         private void MenuItem_Black_clicked(object sender, EventArgs e)
         {
-            GRD_WhiteBoard.Ink_Canvas.Background = (Brush)Brushes.Black;
+            GRD_WhiteBoard.Ink_Canvas.Background = Brushes.Black;
             GRD_WhiteBoard.Black_Menuitem.IsChecked = true;
             GRD_WhiteBoard.White_Menuitem.IsChecked = false;
         }
 
-        private void ChnageColorPicker_Color(object sender, RoutedPropertyChangedEventArgs<Color> e)
+        private void ChangeColorPicker_Color(object sender, RoutedPropertyChangedEventArgs<Color> e)
         {
         }
 
@@ -689,16 +673,16 @@ namespace CShare
         {
             // Relabels the Yes/No buttons as Accept/Reject without changing the result values
             // tested below.
-            Style noNoButtonStyle = new Style();
-            noNoButtonStyle.Setters.Add(new Setter(MessageBox.YesButtonContentProperty, "Accept"));
-            noNoButtonStyle.Setters.Add(new Setter(MessageBox.NoButtonContentProperty, "Reject"));
-            noNoButtonStyle.Setters.Add(new Setter(HorizontalAlignmentProperty, HorizontalAlignment.Center));
-            noNoButtonStyle.Setters.Add(new Setter(VerticalAlignmentProperty, VerticalAlignment.Center));
+            Style acceptRejectButtonStyle = new Style();
+            acceptRejectButtonStyle.Setters.Add(new Setter(MessageBox.YesButtonContentProperty, "Accept"));
+            acceptRejectButtonStyle.Setters.Add(new Setter(MessageBox.NoButtonContentProperty, "Reject"));
+            acceptRejectButtonStyle.Setters.Add(new Setter(HorizontalAlignmentProperty, HorizontalAlignment.Center));
+            acceptRejectButtonStyle.Setters.Add(new Setter(VerticalAlignmentProperty, VerticalAlignment.Center));
 
 
             // The default result is Cancel. Closing the box without choosing sends neither answer.
             // Accept sends 1 and Reject sends 0 for this sender.
-            MessageBoxResult result = MessageBox.Show(this, "Do you accept " + sender.FriendlyName + " @ " + sender.PcIP, "Authorize", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Cancel, noNoButtonStyle);
+            MessageBoxResult result = MessageBox.Show(this, "Do you accept " + sender.FriendlyName + " @ " + sender.PcIP, "Authorize", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Cancel, acceptRejectButtonStyle);
             if (result == MessageBoxResult.Yes)
             {
                 LornedexWrapperAPI.PPCast_Sender_PeerAuthorize(1, sender.pSenderIn);
@@ -809,8 +793,8 @@ namespace CShare
                 Marshal.FreeHGlobal(pstDevInfocs);
                 Marshal.FreeHGlobal(configFileLocationInfocs);
                 // Streaming areas go black once the library is started.
-                GRD_StreamingArea.Background = (Brush)Brushes.Black;
-                WFH_StreamingArea.Background = (Brush)Brushes.Black;
+                GRD_StreamingArea.Background = Brushes.Black;
+                WFH_StreamingArea.Background = Brushes.Black;
                 Log.Info("Method:InitializePPCast() Ends...");
             }
 			catch (Exception ex)

@@ -2,25 +2,14 @@ namespace CShare
 {
     using CShare.Model;
     using CShare.Properties;
-    using log4net;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using System.IO;
-    using System.Security.Permissions;
     using System.Xml;
-    using Microsoft.Win32;
     using System.Windows;
     using System.Windows.Media.Imaging;
     using System.Windows.Controls;
-    using System.Windows.Input;
-    using System.Windows.Controls.Primitives;
-    using Xceed.Wpf.Toolkit;
     using System.Runtime.InteropServices;
-    using System.Windows.Forms.Integration;
-    using System.Threading;
-    using System.Windows.Media.Animation;
-    using System.Runtime.Serialization.Json;
 
     /// <summary>
     /// Interaction logic for MainMenu.xaml
@@ -116,15 +105,15 @@ namespace CShare
         {
             // Deinitialization runs on a background thread so the UI thread does not wait for it.
             // Disposing the worker at the end of the using block does not cancel the queued work.
-            using (BackgroundWorker DicsonnectionWorker = new BackgroundWorker())
+            using (BackgroundWorker DisconnectionWorker = new BackgroundWorker())
             {
 
-                DicsonnectionWorker.DoWork += (object obj, DoWorkEventArgs args) =>
+                DisconnectionWorker.DoWork += (object obj, DoWorkEventArgs args) =>
                 {
                     this.Deinitialization();
                 };
 
-                DicsonnectionWorker.RunWorkerAsync();
+                DisconnectionWorker.RunWorkerAsync();
             }
         }
         #endregion
@@ -354,7 +343,7 @@ namespace CShare
         /// whatever happens. The default nNwConfigID is used only when the caller leaves it out,
         /// and only IP entry uses it.
         /// </summary>
-        public int PromptDialogSubmit(LornedexConstants.PopDialog DialogSelected, string GenericName, byte IsResolvePeer, uint nNwConfigID = 404)
+        public int PromptDialogSubmit(LornedexConstants.PopDialog DialogSelected, string GenericName, byte IsResolvePeer, uint nNwConfigID = LornedexConstants.NOT_CONFIGURED)
         {
             int result = -1;
             switch (DialogSelected)
@@ -424,10 +413,10 @@ namespace CShare
         /// LogoutAction is stored before the call so it is already set when the outcome is handled.
         /// Returns the native result, 0 on success.
         /// </summary>
-        public int RelinquishRole(ParticipantItem _ParticipantItem, LornedexHeader.PerformLogout _LogoutAction)
+        public int RelinquishRole(ParticipantItem _ParticipantItem, LornedexHeader.PerformLogout logoutAction)
         {
             int result = -1;
-            LogoutAction = _LogoutAction;
+            LogoutAction = logoutAction;
 
             // The participant item is read under ParticipantListLock. The make-host handler
             // already holds this lock, and Monitor locks can be re-entered by the same thread.
@@ -515,11 +504,9 @@ namespace CShare
                     SetViewPageSpotlightStatus(IncomingToPlayStreamId);
                 }
 
-                LornedexHeader.ePP_PPCast_StreamStatus IncomingToPlayingStreamStatus = SelectedStreamItem.StreamStatus;
-                int DisplayID = SelectedStreamItem.DisplayID;
-                UpdateDisplyStatus(DisplayID, LornedexConstants.Page.View);
+                UpdateDisplayStatus(SelectedStreamItem.DisplayID, LornedexConstants.Page.View);
                 
-                UpdateIncomingStreamPlayPauseStatus(IncomingToPlayingStreamStatus);
+                UpdateIncomingStreamPlayPauseStatus(SelectedStreamItem.StreamStatus);
 
                 Log.Info("IncomingPlayingStreamId=" + IncomingPlayingStreamId);
                 Log.Info("IncomingToPlayStreamId=" + IncomingToPlayStreamId);
@@ -594,23 +581,23 @@ namespace CShare
         /// when the cached layout for that display already matches, and the cache is not updated
         /// here.
         /// </summary>
-        public void SetMosaicMode(Int32 DisplyID)
+        public void SetMosaicMode(Int32 DisplayID)
         {
-            if (DisplyID == 0)
+            if (DisplayID == 0)
             {
                 if (DisplayProperties_Obj.TempDisplayOneLayoutType == LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic)
                 {
                     return;
                 }
-                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplyID);
+                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplayID);
             }
-            if (DisplyID == 1)
+            if (DisplayID == 1)
             {
                 if (DisplayProperties_Obj.TempDisplayTwoLayoutType == LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic)
                 {
                     return;
                 }
-                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplyID);
+                LornedexWrapperAPI.PPCast_SetStreamLayoutMode(LornedexHeader.ePP_PPCast_LayoutType.kPP_PPCast_Layout_Mosaic, DisplayID);
             }
         }
 
@@ -712,7 +699,7 @@ namespace CShare
         }
 
 
-        private void CMD_ControlDisplyTwoRxAudio_Click(object sender, RoutedEventArgs e)
+        private void CMD_ControlDisplayTwoRxAudio_Click(object sender, RoutedEventArgs e)
         {
             MuteUnmuteRxDisplayTwoAudio();
         }
@@ -789,9 +776,9 @@ namespace CShare
 
                 if (string.IsNullOrEmpty(Search))
                 {
-                    foreach (ReceiverItem tpp_PPCast_DeviceInfo in _Collections)
+                    foreach (ReceiverItem tpp_PPCast_DeviceInfo in _ReceiverItems)
                     {
-                        _Collections.IndexOf(tpp_PPCast_DeviceInfo);
+                        _ReceiverItems.IndexOf(tpp_PPCast_DeviceInfo);
                     }
                     result = true;
                 }
@@ -931,9 +918,8 @@ namespace CShare
         {
             // Padding keeps numeric order equal to version order, so 2.10.000 (210000) compares
             // above 2.09.999 (209999).
-            String strVersion = _nMajorVersion.ToString() + _nMinorVersion.ToString("D2").ToString() + _nBuildNumber.ToString("D3").ToString();
-            uint nVersion = System.Convert.ToUInt32(strVersion);
-            return nVersion;
+            String strVersion = _nMajorVersion.ToString() + _nMinorVersion.ToString("D2") + _nBuildNumber.ToString("D3");
+            return System.Convert.ToUInt32(strVersion);
         }
         #endregion
 
@@ -967,31 +953,31 @@ namespace CShare
                 uint nCurVersion = 0;
 
                 String strConfigFile = LornedexConstants.BaseDirectory + "Collaborate_Build_Information.xml";
-                XmlDocument tpp_PPCast_Document = new XmlDocument();
+                XmlDocument buildInfoDocument = new XmlDocument();
                 // With no resolver, the file is read without fetching any external DTD or entity.
-                tpp_PPCast_Document.XmlResolver = null;
-                tpp_PPCast_Document.Load(strConfigFile);
+                buildInfoDocument.XmlResolver = null;
+                buildInfoDocument.Load(strConfigFile);
 
                 // A missing node leaves a null here, and reading InnerText then throws, which the
                 // catch turns into InvalidVersionSender.
-                XmlNode NodeConfiguration = tpp_PPCast_Document.SelectSingleNode("Collaborate/MajorVersion");
-                XmlNode Tx = tpp_PPCast_Document.SelectSingleNode("Collaborate/MinorVersion");
-                XmlNode Rx = tpp_PPCast_Document.SelectSingleNode("Collaborate/BuildNumber");
+                XmlNode majorVersionNode = buildInfoDocument.SelectSingleNode("Collaborate/MajorVersion");
+                XmlNode minorVersionNode = buildInfoDocument.SelectSingleNode("Collaborate/MinorVersion");
+                XmlNode buildNumberNode = buildInfoDocument.SelectSingleNode("Collaborate/BuildNumber");
                 // These bounds keep the packed number within 7 digits, matching the receiver range
                 // checked above.
-                if (uint.TryParse(NodeConfiguration.InnerText, out nMajor) == false || nMajor < 0 || nMajor > 99)
+                if (uint.TryParse(majorVersionNode.InnerText, out nMajor) == false || nMajor < 0 || nMajor > 99)
                 {
                     result = LornedexHeader.ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                     return result;
                 }
 
-                if (uint.TryParse(Tx.InnerText, out nMinor) == false || nMinor < 0 || nMinor > 99)
+                if (uint.TryParse(minorVersionNode.InnerText, out nMinor) == false || nMinor < 0 || nMinor > 99)
                 {
                     result = LornedexHeader.ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                     return result;
                 }
 
-                if (uint.TryParse(Rx.InnerText, out nBuild) == false || nBuild < 0 || nBuild > 999)
+                if (uint.TryParse(buildNumberNode.InnerText, out nBuild) == false || nBuild < 0 || nBuild > 999)
                 {
                     result = LornedexHeader.ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                     return result;

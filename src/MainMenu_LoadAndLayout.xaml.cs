@@ -1,20 +1,14 @@
 using System;
 using System.Windows;
-using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using System.Windows.Forms;
 using System.ComponentModel;
-using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Windows.Media;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using CShare.Utils;
 using CShare.Model;
-using log4net;
-using CShare.LanguageSupport;
 
 namespace CShare
 {
@@ -46,8 +40,8 @@ namespace CShare
             IntPtr systemMenu = LornedexWrapperAPI.GetSystemMenu(interopHelper.Handle, false);
             // The item ID 1000 must match case 1000 in WndProc, or choosing About from the system
             // menu does nothing.
-            LornedexWrapperAPI.InsertMenu(systemMenu, 0, 1024, 1000, LanguageSupport.CollaborateShare.About);
-            LornedexWrapperAPI.InsertMenu(systemMenu, 1, 3072, 0, string.Empty);
+            LornedexWrapperAPI.InsertMenu(systemMenu, 0, LornedexConstants.MF_BYPOSITION | LornedexConstants.MF_STRING, LornedexConstants.ABOUT_MENU_ID, LanguageSupport.CollaborateShare.About);
+            LornedexWrapperAPI.InsertMenu(systemMenu, 1, LornedexConstants.MF_BYPOSITION | LornedexConstants.MF_SEPARATOR, 0, string.Empty);
             HwndSource hwndSource = HwndSource.FromHwnd(interopHelper.Handle);
             hwndSource.AddHook(WndProc);
 
@@ -220,15 +214,15 @@ namespace CShare
             // Only command IDs 1000 and 1001 are marked handled. Every other system command, such
             // as move, minimize or close, still gets default processing, and the hook always
             // returns zero.
-            if (msg == 0x0112)
+            if (msg == LornedexConstants.WM_SYSCOMMAND)
             {
                 switch (wParam.ToInt32())
                 {
-                    case 1000:
+                    case LornedexConstants.ABOUT_MENU_ID:
                         GetInstance().Popup_About.IsOpen = true;
                         handled = true;
                         break;
-                    case 1001:
+                    case LornedexConstants.SETTINGS_MENU_ID:
                         UCTitleBar.ShowGeneralSettingsWindow();
                         handled = true;
                         break;
@@ -454,8 +448,8 @@ namespace CShare
 
             // The minimum size is 60% of the working area. For example, 1920 x 1040 gives 1152 x
             // 624.
-            this.MinWidth = ScreenWidth * 0.6;
-            this.MinHeight = ScreenHeight * 0.6;
+            this.MinWidth = ScreenWidth * LornedexConstants.MIN_APP_WIDTH_PERCENTAGE;
+            this.MinHeight = ScreenHeight * LornedexConstants.MIN_APP_HEIGHT_PERCENTAGE;
 
             // The window is sized to its minimum and centered only once. After that the flag is
             // cleared, so later calls keep the user's size and position.
@@ -463,19 +457,17 @@ namespace CShare
             {
                 this.Width = this.MinWidth;
                 this.Height = this.MinHeight;
-                var windowWidth = this.Width;
-                var windowHeight = this.Height;
-                Left = (ScreenWidth / 2) - (windowWidth / 2);
-                Top = (ScreenHeight / 2) - (windowHeight / 2);
+                Left = (ScreenWidth / 2) - (this.Width / 2);
+                Top = (ScreenHeight / 2) - (this.Height / 2);
                 AssigningAppBoundaries = false;
             }
             SetPolyLinePosition_MenubarGrid();
             // The receiver measurements must be computed first, because the loop below copies them
             // into every existing item. Items added later need the same values applied.
-            SetReceiverListMeasuremets();
-            if (_Collections.Count > 0)
+            SetReceiverListMeasurements();
+            if (_ReceiverItems.Count > 0)
             {
-                foreach (ReceiverItem RxItem in _Collections)
+                foreach (ReceiverItem RxItem in _ReceiverItems)
                 {
                     RxItem.WrapPanelWidth = RxListWrapPanelWidth;
                     RxItem.WrapPanelHeight = RxListWrapPanelHeight;

@@ -1,32 +1,20 @@
 using static CShare.LornedexStructure;
+using CShare.Model;
 using log4net;
 using Microsoft.Win32;
-using Newtonsoft.Json;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Ports;
 using System.Linq;
 using System.Management;
-using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using System.Timers;
 using System.Windows;
-using System.Windows.Automation;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Input;
-using System.Windows.Interop;
-using System.Windows.Media.Animation;
-using System.Windows.Resources;
 using System.Windows.Threading;
-using Forms = System.Windows.Forms;
 
 namespace CShare
 {
@@ -70,7 +58,7 @@ namespace CShare
             UC_TitleBar.TXT_Search.Width = CalculateWidth(215);
             UC_TitleBar.CMD_Search.Width = UC_TitleBar.CMD_Search.Height = CalculateWidth(26);
             // Fixed limit that does not scale with the screen.
-            UC_TitleBar.TXT_Search.MaxLength = 16;
+            UC_TitleBar.TXT_Search.MaxLength = LornedexConstants.RX_LIST_SEARCH_MAX_CHARCTERS;
 
             UC_TitleBar.Spanel_LogoutSession.Margin = new Thickness(0, 0, CalculateWidth(40), 0);
             UC_TitleBar.CMD_End.Margin = new Thickness(0, 0, CalculateWidth(10), 0);
@@ -87,8 +75,8 @@ namespace CShare
             IncomingstreamMargin = new Thickness(CalculateWidth(12), 0, CalculateWidth(10), CalculateHeight(12));
             IncomingStreamWindowTitleMargin = new Thickness(CalculateWidth(5), 0, 0, 0);
             GRD_IncomeStreams.Margin= new Thickness(0, CalculateHeight(12), 0, 0);
-            IncomingStreamDisplyThumbnailWidth = CalculateWidth(22);
-            IncomingStreamDisplyThumbnailHeight = CalculateHeight(22);
+            IncomingStreamDisplayThumbnailWidth = CalculateWidth(22);
+            IncomingStreamDisplayThumbnailHeight = CalculateHeight(22);
 
             GRD_Share.Margin= new Thickness(CalculateWidth(40), CalculateHeight(20), CalculateWidth(40), CalculateHeight(20));
             LBL_SharedStreams.Margin = new Thickness(0, 0, 0, CalculateHeight(20));
@@ -97,7 +85,7 @@ namespace CShare
 
             MyAppsWrapPanelMargin = new Thickness(0, 0, CalculateWidth(52), CalculateHeight(30));
             MyAppsWindowTitleFontsize = Font_Size(18);
-            MyAppsIMGThumbnailWidth = CalculateWidth(195);
+            MyAppsIMGThumbnailWidth = CalculateWidth(LornedexConstants.MYAPPS_THUMBNAILWIDTH);
             MyAppsIMGThumbnailHeight = CalculateHeight(160);
             MyAppsWrapPanelWidth = CalculateWidth(230);
             MyAppsWrapPanelHeight = CalculateHeight(202);
@@ -161,7 +149,7 @@ namespace CShare
         /// <summary>
         /// Setting Measurements for Receiver List
         /// </summary>
-        private void SetReceiverListMeasuremets()
+        private void SetReceiverListMeasurements()
         {
             //High resolution margins
             if (TotalScreenHeight > 1080)
@@ -257,7 +245,7 @@ namespace CShare
         {
             // All five title-bar buttons are square and sized from height, so they follow the same
             // scaling as the title bar's CalculateHeight(76).
-            var titleBarIconsHieghtAndWidth = CalculateHeight(38);
+            var titleBarIconsHeightAndWidth = CalculateHeight(38);
             UC_TitleBar.CMD_Close.Width =
                 UC_TitleBar.CMD_Close.Height =
                 UC_TitleBar.CMD_Logout.Width =
@@ -268,7 +256,7 @@ namespace CShare
                 UC_TitleBar.CMD_Restore.Height =
                 UC_TitleBar.CMD_Settings.Width =
                 UC_TitleBar.CMD_Settings.Height =
-                titleBarIconsHieghtAndWidth;
+                titleBarIconsHeightAndWidth;
 
             // These margins are fixed pixels and do not scale.
             UC_TitleBar.CMD_Restore.Margin = 
@@ -289,8 +277,7 @@ namespace CShare
         {
             // Scales a reference width against a 1920-wide screen and floors the result. Example:
             // ScreenWidth 1366 and width 480 give 341.5, which becomes 341.
-            double _Width = (ScreenWidth * width) / 1920;
-            return Math.Floor(_Width);
+            return Math.Floor((ScreenWidth * width) / LornedexConstants.BASE_WIDTH);
         }
 
         /// <summary>
@@ -302,8 +289,7 @@ namespace CShare
         {
             // Height is scaled against 1153. Example: TotalScreenHeight 768 and height 76 give
             // 58368 / 1153 = 50.6, which becomes 50.
-            double _Height = (TotalScreenHeight * height) / 1153;
-            return Math.Floor(_Height);
+            return Math.Floor((TotalScreenHeight * height) / LornedexConstants.BASE_HEIGHT);
         }
         #endregion
 
@@ -367,10 +353,10 @@ namespace CShare
                 _NetworkConfigManager._NetworkInterface[iCount].MacAddress = MACaddress;
                 // Every IP is entered with 404 here; the network-change handler reads only the
                 // keys of this map, to prune stale IPs.
-                _NetworkConfigManager.IPAndConfigIdMap.Add(IPAddress, 404);
+                _NetworkConfigManager.IPAndConfigIdMap.Add(IPAddress, LornedexConstants.NOT_CONFIGURED);
                 iCount++;
                 //Max 2 Network Interfaces is linted
-                if (iCount == 2) 
+                if (iCount == LornedexConstants.MAXIMUM_INTERFACE_LIMIT) 
                 {
                     // Adapters after the second are ignored.
                     break;
@@ -429,7 +415,7 @@ namespace CShare
         /// </summary>
         private void InitializeCollectionsItemSources()
         {
-            Lst_Receiver.ItemsSource = _Collections;
+            Lst_Receiver.ItemsSource = _ReceiverItems;
             this.LoadStaticReceiverList();
             DefaultReceiveritem();
             Lst_SharedStreams.ItemsSource = SharedWindowItemCollection;
@@ -577,7 +563,7 @@ namespace CShare
                             // Starts as 404, the value new IPs are entered with. A removed adapter
                             // whose IP is not in the map is skipped, so nothing is sent to the
                             // core for it.
-                            uint _ConfigurationId = 404;
+                            uint _ConfigurationId = LornedexConstants.NOT_CONFIGURED;
                             //If the count of IpAddressAndID is zero. Core does not aware of any network Interfaces
                             if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(removedIp.IPAddress))
                             {
@@ -601,7 +587,7 @@ namespace CShare
                                     // WaitOne has no timeout: the handler stops here until the
                                     // disconnect is signalled, and interface removal starts only
                                     // after that.
-                                    if (MRE_Configured_NwConf_Disconnected.WaitOne())
+                                    if (ResetEvent_Configured_NwConf_Disconnected.WaitOne())
                                     {
                                         Log.Info("MRE - Signaled for session closed");
                                     }
@@ -616,7 +602,7 @@ namespace CShare
                                     Log.Info("Called Remove Interface - waiting for response");
                                     // Blocks without a timeout until removal is signalled, so
                                     // adapters are removed one at a time.
-                                    if (MRE_NetworkConnectionRemoved.WaitOne())
+                                    if (ResetEvent_NetworkConnectionRemoved.WaitOne())
                                     {
                                         Log.Info("MRE - Signaled Network Removed");
                                     }
@@ -636,12 +622,12 @@ namespace CShare
                             // 404 before the core is notified.
                             if (!_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(addedIp.IPAddress))
                             {
-                                _NetworkConfigurationManagerObj.IPAndConfigIdMap.Add(addedIp.IPAddress, 404);
+                                _NetworkConfigurationManagerObj.IPAndConfigIdMap.Add(addedIp.IPAddress, LornedexConstants.NOT_CONFIGURED);
                             }
                             NotifyNewInterfaceToCore(addedIp);
                             // Blocks without a timeout for each added adapter in turn; the cache
                             // is not updated until every wait has returned.
-                            if (MRE_NetworkConnected.WaitOne())
+                            if (ResetEvent_NetworkConnected.WaitOne())
                             {
                                 Log.Info("MRE - Signaled Iface added");
                             }
@@ -665,13 +651,13 @@ namespace CShare
                         IEnumerable<string> removedIpList = currentIpList.Except(availableIpList);
                         if (removedIpList != null && removedIpList.Count() > 0)
                         {
-                            foreach(var stalEntry in removedIpList)
+                            foreach(var staleEntry in removedIpList)
                             {
                                 Log.Info("attempt to remove unavailble Ip address from existing list");
-                                if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(stalEntry))
+                                if (_NetworkConfigurationManagerObj.IPAndConfigIdMap.ContainsKey(staleEntry))
                                 {
-                                    Log.Info($"Removing unavailble Ip address=>{stalEntry}");
-                                    _NetworkConfigurationManagerObj.IPAndConfigIdMap.Remove(stalEntry);
+                                    Log.Info($"Removing unavailble Ip address=>{staleEntry}");
+                                    _NetworkConfigurationManagerObj.IPAndConfigIdMap.Remove(staleEntry);
                                 }
                             }
                         }
@@ -683,11 +669,11 @@ namespace CShare
         private void InitializeEventHandlers()
         {
             // Have a thread to listen for network address change event
-            NetworkConnection = new Thread(new ThreadStart(EnableNetWorkEvent));
+            NetworkEventThread = new Thread(new ThreadStart(EnableNetWorkEvent));
             // The thread only subscribes and then ends. The handler runs on threads chosen by
             // NetworkChange, so the STA setting affects only the subscription call.
-            NetworkConnection.SetApartmentState(ApartmentState.STA);
-            NetworkConnection.Start();
+            NetworkEventThread.SetApartmentState(ApartmentState.STA);
+            NetworkEventThread.Start();
 
             MenuBar_Usercontrol.EntLive += new System.EventHandler(MenuBar_Usercontrol_EntLive);
             MenuBar_Usercontrol.EntMyApps += new System.EventHandler(MenuBar_Usercontrol_EntMyApps);

@@ -1,32 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Management;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Interop;
 using System.Windows.Media;
-using System.Windows.Threading;
-using Hardcodet.Wpf.TaskbarNotification;
-using Microsoft.Win32;
-using CShare;
-using System.Windows.Media.Effects;
-using System.Media;
-using Xceed.Wpf.Toolkit;
 
-using System.Windows.Forms;
-using System.Runtime.Remoting;
-using System.Diagnostics.Eventing.Reader;
-using System.Security.Cryptography;
-using System.Linq;
-using System.Windows.Documents;
-using System.Windows.Controls.Primitives;
 using CShare.Model;
-using System.Windows.Media.Animation;
-using Newtonsoft.Json.Linq;
-
 
 namespace CShare
 {
@@ -56,7 +37,7 @@ namespace CShare
                                                  ThumbWidth = CalculateWidth(195d), 
                                                  WrapPanelHeight = CalculateHeight(202d), 
                                                  WrapPanelWidth = CalculateWidth(230d),
-                                                 LBLNothingSharedFontsize = Font_Size(27d),
+                                                 LBLNothingSharedFontsize = Font_Size(LornedexConstants.SHAREPAGE_SHARED_ITEM_LBLNOTHING_SHARED_FONTSIZE),
                                                  NothingShared = LanguageSupport.CollaborateShare.Nothing_Shared,
                                                  IconBorder = IconBorder,
                                                  WindowThumbnail = null,
@@ -73,7 +54,7 @@ namespace CShare
             if (wi != null)
             {   
                 wi.HoverImageVisibility = Visibility.Visible;
-                wi.opacity = 1.0;
+                wi.opacity = LornedexConstants.MYAPPS_OPACITY;
                 wi.EnableStatus = true;
                 wi.ShareStatus = "Share";
             }
@@ -163,7 +144,7 @@ namespace CShare
             // would wipe out the 0.10 opacity.
             ResetQuickMenuIconsOpacity();
 
-            MenuBar_Usercontrol.GRD_AttendeesOpacity.Opacity = 0.10;
+            MenuBar_Usercontrol.GRD_AttendeesOpacity.Opacity = LornedexConstants.HomePage_SharePlus_Clickedopacity;
             MenuBar_Usercontrol.Ln_Attendees.Visibility = Visibility.Visible;
             HideFullscreenWindow();
         }
@@ -215,7 +196,7 @@ namespace CShare
 
         //Disable Display Indicators that show which of the displays are active, also check which is the current toolbar page
         //and apply the appropiate indicator
-        public void UpdateDisplyStatus(int DisplyId, LornedexConstants.Page ToolbarPage)
+        public void UpdateDisplayStatus(int DisplayId, LornedexConstants.Page ToolbarPage)
         {
                // The ToolbarPage parameter hides the member of the same name, so the page passed
                // in decides which indicator is set.
@@ -226,7 +207,7 @@ namespace CShare
                            // Both indicators are collapsed first, so at most one is visible. An id
                            // other than 0 or 1 leaves them all collapsed.
                            CollapseAllViewPageDisplayIndicators();
-                           switch (DisplyId)
+                           switch (DisplayId)
                            {
                                case 0:
                                    FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.Ellipse_DisplayOneViewPage.Visibility = Visibility.Visible;
@@ -240,7 +221,7 @@ namespace CShare
                    case LornedexConstants.Page.Share:
                        {
                            CollapseAllSharePageDisplayIndicators();
-                           switch (DisplyId)
+                           switch (DisplayId)
                            {
                                case 0:
                                    FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.Ellipse_FullScreenDisplyOne.Visibility = Visibility.Visible;
@@ -276,9 +257,9 @@ namespace CShare
         /// <summary>
         /// Clears all three layout borders of one display. Ids other than 0 or 1 change nothing.
         /// </summary>
-        private void MakeAllLayoutBackgroundAsTransparent(uint DisaplayId)
+        private void MakeAllLayoutBackgroundAsTransparent(uint DisplayId)
         {
-            switch (DisaplayId)
+            switch (DisplayId)
             {
                 case 0:
                     //Mosaic
@@ -380,10 +361,10 @@ namespace CShare
             if (Lst_Stream.SelectedIndex > -1)
             {
                 // The stream's own StreamID is sent, not its position in the list.
-                int index = (Lst_Stream.SelectedItem as IncomingStreamItem).StreamID;
+                int streamId = (Lst_Stream.SelectedItem as IncomingStreamItem).StreamID;
                 // StreamMoved is set only when the call returns 0. On failure it keeps its earlier
                 // value.
-                if (LornedexWrapperAPI.PPCast_MoveReceiverStream(index) == 0)
+                if (LornedexWrapperAPI.PPCast_MoveReceiverStream(streamId) == 0)
                 {
                     StreamMoved = true;
                 }

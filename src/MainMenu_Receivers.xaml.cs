@@ -2,25 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Net;
 using System.Net.NetworkInformation;
-using System.Runtime.Remoting.Channels;
-using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Timers;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Documents;
-using System.Windows.Forms;
-using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using Xceed.Wpf.Toolkit;
 using CShare.Model;
-using FontFamily = System.Windows.Media.FontFamily;
 
 namespace CShare
 {
@@ -30,7 +19,7 @@ namespace CShare
     public partial class MainMenu : Window, INotifyPropertyChanged
     {
         #region User Defined Methods
-        private void SaveStaticIPAdress(string Rx_Name)
+        private void SaveStaticIPAddress(string Rx_Name)
         {
             if (Array_RxConnectionRequest != null)
             {
@@ -95,14 +84,14 @@ namespace CShare
         /// </summary>
         private void ClearReceiverList()
         {
-            List<ReceiverItem> _ReceiverItemList = _Collections.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE).ToList();
+            List<ReceiverItem> _ReceiverItemList = _ReceiverItems.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE).ToList();
             foreach (var item in _ReceiverItemList)
             {
                 // LIVE items own the native device info pointer, so it is freed before the item is
                 // dropped. Items with IntPtr.Zero are skipped.
                 if (item.PointerDevicesParam != IntPtr.Zero)
                     LornedexWrapperAPI.PPCast_DeviceInfoFree(item.PointerDevicesParam);
-                _Collections.Remove(item);
+                _ReceiverItems.Remove(item);
             }
         }
 
@@ -129,7 +118,7 @@ namespace CShare
             {
                 // This picks the first interface still at 404 whose IP is not empty. If there is
                 // none, nothing is configured.
-                if ((_kv.Value == 404) && (_kv.Key != string.Empty))
+                if ((_kv.Value == LornedexConstants.NOT_CONFIGURED) && (_kv.Key != string.Empty))
                 {
                     IFaceIdx = pos;
                     Log.Info(string.Concat("nSelectedIface:", IFaceIdx));
@@ -151,7 +140,7 @@ namespace CShare
         /// </summary>
         private void DefaultReceiveritem()
         {
-            _Collections.Add(new ReceiverItem()
+            _ReceiverItems.Add(new ReceiverItem()
             {
                 WrapPanelHeight = RxListWrapPanelHeight,
                 WrapPanelWidth = RxListWrapPanelWidth,
@@ -179,10 +168,10 @@ namespace CShare
         private void RemoveStaticReceiverList(string IpAddress)
         {
             // Only the first STATIC item with this IP is removed.
-            var _ReceiverItemList = _Collections.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
+            var _ReceiverItemList = _ReceiverItems.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
             if ((_ReceiverItemList != null) && (_ReceiverItemList.Count() > 0))
             {
-                _Collections.Remove(_ReceiverItemList.FirstOrDefault());
+                _ReceiverItems.Remove(_ReceiverItemList.FirstOrDefault());
             }
         }
 
@@ -227,17 +216,17 @@ namespace CShare
                         CShare.Properties.Settings.Default.Save();
                 }
             }
-            var _ReceiverItemList = _Collections.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
+            var _ReceiverItemList = _ReceiverItems.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC) && (x.IpAddress.Equals(IpAddress)));
             if ((_ReceiverItemList != null) && (_ReceiverItemList.Count() > 0))
             {
-                _Collections.Remove(_ReceiverItemList.FirstOrDefault());
+                _ReceiverItems.Remove(_ReceiverItemList.FirstOrDefault());
             }
         }
 
         private bool IsLiveRxExist(string IPAddress)
         {
             bool IsExist = false;
-            var _ReceiverItemList = _Collections.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE) && (x.IpAddress.Equals(IPAddress)));
+            var _ReceiverItemList = _ReceiverItems.Where(x => (x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE) && (x.IpAddress.Equals(IPAddress)));
             if ((_ReceiverItemList != null) && (_ReceiverItemList.Count() > 0))
             {
                 IsExist = true;
@@ -250,12 +239,12 @@ namespace CShare
 
             // Any item that is not LIVE and has this IP blocks the add. That covers STATIC tiles
             // and the connect-by-IP item. A LIVE item with the same IP does not block it.
-            var _ReceiverItemList = _Collections.Where(x => ((x.IpAddress.Equals(IpAddress)) && (!(x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE))));
+            var _ReceiverItemList = _ReceiverItems.Where(x => ((x.IpAddress.Equals(IpAddress)) && (!(x.ReceiverTypeProperty == LornedexHeader.ReceiverType.LIVE))));
             if (_ReceiverItemList.Count() == 0)
             {
                 // Static receivers go to the front of the list. Rx_Name must not be empty, because
                 // Substring(0, 1) throws on it.
-                _Collections.Insert(0, new ReceiverItem
+                _ReceiverItems.Insert(0, new ReceiverItem
                 {
                     WrapPanelWidth = RxListWrapPanelWidth,
                     WrapPanelHeight = RxListWrapPanelHeight,
@@ -295,7 +284,7 @@ namespace CShare
                 // An empty FriendlyName throws in Substring. The catch below logs it, the item is
                 // not added, and the static tile is not removed. OnlineStatus uses one colour when
                 // PartyCreated is 1 and another otherwise.
-                _Collections.Add(new ReceiverItem()
+                _ReceiverItems.Add(new ReceiverItem()
                 {
                     WrapPanelWidth = RxListWrapPanelWidth,
                     WrapPanelHeight = RxListWrapPanelHeight,
@@ -308,7 +297,7 @@ namespace CShare
                     StatusIconWidthandHeight = RxListStatusIconWidthAndHeight,
                     ReceiverItemFontSize = RxListNameFontsize,
                     ReceiverImage = ReceiverImage,
-                    DisplayTimeOut = 3,
+                    DisplayTimeOut = LornedexConstants.RX_LIST_DISPLAY_TIME_OUT,
                     OnlineStatus =(_devInfo.PartyCreated==1) ? new BrushConverter().ConvertFrom("#be8406") as SolidColorBrush : new BrushConverter().ConvertFrom("#06be36") as SolidColorBrush,
                     FlipAccessControlMode = _devInfo.FlipAccessControlMode,
                     ReceiverName = _devInfo.FriendlyName,
@@ -347,7 +336,7 @@ namespace CShare
         {
             for (int i = 0; i < Count; i++)
             {
-                _Collections.Add(new ReceiverItem
+                _ReceiverItems.Add(new ReceiverItem
                 {
                     WrapPanelWidth = RxListWrapPanelWidth,
                     WrapPanelHeight = RxListWrapPanelHeight,
@@ -366,7 +355,7 @@ namespace CShare
                     IpAddress = "192.168.777.777",
                     PointerDevicesParam = IntPtr.Zero,
                     ReceiverTypeProperty = LornedexHeader.ReceiverType.LIVE,
-                    DisplayTimeOut = 3,
+                    DisplayTimeOut = LornedexConstants.RX_LIST_DISPLAY_TIME_OUT,
                     VersionInfo = GetUpdateStatus(400100u, 400100u, LornedexHeader.ePP_PPCast_VersionUpdate.kPP_PPCast_VersionUpdate_NotRequired),
                     UpdateInfo = GetUpdateAvailableImage(GetUpdateStatus(400100u, 400100u, LornedexHeader.ePP_PPCast_VersionUpdate.kPP_PPCast_VersionUpdate_NotRequired))
                 });
@@ -390,14 +379,14 @@ namespace CShare
 
         public uint GetDefaultNwConfigID_ConnectionRequestObj(ref RxConnectionRequest[] RxConnectionRequestObj)
         {
-            uint DefaultNwConfigID = 404;
+            uint DefaultNwConfigID = LornedexConstants.NOT_CONFIGURED;
             // Prefer the first Ethernet request. If there is none, use slot 0, which throws on an
             // empty array.
             var _ConnectionRequestObj = RxConnectionRequestObj.Where(x => x.IfaceType == NetworkInterfaceType.Ethernet);
             if ((_ConnectionRequestObj != null) && (_ConnectionRequestObj.Count() > 0))
             {
                 DefaultNwConfigID = _ConnectionRequestObj.FirstOrDefault().NwConfigId;
-                // The chosen request is flagged as in progress. SaveStaticIPAdress later persists
+                // The chosen request is flagged as in progress. SaveStaticIPAddress later persists
                 // only a flagged request that has not failed.
                 _ConnectionRequestObj.FirstOrDefault().IsRequestInProgress = true;
             }
@@ -432,7 +421,7 @@ namespace CShare
                 {
                     RxObject.IfaceType = NetworkInterfaceType.Wireless80211;
                 }
-                RxObject.IPAddress = _kv.Key.ToString();
+                RxObject.IPAddress = _kv.Key;
                 pos += 1;
             }
 
@@ -467,7 +456,7 @@ namespace CShare
             TM_AutomatedRxQuery = new System.Timers.Timer();
             TM_AutomatedRxQuery.Elapsed += new ElapsedEventHandler(TM_AutomatedRxQuery_Elapsed);
             // 60000 ms, so the saved receivers are checked once a minute.
-            TM_AutomatedRxQuery.Interval = 60000;
+            TM_AutomatedRxQuery.Interval = LornedexConstants.AUTOMATED_RX_STATUS_QUERY_INTERVEL;
             TM_AutomatedRxQuery.Enabled = true;
             TM_AutomatedRxQuery.Start();
         }
@@ -481,42 +470,42 @@ namespace CShare
             {
                 return;
             }
-            Thread _ClsAPI = new Thread(AutomatedReceiverStatusQuery);
-            _ClsAPI.SetApartmentState(ApartmentState.STA);
-            _ClsAPI.Start();
+            Thread queryThread = new Thread(AutomatedReceiverStatusQuery);
+            queryThread.SetApartmentState(ApartmentState.STA);
+            queryThread.Start();
         }
 
         private void AutomatedReceiverStatusQuery()
         {
             IEnumerable<String> StaticRxList = null;
-            String[] StaticRxList1 = new String[] { };
-            // Take a snapshot of the STATIC receiver IPs on the UI thread, where _Collections is
+            String[] StaticRxIps = new String[] { };
+            // Take a snapshot of the STATIC receiver IPs on the UI thread, where _ReceiverItems is
             // changed. The Wait below makes this thread block until the copy is filled in.
-            DispatcherOperation QuerStaticRxList = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, (Action)(() =>
+            DispatcherOperation QueryStaticRxList = this.Dispatcher.BeginInvoke(DispatcherPriority.Render, (Action)(() =>
             {
                 lock (ReceiverListLock)
                 {
-                    // With one item or fewer, nothing is copied. StaticRxList1 stays empty and no
+                    // With one item or fewer, nothing is copied. StaticRxIps stays empty and no
                     // query runs this tick.
-                    if (_Collections.Count > 1)
+                    if (_ReceiverItems.Count > 1)
                     {
-                        StaticRxList = _Collections.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC).Select(Y => Y.IpAddress);
+                        StaticRxList = _ReceiverItems.Where(x => x.ReceiverTypeProperty == LornedexHeader.ReceiverType.STATIC).Select(Y => Y.IpAddress);
                         // Copy the IPs into an array. The loop further down then never enumerates
-                        // the lazy query over _Collections from this background thread.
-                        Array.Resize(ref StaticRxList1, StaticRxList.Count());
+                        // the lazy query over _ReceiverItems from this background thread.
+                        Array.Resize(ref StaticRxIps, StaticRxList.Count());
                         int pos = 0;
                         foreach (String Ipaddress in StaticRxList)
                         {
-                            StaticRxList1[pos] = Ipaddress;
+                            StaticRxIps[pos] = Ipaddress;
                             pos++;
                         }
                     }
                 }
             }));
-            QuerStaticRxList.Wait();
-            if ((StaticRxList1 != null) && (StaticRxList1.Count() > 0))
+            QueryStaticRxList.Wait();
+            if ((StaticRxIps != null) && (StaticRxIps.Count() > 0))
             {
-                foreach (string RxIp in StaticRxList1)
+                foreach (string RxIp in StaticRxIps)
                 {
                     // Build a fresh request set for each IP. The ref calls below may set the field
                     // to null.
@@ -530,7 +519,7 @@ namespace CShare
                     // 404 is the value GetDefaultNwConfigID_ConnectionRequestObj starts from. If
                     // it is still 404, no interface gave a config id, so this IP is skipped and
                     // its requests are cleared.
-                    if (NwConfigID != 404)
+                    if (NwConfigID != LornedexConstants.NOT_CONFIGURED)
                     {
 
                         // PromptDialogSubmit runs on the UI thread. This thread waits only for the
@@ -541,9 +530,9 @@ namespace CShare
                             PromptDialogSubmit(CShare.Model.LornedexConstants.PopDialog.IpEntry, RxIp, (int)LornedexHeader.eCONNECTION_TYPE.CONN_DIRECT, NwConfigID);
                         }));
                         QueryRxConnectionRequest.Wait();
-                        // Wait until ResetEvent_AutomaterRx is signalled, so that only one
+                        // Wait until ResetEvent_AutomatedRx is signalled, so that only one
                         // receiver is queried at a time. The next IP is not tried until then.
-                        ResetEvent_AutomaterRx.WaitOne();
+                        ResetEvent_AutomatedRx.WaitOne();
                     }
                     else
                     {
@@ -644,7 +633,7 @@ namespace CShare
             {
                 HideFullscreenWindow();
             }
-            MenuBar_Usercontrol.GRD_ViewOpacity.Opacity = 0.1;
+            MenuBar_Usercontrol.GRD_ViewOpacity.Opacity = LornedexConstants.HomePage_SharePlus_Clickedopacity;
             MenuBar_Usercontrol.Ln_View.Visibility = Visibility.Visible;
             SetPolylinePosition(ref MenuBar_Usercontrol.GRD_View);
             Log.Info("MenuBar_Usercontrol_EntLive Ends... ");
@@ -694,8 +683,8 @@ namespace CShare
                 StatusHighlight = (IncomingPlayingStreamId == AvStreams.nStreamId) ? new SolidColorBrush { Color = Colors.White } : new SolidColorBrush { Color = Colors.Transparent },
                 StreamStatus = AvStreams.streamStatus,
                 DisplayID = AvStreams.nDisplayId,
-                DisplayThumbnailWidth = IncomingStreamDisplyThumbnailWidth,
-                DisplayThumbnailHeight = IncomingStreamDisplyThumbnailHeight,
+                DisplayThumbnailWidth = IncomingStreamDisplayThumbnailWidth,
+                DisplayThumbnailHeight = IncomingStreamDisplayThumbnailHeight,
                 DisplayThumbnail = (AvStreams.nDisplayId == 0) ? (new BitmapImage(new Uri("ImageAssets/display1_onthumbnail_small.png", UriKind.Relative))) : new BitmapImage(new Uri("ImageAssets/display2_onthumbnail_small.png", UriKind.Relative)),
                 SenderNameFontSize = Font_Size(22),
                 IsPseudoType=AvStreams.IsPseudoType

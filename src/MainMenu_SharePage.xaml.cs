@@ -1,26 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Drawing;
 
 using System.Runtime.InteropServices;
-using System.Timers;
 using CShare.Model;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using System.Windows.Media;
 using System.Windows;
-using System.Windows.Documents;
 using System.ComponentModel;
 using System.IO;
 
-
 namespace CShare
 {
-    public partial class MainMenu : Window, INotifyPropertyChanged, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class MainMenu : Window, INotifyPropertyChanged
     {
 
-        #region Changed buttons wether dexkotop or compact view to full screen view.
+        #region Changed buttons whether desktop or compact view to full screen view.
         private void MenuBar_Usercontrol_EntMyApps(object sender, EventArgs e)
         {
             Log.Info("Method MyApps Begins.");
@@ -95,15 +90,15 @@ namespace CShare
                 {
                     DisplayProperties_Obj.OwnStreamId = AvStreams.nStreamId;
                     SharedWindowItemCollection[0].DisplayId = AvStreams.nDisplayId;
-                    SetSharePageSpolightStatus(DisplayProperties_Obj.OwnStreamId);
+                    SetSharePageSpotlightStatus(DisplayProperties_Obj.OwnStreamId);
                 }
-                UpdateDisplyStatus(AvStreams.nDisplayId, LornedexConstants.Page.Share);
+                UpdateDisplayStatus(AvStreams.nDisplayId, LornedexConstants.Page.Share);
                 ShareStreamAdded = true;
             }
             return ShareStreamAdded;
         }
 
-        private void SetSharePageSpolightStatus(int OwnStreamId)
+        private void SetSharePageSpotlightStatus(int OwnStreamId)
         {
             // The first call only sets the flag and returns, leaving the spotlight button as it
             // is. The display scan runs only on later calls.
@@ -153,12 +148,12 @@ namespace CShare
         {
             long WindowInfoSize = Marshal.SizeOf(typeof(LornedexStructure.WindowInfo));
             List<LornedexStructure.C_WindowInfo> TemporaryWindowList = new List<LornedexStructure.C_WindowInfo>();
-            for (int WndowIndex = 0; WndowIndex < ArraySize; WndowIndex++)
+            for (int WindowIndex = 0; WindowIndex < ArraySize; WindowIndex++)
             {
                 // Native entries sit back to back at a stride of Marshal.SizeOf(WindowInfo). For
                 // example, with a 24-byte struct, entry 3 is read at pWindowInfo + 72. The address
                 // is computed with ToInt64, so it also works on a 64-bit process.
-                LornedexStructure.WindowInfo WindowItemCollection = (LornedexStructure.WindowInfo)Marshal.PtrToStructure(new IntPtr(pWindowInfo.ToInt64() + (WindowInfoSize * WndowIndex)),
+                LornedexStructure.WindowInfo windowInfo = (LornedexStructure.WindowInfo)Marshal.PtrToStructure(new IntPtr(pWindowInfo.ToInt64() + (WindowInfoSize * WindowIndex)),
                             typeof(LornedexStructure.WindowInfo));
                 #region Exclude List of Application Windows
 
@@ -199,26 +194,26 @@ namespace CShare
                 // This runs before the exclusion check because the shared window is in the exclude
                 // list and would otherwise be skipped. While it is playing, this pass is the only
                 // place its thumbnail gets refreshed.
-                if (SharedWindowItemCollection[0].StreamStatus == LornedexConstants.StreamStatusEnum.Playing && SharedWindowItemCollection[0].WindowHandle == WindowItemCollection.Handle)
+                if (SharedWindowItemCollection[0].StreamStatus == LornedexConstants.StreamStatusEnum.Playing && SharedWindowItemCollection[0].WindowHandle == windowInfo.Handle)
                 {
-                    SharedWindowItemCollection[0].WindowThumbnail = GetBitmapFromByteArray(WindowItemCollection.imgbyte, WindowItemCollection.length);
+                    SharedWindowItemCollection[0].WindowThumbnail = GetBitmapFromByteArray(windowInfo.imgbyte, windowInfo.length);
                 }
                 #endregion
 
-                if (!ExcludeWindowsHList.Contains(WindowItemCollection.Handle))
+                if (!ExcludeWindowsHList.Contains(windowInfo.Handle))
                 {
                     TemporaryWindowList.Add(new LornedexStructure.C_WindowInfo()
                     {
-                        Handle = WindowItemCollection.Handle,
-                        WindowName = string.Copy(Marshal.PtrToStringAnsi(WindowItemCollection.WindowName)),
-                        WindowThumbnail = GetBitmapFromByteArray(WindowItemCollection.imgbyte, WindowItemCollection.length)
+                        Handle = windowInfo.Handle,
+                        WindowName = string.Copy(Marshal.PtrToStringAnsi(windowInfo.WindowName)),
+                        WindowThumbnail = GetBitmapFromByteArray(windowInfo.imgbyte, windowInfo.length)
                     });
                 }
                 // This method owns the native buffers. The name and image are freed only after
                 // PtrToStringAnsi and GetBitmapFromByteArray have copied them into managed memory.
                 // Moving these frees above those copies would read freed memory.
-                LornedexWrapperAPI.PPCast_FreeMemory(WindowItemCollection.WindowName);
-                LornedexWrapperAPI.PPCast_FreeMemory(WindowItemCollection.imgbyte);
+                LornedexWrapperAPI.PPCast_FreeMemory(windowInfo.WindowName);
+                LornedexWrapperAPI.PPCast_FreeMemory(windowInfo.imgbyte);
             }
             // The array block itself is freed last, after every entry has been read. The caller
             // must not use pWindowInfo once this returns.
@@ -378,7 +373,7 @@ namespace CShare
                     MediaFileType = LornedexConstants.SelectedMediaFileType.None;
                     HideToolbarGrids();
                     FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_SharedStreamControls.Visibility = Visibility.Visible;
-                    ManuplateSharePageToolbarControls();
+                    ManipulateSharePageToolbarControls();
                     SetToolbarPosition();
                     SetCompactViewTemplate();
                     ShowFullscreenWindow();
@@ -407,7 +402,7 @@ namespace CShare
                         SharedWindowItemCollection[LornedexConstants.STR_ZERO].WindowThumbnail = ShareWindowItem.ImageThumbnail;
                         SharedWindowItemCollection[LornedexConstants.STR_ZERO].SharedItemBackground = System.Windows.Media.Brushes.Black;
                     }
-                    ManuplateSharePageToolbarControls();
+                    ManipulateSharePageToolbarControls();
                     SetToolbarPosition();
                     SharedWindowItemCollection[LornedexConstants.STR_ZERO].IconBorder = null;
                     ShareWindowItem = null;
@@ -447,7 +442,7 @@ namespace CShare
             FullScreenWindow.GetFullScreenWindowInstance().LBL_PLeaseWait.Text = "";
         }
 
-        internal void ManuplateSharePageToolbarControls()
+        internal void ManipulateSharePageToolbarControls()
         {
             // The host always gets the stream controls. Other participants get them only while
             // IsStreamControlPermissionEnabled is above zero.
@@ -483,8 +478,7 @@ namespace CShare
 
         private void CMD_ShareItem_Click(object sender, RoutedEventArgs e)
         {
-            Button Identify_Item = sender as Button;
-            IdentifySharePageSelectedItemButton = Identify_Item;
+            IdentifySharePageSelectedItemButton = sender as Button;
             // The clicked tile's DataContext is the WindowItem to share. It stays in
             // ShareWindowItem until SetSharedItemStatus reports Playing.
             ShareWindowItem = ((sender as Button).DataContext as WindowItem);
@@ -581,15 +575,15 @@ namespace CShare
 
         private void CMD_PauseSharedItem_Click(object sender, RoutedEventArgs e)
         {
-            PauseOrPlaystream();
+            PauseOrPlayStream();
         }
 
-        private void CMD_StopSharedITem_Click(object sender, RoutedEventArgs e)
+        private void CMD_StopSharedItem_Click(object sender, RoutedEventArgs e)
         {
             StopStream();
         }
 
-        public void PauseOrPlaystream()
+        public void PauseOrPlayStream()
         {
             // In compact view, play, pause and stop always act on the own shared stream, whichever
             // page the toolbar shows.
@@ -705,11 +699,11 @@ namespace CShare
                     case LornedexConstants.Page.View:
                         if (AirPlayStreamId > -1) // AIRPLAY, CHROME CAST STREAM
                         {
-                            SetIncomingstreamSpotlight(AirPlayStreamId);
+                            SetIncomingStreamSpotlight(AirPlayStreamId);
                         }
                         else if (IncomingPlayingStreamId > -1)
                         {
-                            SetIncomingstreamSpotlight(IncomingPlayingStreamId);
+                            SetIncomingStreamSpotlight(IncomingPlayingStreamId);
                         }
                         break;
                     case LornedexConstants.Page.Share:
@@ -728,7 +722,7 @@ namespace CShare
             }
         }
 
-        private void SetIncomingstreamSpotlight(int StreamId)
+        private void SetIncomingStreamSpotlight(int StreamId)
         {
             if (IsValidStreamId(StreamId))
             {

@@ -4,19 +4,14 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Runtime.Remoting;
-using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using System.Windows.Threading;
 using CShare.LanguageSupport;
 using CShare.Model;
-using HorizontalAlignment = System.Windows.HorizontalAlignment;
-using Timer = System.Timers.Timer;
 using Window = System.Windows.Window;
 namespace CShare
 {
@@ -29,7 +24,7 @@ namespace CShare
             // changes under the pointer. Tag records which state is shown.
             if (EnableDisableState)
             {
-                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = 1.0;
+                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = LornedexConstants.Spotlight_Enabled_Opacity;
                 if (FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.IsMouseOver)
                 {
                     FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Template = this.Resources["CMD_StreamSpotlightedEnter"] as ControlTemplate;
@@ -43,7 +38,7 @@ namespace CShare
             }
             else
             {
-                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = 0.4;
+                FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Opacity = LornedexConstants.Spotlight_Disabled_Opacity;
                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Template = this.Resources["CMD_StreamNotSpotlighted"] as ControlTemplate;
                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.CMD_MoveSpotlight.Tag = "CMD_StreamNotSpotlighted";
             }
@@ -164,7 +159,7 @@ namespace CShare
         private void DisableViewPageSpotLightButton()
         {
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamSpotlight.IsEnabled = false;
-            FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamSpotlight.Opacity = 0.4;
+            FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamSpotlight.Opacity = LornedexConstants.Spotlight_Disabled_Opacity;
         }
 
         private void LoadStreamPreview(LornedexStructure.CapturePreview pCapturePreview)
@@ -178,8 +173,7 @@ namespace CShare
                 {
                     if(item.StreamID == pCapturePreview.streamId)
                     {
-                        BitmapImage img = ConvertByteArrayToBitmap(pCapturePreview);
-                        _IncomeStreamItems[Index].ImageThumbnail = img;
+                        _IncomeStreamItems[Index].ImageThumbnail = ConvertByteArrayToBitmap(pCapturePreview);
                         break;
                     }
                     Index++;
@@ -192,8 +186,7 @@ namespace CShare
             {
                 if (DisplayProperties_Obj.OwnStreamId == pCapturePreview.streamId)
                 {
-                    BitmapImage img = ConvertByteArrayToBitmap(pCapturePreview);
-                    SharedWindowItemCollection[0].WindowThumbnail = img;
+                    SharedWindowItemCollection[0].WindowThumbnail = ConvertByteArrayToBitmap(pCapturePreview);
                 }
             }
         }
@@ -219,7 +212,7 @@ namespace CShare
             return image;
         }
 
-        private void GRD_IncomingStreamIteam_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void GRD_IncomingStreamItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             IncomingStreamItem item = (sender as System.Windows.Controls.Grid).DataContext as IncomingStreamItem;
             if(item != null)
@@ -603,8 +596,7 @@ namespace CShare
                     }
                     else
                     {
-                        var IdleTime_Obj = GetIdleTime();
-                        if (IdleTime_Obj > 3000)
+                        if (GetIdleTime() > 3000)
                         {
                             HideFullScreenElements_ViewPage();
                             StopViewPageTimer();
@@ -726,14 +718,14 @@ namespace CShare
             if (AvStreams.nStreamId == AirPlayStreamId)
             {
                 DisplayProperties_Obj.DisplayId = AvStreams.nDisplayId;
-                UpdateDisplyStatus(DisplayProperties_Obj.DisplayId, LornedexConstants.Page.View);
+                UpdateDisplayStatus(DisplayProperties_Obj.DisplayId, LornedexConstants.Page.View);
                 UpdateIncomingStreamPlayPauseStatus(AvStreams.streamStatus);
                 SetViewPageSpotlightStatus(AvStreams.nStreamId);
             }
             else if (AvStreams.nStreamId == IncomingPlayingStreamId)
             {
                 DisplayProperties_Obj.DisplayId = AvStreams.nDisplayId;
-                UpdateDisplyStatus(DisplayProperties_Obj.DisplayId, LornedexConstants.Page.View);
+                UpdateDisplayStatus(DisplayProperties_Obj.DisplayId, LornedexConstants.Page.View);
                 UpdateIncomingStreamPlayPauseStatus(AvStreams.streamStatus);
                 SetViewPageSpotlightStatus(AvStreams.nStreamId);
             }
