@@ -33,8 +33,7 @@ namespace CShare
 			this.TXT_PIN_ConnectViaIp.IsEnabled = false;
 			this.CMD_PIN_Submit_ConnectViaIp.Visibility = Visibility.Hidden;
 			this.CMD_IP_Submit_ConnectViaIp.Visibility = Visibility.Visible;
-			bool flag = PartialReset;
-			if (flag)
+			if (PartialReset)
 			{
 				this.TXT_Ip_ConnectViaIp.Focus();
 				this.CMD_IP_Submit_ConnectViaIp.Template = (ControlTemplate)this.Resources["Template_CMD_SubmitEnable"];
@@ -54,8 +53,7 @@ namespace CShare
 			try
 			{
 				NetworkConfigurationMaganer _objNetworkConfigurationMaganer = this.PopulateAvailableNetworkIfaces();
-				bool flag = _objNetworkConfigurationMaganer._NetworkInterface.Length < 1;
-				if (flag)
+				if (_objNetworkConfigurationMaganer._NetworkInterface.Length < 1)
 				{
 					this.SetToastMsg(LanguageSupport.CollaborateShare.Software_Update_TimeoutContent);
 				}
@@ -68,8 +66,7 @@ namespace CShare
 					_xmlDoc.Load(_Path);
 					XmlNode _node = _xmlDoc.SelectSingleNode("Collaborate/DownloadURL");
 					XmlNode _AudioTestPath = _xmlDoc.SelectSingleNode("Collaborate/PPServer");
-					bool flag2 = _AudioTestPath == null || string.IsNullOrEmpty(_AudioTestPath.InnerText);
-					if (flag2)
+					if (_AudioTestPath == null || string.IsNullOrEmpty(_AudioTestPath.InnerText))
 					{
 						_UpdatePath = FileStructure + IPAddress + _node.InnerText;
 					}
@@ -90,19 +87,16 @@ namespace CShare
 
 		private void CMD_UpdateNow_Click(object sender, RoutedEventArgs e)
 		{
-			bool flag = this.RxIdentifyButton != null;
-			if (flag)
+			if (this.RxIdentifyButton != null)
 			{
 				ReceiverItem receiverItem = this.RxIdentifyButton.DataContext as ReceiverItem;
-				bool flag2 = receiverItem != null && !string.IsNullOrEmpty(receiverItem.IpAddress);
-				if (flag2)
+				if (receiverItem != null && !string.IsNullOrEmpty(receiverItem.IpAddress))
 				{
 					this.ShowDownloadUpdates(receiverItem.IpAddress);
 				}
 				else
 				{
-					bool flag3 = this._ResolvedPeerSoftwareUpdateObj != null;
-					if (flag3)
+					if (this._ResolvedPeerSoftwareUpdateObj != null)
 					{
 						this.ShowDownloadUpdates(this._ResolvedPeerSoftwareUpdateObj.IpAddress);
 						this._ResolvedPeerSoftwareUpdateObj = null;
@@ -114,14 +108,12 @@ namespace CShare
 
 		private void CMD_SkipUpdate_Click(object sender, RoutedEventArgs e)
 		{
-			bool flag = this.RxIdentifyButton != null;
-			if (flag)
+			if (this.RxIdentifyButton != null)
 			{
 				this.DialogState = CShare.Model.LornedexConstants.PopDialog.PinEntry;
 				this.IsSoftwareUpdatePerforming = true;
 				this.Popup_SoftwareUpdate.IsOpen = false;
-				bool flag2 = this._ResolvedPeerSoftwareUpdateObj != null;
-				if (flag2)
+				if (this._ResolvedPeerSoftwareUpdateObj != null)
 				{
 					this.PromptDialogSubmit(CShare.Model.LornedexConstants.PopDialog.IpEntry, this._ResolvedPeerSoftwareUpdateObj.IpAddress, 0, this._ResolvedPeerSoftwareUpdateObj.nNWConfigID);
 					this._ResolvedPeerSoftwareUpdateObj = null;
@@ -145,8 +137,7 @@ namespace CShare
 		private void Popup_SoftwareUpdate_Closed(object sender, EventArgs e)
 		{
 			this.IsConnectViaIpPopupPerforming = false;
-			bool flag = this.IsShadowBeRemoved();
-			if (flag)
+			if (this.IsShadowBeRemoved())
 			{
 				this.ShowShadowFoxRx(LornedexHeader.eRxPopup.SoftwareUpdate);
 			}
@@ -157,13 +148,7 @@ namespace CShare
 
 		private bool IsShadowBeRemoved()
 		{
-			bool flag = false;
-			bool flag2 = !this.IsConnectViaIpPopupPerforming && !this.IsPinPopupPerforming && !this.IsSoftwareUpdatePerforming && !this.IsErrorPopupPerforming;
-			if (flag2)
-			{
-				flag = true;
-			}
-			return flag;
+			return !this.IsConnectViaIpPopupPerforming && !this.IsPinPopupPerforming && !this.IsSoftwareUpdatePerforming && !this.IsErrorPopupPerforming;
 		}
 
 		private void ResetAllPopup()
@@ -194,14 +179,12 @@ namespace CShare
 				this.RxIdentifyButton = button;
 				object dataContext = button.DataContext;
 				ReceiverItem receiverItem = dataContext as ReceiverItem;
-				bool flag = dataContext != null;
-				if (flag)
+				if (dataContext != null)
 				{
 					try
 					{
 						Log.Info("Method:txtPOPUP Begins...");
-						bool flag2 = this._NetworkConfigurationMaganerObj.IPAndIFaceTypeMap.Count < 1;
-						if (flag2)
+						if (this._NetworkConfigurationMaganerObj.IPAndIFaceTypeMap.Count < 1)
 						{
 							this.SetToastMsg(LanguageSupport.CollaborateShare.Network_Interface_Not_Found);
 							this.GRD_Loading.Visibility = Visibility.Hidden;
@@ -269,8 +252,7 @@ namespace CShare
 											current.eReceiverType = LornedexHeader.ReceiverType.STATIC;
 										}
 										uint num = this.GetDefaultNwConfigID_ConnectionRequestObj(ref this.Array_RxConnectionRequest);
-										bool flag3 = num != 404u;
-										if (flag3)
+										if (num != 404u)
 										{
 											this.PromptDialogSubmit(CShare.Model.LornedexConstants.PopDialog.IpEntry, IP_Address, 1, num);
 										}
@@ -332,8 +314,7 @@ namespace CShare
 		private void ShowUpdateOption(bool IsMandatory)
 		{
 			this.CMD_UpdateNow.Focus();
-			bool isMandatory = IsMandatory;
-			if (isMandatory)
+			if (IsMandatory)
 			{
 				this.ST_Mandatory.Visibility = Visibility.Visible;
 				this.ST_Optional.Visibility = Visibility.Hidden;
@@ -363,8 +344,7 @@ namespace CShare
 			xmlDoc.Load(path);
 			XmlNode _node = xmlDoc.SelectSingleNode("Collaborate/ReleaseNotesURL");
 			XmlNode _ppServerNode = xmlDoc.SelectSingleNode("Collaborate/PPServer");
-			bool flag = _ppServerNode == null || string.IsNullOrEmpty(_ppServerNode.InnerText);
-			if (flag)
+			if (_ppServerNode == null || string.IsNullOrEmpty(_ppServerNode.InnerText))
 			{
 				release_notes_URL = FileStructure + IP_Address + _node.InnerText;
 			}
@@ -379,8 +359,7 @@ namespace CShare
 			{
 				try
 				{
-					bool flag2 = e.Result != null;
-					if (flag2)
+					if (e.Result != null)
 					{
 						StreamReader str = new StreamReader(e.Result);
 						this.Txt_UpdateFeatureDetails.Text = str.ReadToEnd();
@@ -393,8 +372,7 @@ namespace CShare
 				{
 					this.Txt_UpdateFeatureDetails.VerticalAlignment = VerticalAlignment.Center;
 					this.Txt_UpdateFeatureDetails.HorizontalAlignment = HorizontalAlignment.Center;
-					bool flag3 = ex.InnerException != null;
-					if (flag3)
+					if (ex.InnerException != null)
 					{
 						this.Txt_UpdateFeatureDetails.Text = ex.InnerException.Message;
 					}
@@ -410,13 +388,11 @@ namespace CShare
 
 		private void ShowErrorPopup(string Title1, string Title2, bool ShowButtons, string _IpAddressToDelete)
 		{
-			bool flag = this.RxIdentifyButton != null;
-			if (flag)
+			if (this.RxIdentifyButton != null)
 			{
 				this.lblErrorTitle1.Text = Title1;
 				this.lblErrorTitle2.Text = Title2;
-				bool showButtons = ShowButtons;
-				if (showButtons)
+				if (ShowButtons)
 				{
 					this.IpAddressToDelete = _IpAddressToDelete;
 					this.GRD_ErrorButtons.Visibility = Visibility.Visible;
@@ -450,8 +426,7 @@ namespace CShare
 			this.CloseConnectViaIp();
 			this.RemoveShadowForRx(LornedexHeader.eRxPopup.Error);
 			this.FinalizeTrianglePosition("Popup_Error_PolyTriangle", "Popup_Error_PolyInverseTriangle", "ErrorPopup_RightPolyTriangle", "ErrorPopup_LeftPolyTriangle", "ST_Popup_ErrorParentContainer", ref this.Popup_Error, ref this.RxIdentifyButton);
-			bool flag = this.GRD_ErrorButtons.Visibility == Visibility.Visible;
-			if (flag)
+			if (this.GRD_ErrorButtons.Visibility == Visibility.Visible)
 			{
 				this.CMD_FocusHelper.Focusable = false;
 				this.CMD_ForgetYes.Focus();
@@ -484,24 +459,21 @@ namespace CShare
 
 		private void Popup_SharePage_Opened(object sender, EventArgs e)
 		{
-			bool flag = this.IdentifySharePageSelectedItemButton != null;
-			if (flag)
+			if (this.IdentifySharePageSelectedItemButton != null)
 			{
 				System.Windows.Shapes.Polygon SharePagePopup_PolyTriangle = this.SharePagePopup_PolyTriangle;
 				System.Windows.Shapes.Polygon SharePagePopup_PolyInverseTriangle = this.SharePagePopup_PolyInverseTriangle;
 				StackPanel ST_parentContainer = this.ST_PopupSharePageParentContainer;
 				Point RelativeRxButtonLocation = this.IdentifySharePageSelectedItemButton.PointToScreen(new Point(0.0, 0.0));
 				Point RelativeSharePageParentContainerLocation = ST_parentContainer.PointToScreen(new Point(0.0, 0.0));
-				bool flag2 = RelativeRxButtonLocation.Y < RelativeSharePageParentContainerLocation.Y;
-				if (flag2)
+				if (RelativeRxButtonLocation.Y < RelativeSharePageParentContainerLocation.Y)
 				{
 					SharePagePopup_PolyTriangle.Visibility = Visibility.Visible;
 					SharePagePopup_PolyInverseTriangle.Visibility = Visibility.Hidden;
 				}
 				else
 				{
-					bool flag3 = RelativeRxButtonLocation.Y > RelativeSharePageParentContainerLocation.Y;
-					if (flag3)
+					if (RelativeRxButtonLocation.Y > RelativeSharePageParentContainerLocation.Y)
 					{
 						SharePagePopup_PolyTriangle.Visibility = Visibility.Hidden;
 						SharePagePopup_PolyInverseTriangle.Visibility = Visibility.Visible;
@@ -517,8 +489,7 @@ namespace CShare
 		internal void GenericMouseEnterProcesser(object sender, System.Windows.Input.MouseEventArgs e)
 		{
 			string CommandButtonName = (sender as Button).Tag.ToString();
-			string text = CommandButtonName;
-			switch (text)
+			switch (CommandButtonName)
 			{
 				case "CMD_PauseItem":
 					((Button)sender).Template = (ControlTemplate)this.Resources["CMD_PauseItemEnter"];
@@ -592,8 +563,7 @@ namespace CShare
 		internal void GenericMouseLeaveProcesser(object sender, System.Windows.Input.MouseEventArgs e)
 		{
 			string CommandButtonName = (sender as Button).Tag.ToString();
-			string text = CommandButtonName;
-			switch (text)
+			switch (CommandButtonName)
 			{
 				case "CMD_PauseItem":
 					((Button)sender).Template = (ControlTemplate)this.Resources["CMD_PauseItem"];
@@ -666,8 +636,7 @@ namespace CShare
 
 		private void HostAndNonHostUIAttendessListTitleProcessor(bool _IsHost)
 		{
-			bool flag = _IsHost;
-			if (flag)
+			if (_IsHost)
 			{
 				this.Participants_UserControl.Line_HostPermission.Visibility = Visibility.Visible;
 				this.Participants_UserControl.GRD_HostPermissionContainer.Visibility = Visibility.Visible;
