@@ -777,7 +777,7 @@ namespace CShare
                                                 // real one. Marking the chosen entry in progress
                                                 // means the next connection error counts it as
                                                 // failed.
-                                                var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != 404 select x;
+                                                var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
                                                 if (connectionConqueropener != null)
                                                 {
                                                     if (connectionConqueropener.Count() > 0)
@@ -969,7 +969,7 @@ namespace CShare
                                                 // entries not carrying 404 are submitted one at a
                                                 // time, each returning early so the list survives
                                                 // until the next result.
-                                                var connectionConqueropener = from x in AutomatedRxConnectionRequestObj where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != 404 select x;
+                                                var connectionConqueropener = from x in AutomatedRxConnectionRequestObj where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
                                                 if (connectionConqueropener != null)
                                                 {
                                                     if (connectionConqueropener.Count() > 0)
@@ -1016,7 +1016,7 @@ namespace CShare
                                                             rxRequest.IsConnectionFailed = true;
                                                         }
                                                     }
-                                                    var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != 404 select x;
+                                                    var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
                                                     if (connectionConqueropener != null)
                                                     {
                                                         if (connectionConqueropener.Count() > 0)
@@ -2017,7 +2017,7 @@ namespace CShare
                                 String IpAddress = string.Empty;
                                 // Starts at 404, the value the retry queries skip, and is
                                 // overwritten from the structure two lines down.
-                                UInt32 nNwConfigId = 404;
+                                UInt32 nNwConfigId = LornedexConstants.NOT_CONFIGURED;
                                 IpAddress = string.Copy(Marshal.PtrToStringAnsi(info.PcIP));
                                 nNwConfigId = info.nNwCfgId;
                                 // An automated request only refreshes the status colour and update

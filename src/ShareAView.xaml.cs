@@ -251,10 +251,10 @@ namespace CShare
 											current.IpAddressToConnect = IP_Address;
 											current.eReceiverType = LornedexHeader.ReceiverType.STATIC;
 										}
-										uint num = this.GetDefaultNwConfigID_ConnectionRequestObj(ref this.Array_RxConnectionRequest);
-										if (num != 404u)
+										uint NwConfigId = this.GetDefaultNwConfigID_ConnectionRequestObj(ref this.Array_RxConnectionRequest);
+										if (NwConfigId != CShare.Model.LornedexConstants.NOT_CONFIGURED)
 										{
-											this.PromptDialogSubmit(CShare.Model.LornedexConstants.PopDialog.IpEntry, IP_Address, 1, num);
+											this.PromptDialogSubmit(CShare.Model.LornedexConstants.PopDialog.IpEntry, IP_Address, 1, NwConfigId);
 										}
 										else
 										{
