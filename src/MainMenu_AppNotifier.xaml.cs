@@ -872,7 +872,7 @@ namespace CShare
                                                 // keeps any queued auto-play request. Every other
                                                 // code discards the queued request and the selected
                                                 // media file.
-                                                if(ErrorCode == 52)
+                                                if(ErrorCode == (UInt32)ePP_PPCast_Error.kPP_PPCast_Error_MaxStreamsLimitReached)
                                                 {
                                                     Line1 = CShare.LanguageSupport.CollaborateShare.Maximum_Stream_Reached_Line1;
                                                     Line2 = CShare.LanguageSupport.CollaborateShare.Maximum_Stream_Reached_Line2;
@@ -1437,7 +1437,7 @@ namespace CShare
                                                     // Re-arms the removal countdown above. A receiver
                                                     // has to be absent from three counted updates in a
                                                     // row before it is dropped.
-                                                    receiverinfoObj.DisplayTimeOut = 3;
+                                                    receiverinfoObj.DisplayTimeOut = LornedexConstants.RX_LIST_DISPLAY_TIME_OUT;
                                                     if (!receiverinfoObj.ReceiverName.Equals(tobeupdated.FriendlyName))
                                                     {
                                                         receiverinfoObj.ReceiverName = tobeupdated.FriendlyName;
