@@ -2092,7 +2092,7 @@ namespace CShare
                                             {
                                                 GRD_Loading.Visibility = Visibility.Collapsed;
                                                 SetToastMsg(CollaborateShare.InvalidVersionNumberReceiver);
-                                                ShowShadowFoxRx(eRxPopup.None);
+                                                ShowShadowForRx(eRxPopup.None);
                                                 IsLookingForConnection = false;
                                                 ResetConnectViaIP_Popup(false);
                                                 break;
@@ -2102,14 +2102,14 @@ namespace CShare
                                                 GRD_Loading.Visibility = Visibility.Collapsed;
                                                 SetToastMsg(CollaborateShare.InvalidVersionNumberSender);
                                                 IsLookingForConnection = false;
-                                                ShowShadowFoxRx(eRxPopup.None);
+                                                ShowShadowForRx(eRxPopup.None);
                                                 break;
                                             }
                                         case ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_NotConfigured:
                                             {
                                                 GRD_Loading.Visibility = Visibility.Collapsed;
                                                 IsLookingForConnection = false;
-                                                ShowShadowFoxRx(eRxPopup.None);
+                                                ShowShadowForRx(eRxPopup.None);
                                                 break;
                                             }
                                         default:

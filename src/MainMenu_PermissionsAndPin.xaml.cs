@@ -328,7 +328,7 @@ namespace CShare
         {
             if (IsShadowBeRemoved())
             {
-                ShowShadowFoxRx(LornedexHeader.eRxPopup.Pin);
+                ShowShadowForRx(LornedexHeader.eRxPopup.Pin);
             }
 
             if (!IsPinPopupPerforming)
@@ -351,7 +351,7 @@ namespace CShare
         {
             ResetPermingBool();
 
-            ShowShadowFoxRx(LornedexHeader.eRxPopup.None);
+            ShowShadowForRx(LornedexHeader.eRxPopup.None);
             ResetAllPopup();
             CloseConnectViaIp();
 

@@ -304,7 +304,7 @@ namespace CShare
         {
             if ((this.RxIdentifyButton != null))
             {
-                // Records which popup dimmed the shadow so that ShowShadowFoxRx only restores it
+                // Records which popup dimmed the shadow so that ShowShadowForRx only restores it
                 // for that same popup.
                 ReceiverItem _RxObj = (this.RxIdentifyButton.DataContext as ReceiverItem);
                 if ((_RxObj != null))
@@ -318,7 +318,7 @@ namespace CShare
         }
 
         /// <summary>
-        /// Sets every receiver back to 0.4, the same opacity ShowShadowFoxRx restores.
+        /// Sets every receiver back to 0.4, the same opacity ShowShadowForRx restores.
         /// </summary>
         private void RemoveAllShadows()
         {
@@ -344,7 +344,7 @@ namespace CShare
             }
         }
 
-        private void ShowShadowFoxRx(LornedexHeader.eRxPopup PopupType)
+        private void ShowShadowForRx(LornedexHeader.eRxPopup PopupType)
         {
             if ((this.RxIdentifyButton != null))
             {
@@ -388,7 +388,7 @@ namespace CShare
         {
             if (this.IsShadowBeRemoved() == true)
             {
-                this.ShowShadowFoxRx(LornedexHeader.eRxPopup.ConnectViaIp);
+                this.ShowShadowForRx(LornedexHeader.eRxPopup.ConnectViaIp);
             }
             else { }
             // While a connection is pending, the popup is not reset, so the entered IP survives

@@ -139,7 +139,7 @@ namespace CShare
 			this.IsConnectViaIpPopupPerforming = false;
 			if (this.IsShadowBeRemoved())
 			{
-				this.ShowShadowFoxRx(LornedexHeader.eRxPopup.SoftwareUpdate);
+				this.ShowShadowForRx(LornedexHeader.eRxPopup.SoftwareUpdate);
 			}
 			this.IsSoftwareUpdatePerforming = false;
 			this.IsLookingForConnection = false;
@@ -440,7 +440,7 @@ namespace CShare
 
 		private void Popup_Error_Closed(object sender, EventArgs e)
 		{
-			this.ShowShadowFoxRx(LornedexHeader.eRxPopup.Error);
+			this.ShowShadowForRx(LornedexHeader.eRxPopup.Error);
 			this.ResetAllPopup();
 			this.ResetPermingBool();
 			this.IpAddressToDelete = string.Empty;
@@ -451,7 +451,7 @@ namespace CShare
 			this.IsErrorPopupPerforming = true;
 			this.ClosePinPopup();
 			this.CloseConnectViaIp();
-			this.ShowShadowFoxRx(LornedexHeader.eRxPopup.None);
+			this.ShowShadowForRx(LornedexHeader.eRxPopup.None);
 			this.ResetAllPopup();
 			this.ResetPermingBool();
 			this.IpAddressToDelete = string.Empty;
