@@ -326,7 +326,7 @@ namespace CShare
 
         private void Popup_PIN_Closed(object sender, EventArgs e)
         {
-            if (IsShadowBeRemoved())
+            if (IsShadowToBeShown())
             {
                 ShowShadowForRx(LornedexHeader.eRxPopup.Pin);
             }

@@ -386,7 +386,7 @@ namespace CShare
 
         private void Popup_ConnectViaIP_Closed(object sender, System.EventArgs e)
         {
-            if (this.IsShadowBeRemoved() == true)
+            if (this.IsShadowToBeShown())
             {
                 this.ShowShadowForRx(LornedexHeader.eRxPopup.ConnectViaIp);
             }

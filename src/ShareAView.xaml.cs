@@ -137,7 +137,7 @@ namespace CShare
 		private void Popup_SoftwareUpdate_Closed(object sender, EventArgs e)
 		{
 			this.IsConnectViaIpPopupPerforming = false;
-			if (this.IsShadowBeRemoved())
+			if (this.IsShadowToBeShown())
 			{
 				this.ShowShadowForRx(LornedexHeader.eRxPopup.SoftwareUpdate);
 			}
@@ -146,7 +146,7 @@ namespace CShare
 			this.ResetConnectViaIP_Popup(false);
 		}
 
-		private bool IsShadowBeRemoved()
+		private bool IsShadowToBeShown()
 		{
 			return !this.IsConnectViaIpPopupPerforming && !this.IsPinPopupPerforming && !this.IsSoftwareUpdatePerforming && !this.IsErrorPopupPerforming;
 		}
