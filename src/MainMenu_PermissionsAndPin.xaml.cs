@@ -349,7 +349,7 @@ namespace CShare
 
         private void ClosePopupOnConnectionSuccess()
         {
-            ResetPermingBool();
+            ResetPerformingFlags();
 
             ShowShadowForRx(LornedexHeader.eRxPopup.None);
             ResetAllPopup();
@@ -360,7 +360,7 @@ namespace CShare
             Popup_SoftwareUpdate.IsOpen = false;
         }
 
-        private void ResetPermingBool()
+        private void ResetPerformingFlags()
         {
             IsConnectViaIpPopupPerforming = false;
             IsPinPopupPerforming = false;

@@ -442,7 +442,7 @@ namespace CShare
 		{
 			this.ShowShadowForRx(LornedexHeader.eRxPopup.Error);
 			this.ResetAllPopup();
-			this.ResetPermingBool();
+			this.ResetPerformingFlags();
 			this.IpAddressToDelete = string.Empty;
 		}
 
@@ -453,7 +453,7 @@ namespace CShare
 			this.CloseConnectViaIp();
 			this.ShowShadowForRx(LornedexHeader.eRxPopup.None);
 			this.ResetAllPopup();
-			this.ResetPermingBool();
+			this.ResetPerformingFlags();
 			this.IpAddressToDelete = string.Empty;
 		}
 
