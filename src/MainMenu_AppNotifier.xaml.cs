@@ -777,14 +777,14 @@ namespace CShare
                                                 // real one. Marking the chosen entry in progress
                                                 // means the next connection error counts it as
                                                 // failed.
-                                                var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
-                                                if (connectionConqueropener != null)
+                                                var untriedRequests = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
+                                                if (untriedRequests != null)
                                                 {
-                                                    if (connectionConqueropener.Count() > 0)
+                                                    if (untriedRequests.Count() > 0)
                                                     {
-                                                        var connectionConqueropenerObj = connectionConqueropener.FirstOrDefault();
-                                                        connectionConqueropenerObj.IsRequestInProgress = true;
-                                                        PromptDialogSubmit(PopDialog.IpEntry, connectionConqueropenerObj.IpAddressToConnect, 1, connectionConqueropenerObj.NwConfigId);
+                                                        var nextRequest = untriedRequests.FirstOrDefault();
+                                                        nextRequest.IsRequestInProgress = true;
+                                                        PromptDialogSubmit(PopDialog.IpEntry, nextRequest.IpAddressToConnect, 1, nextRequest.NwConfigId);
                                                         // Returning here keeps Array_RxConnectionRequest
                                                         // alive and skips the cleanup, dialog closing and
                                                         // error window below. The next connection error or
@@ -969,14 +969,14 @@ namespace CShare
                                                 // entries not carrying 404 are submitted one at a
                                                 // time, each returning early so the list survives
                                                 // until the next result.
-                                                var connectionConqueropener = from x in AutomatedRxConnectionRequestObj where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
-                                                if (connectionConqueropener != null)
+                                                var untriedRequests = from x in AutomatedRxConnectionRequestObj where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
+                                                if (untriedRequests != null)
                                                 {
-                                                    if (connectionConqueropener.Count() > 0)
+                                                    if (untriedRequests.Count() > 0)
                                                     {
-                                                        var connectionConqueropenerObj = connectionConqueropener.FirstOrDefault();
-                                                        connectionConqueropenerObj.IsRequestInProgress = true;
-                                                        PromptDialogSubmit(PopDialog.IpEntry, connectionConqueropenerObj.IpAddressToConnect, 1, connectionConqueropenerObj.NwConfigId);
+                                                        var nextRequest = untriedRequests.FirstOrDefault();
+                                                        nextRequest.IsRequestInProgress = true;
+                                                        PromptDialogSubmit(PopDialog.IpEntry, nextRequest.IpAddressToConnect, 1, nextRequest.NwConfigId);
                                                         return;
                                                     }
                                                     else
@@ -1016,14 +1016,14 @@ namespace CShare
                                                             rxRequest.IsConnectionFailed = true;
                                                         }
                                                     }
-                                                    var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
-                                                    if (connectionConqueropener != null)
+                                                    var untriedRequests = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
+                                                    if (untriedRequests != null)
                                                     {
-                                                        if (connectionConqueropener.Count() > 0)
+                                                        if (untriedRequests.Count() > 0)
                                                         {
-                                                            var connectionConqueropenerObj = connectionConqueropener.FirstOrDefault();
-                                                            connectionConqueropenerObj.IsRequestInProgress = true;
-                                                            PromptDialogSubmit(PopDialog.IpEntry, connectionConqueropenerObj.IpAddressToConnect, 1, connectionConqueropenerObj.NwConfigId);
+                                                            var nextRequest = untriedRequests.FirstOrDefault();
+                                                            nextRequest.IsRequestInProgress = true;
+                                                            PromptDialogSubmit(PopDialog.IpEntry, nextRequest.IpAddressToConnect, 1, nextRequest.NwConfigId);
                                                             return;
                                                         }
                                                         else
