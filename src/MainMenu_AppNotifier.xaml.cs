@@ -985,12 +985,12 @@ namespace CShare
                                                         // matching STATIC receiver is marked with the
                                                         // InvalidVersionSender state. No error window is
                                                         // shown on this path.
-                                                        var StaticLastImprovedItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
-                                                        if (StaticLastImprovedItem != null)
+                                                        var StaticReceiverMatch = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
+                                                        if (StaticReceiverMatch != null)
                                                         {
-                                                            if (StaticLastImprovedItem.Count() > 0)
+                                                            if (StaticReceiverMatch.Count() > 0)
                                                             {
-                                                                StaticLastImprovedItem.FirstOrDefault().VersionInfo = ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
+                                                                StaticReceiverMatch.FirstOrDefault().VersionInfo = ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                                                             }
                                                         }
                                                         CleanRxConnectionRequestInstance(ref AutomatedRxConnectionRequestObj);
@@ -1722,15 +1722,15 @@ namespace CShare
                                     }
                                     foreach (C_WindowInfo tobeupdated in TemporaryWindowList)
                                     {
-                                        var receiverObj = from x in WindowItemCollections where x.WindowHandle.Equals(tobeupdated.Handle) select x;
-                                        if (receiverObj != null)
+                                        var windowItem = from x in WindowItemCollections where x.WindowHandle.Equals(tobeupdated.Handle) select x;
+                                        if (windowItem != null)
                                         {
-                                            if (receiverObj.Count() > 0)
+                                            if (windowItem.Count() > 0)
                                             {
                                                 // Windows that are still open only get their
                                                 // thumbnails refreshed. New handles are loaded
                                                 // below.
-                                                receiverObj.FirstOrDefault().ImageThumbnail = tobeupdated.WindowThumbnail;
+                                                windowItem.FirstOrDefault().ImageThumbnail = tobeupdated.WindowThumbnail;
                                             }
                                         }
                                     }
@@ -2028,13 +2028,13 @@ namespace CShare
                                 {
                                     lock (ReceiverListLock)
                                     {
-                                        var StaticLastImprovedItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
-                                        if (StaticLastImprovedItem != null)
+                                        var StaticReceiverMatch = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
+                                        if (StaticReceiverMatch != null)
                                         {
-                                            if (StaticLastImprovedItem.Count() > 0)
+                                            if (StaticReceiverMatch.Count() > 0)
                                             {
-                                                StaticLastImprovedItem.FirstOrDefault().OnlineStatus = info.PartyCreated == 1 ? (SolidColorBrush)new BrushConverter().ConvertFrom("#be8406") : (SolidColorBrush)new BrushConverter().ConvertFrom("#06be36");
-                                                StaticLastImprovedItem.FirstOrDefault().UpdateInfo = GetUpdateAvailableImage(GetUpdateStatus(info.nCurVersion, info.nMinVersion, info.isTxVersionUpdateNeeded));
+                                                StaticReceiverMatch.FirstOrDefault().OnlineStatus = info.PartyCreated == 1 ? (SolidColorBrush)new BrushConverter().ConvertFrom("#be8406") : (SolidColorBrush)new BrushConverter().ConvertFrom("#06be36");
+                                                StaticReceiverMatch.FirstOrDefault().UpdateInfo = GetUpdateAvailableImage(GetUpdateStatus(info.nCurVersion, info.nMinVersion, info.isTxVersionUpdateNeeded));
                                             }
                                         }
                                     }
