@@ -274,7 +274,7 @@ namespace CShare
                                             if (MediaFileType == SelectedMediaFileType.ContentFile)
                                             {
                                                 SharedContentFileId = GenericIntValue;
-                                                SharedContentWindowHandle = (uint)(IntPtr)GenericPtrInfo;
+                                                SharedContentWindowHandle = (uint)GenericPtrInfo;
                                                 SetSharedItemStatus(SharedContentFileId, StreamStatusEnum.Playing, PauseSharedImage);
                                             }
                                             else
@@ -643,7 +643,7 @@ namespace CShare
                                 }
                                 // The structure is read only to reach its FriendlyName block,
                                 // which has to be freed along with the outer block.
-                                DeviceInfo info = (DeviceInfo)Marshal.PtrToStructure(new IntPtr(((IntPtr)GenericPtrInfo).ToInt64()), typeof(DeviceInfo));
+                                DeviceInfo info = (DeviceInfo)Marshal.PtrToStructure(GenericPtrInfo, typeof(DeviceInfo));
                                 // The config id of the receiver asking for a PIN is kept, so the
                                 // PIN submitted from the open popup goes to that configuration.
                                 _NetworkConfigurationMaganerObj.ConnectedNetworkConfigId = (UInt32)GenericIntValue;
@@ -1144,7 +1144,7 @@ namespace CShare
                                     case ePP_PPCast_Error.kPP_PPCast_Error_StreamingModeChangeFailed:
                                         {
                                             Log.Info("kPP_PPCast_Error_StreamingModeChangeFailed Begins");
-                                            StreamingModeInfo modeInfoError = (StreamingModeInfo)Marshal.PtrToStructure(new IntPtr(((IntPtr)GenericPtrInfo).ToInt64()), typeof(StreamingModeInfo));
+                                            StreamingModeInfo modeInfoError = (StreamingModeInfo)Marshal.PtrToStructure(GenericPtrInfo, typeof(StreamingModeInfo));
                                             LornedexWrapperAPI.PPCast_FreeMemory(GenericPtrInfo);
                                             Log.Info("kPP_PPCast_Error_StreamingModeChangeFailed Ends");
                                             break;
@@ -1813,7 +1813,7 @@ namespace CShare
                         case ePP_PPCast_NotifyAppId.kPP_PPCast_Notify_streamingModeChanged:
                             {
                                 Log.Info("kPP_PPCast_Notify_streamingModeChanged Begins");
-                                StreamingModeInfo modeinfo = (StreamingModeInfo)Marshal.PtrToStructure(new IntPtr(((IntPtr)GenericPtrInfo).ToInt64()), typeof(StreamingModeInfo));
+                                StreamingModeInfo modeinfo = (StreamingModeInfo)Marshal.PtrToStructure(GenericPtrInfo, typeof(StreamingModeInfo));
                                 LornedexWrapperAPI.PPCast_FreeMemory(GenericPtrInfo);
                                 Log.Info("kPP_PPCast_Notify_streamingModeChanged Ends");
                                 break;
