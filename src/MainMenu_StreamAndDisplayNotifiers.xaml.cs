@@ -474,12 +474,12 @@ namespace CShare
                             // left unchanged.
                             if (Dic_Permission.ContainsKey(CollaborateShare.SessionPermissionKey))
                             {                                
-                                LornedexHeader.ePP_CShare_Permission ePP_CShare_Permission = Dic_Permission[CollaborateShare.SessionPermissionKey];
+                                LornedexHeader.ePP_CShare_Permission SessionPermission = Dic_Permission[CollaborateShare.SessionPermissionKey];
                                 // Bitwise AND with the single flag, so any nonzero result means
                                 // the permission is granted regardless of other bits.
-                                LornedexHeader.ePP_CShare_Permission Host_CStream_Control_Flag = (ePP_CShare_Permission & LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout);
+                                LornedexHeader.ePP_CShare_Permission ViewLayoutFlag = (SessionPermission & LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout);
 
-                                if (Host_CStream_Control_Flag > 0)
+                                if (ViewLayoutFlag > 0)
                                     EnableDisableViewPageButton(true);
                                 else
                                     EnableDisableViewPageButton(false);
