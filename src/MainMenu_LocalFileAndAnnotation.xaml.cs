@@ -1,26 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Threading;
 using CShare.LanguageSupport;
-using System.Windows.Forms;
 using CShare.Model;
 using System.Windows.Controls;
-using log4net.Core;
-using System.Timers;
-using System.Windows.Shapes;
-using System.Windows.Input;
-using Clipboard = System.Windows.Clipboard;
-using System.Windows.Forms.Integration;
-using System.IO;
 using CShare.Properties;
-using Microsoft.Win32;
-using System.Windows.Automation.Peers;
-using Newtonsoft.Json;
-using MessageBox = System.Windows.MessageBox;
 using Path = System.IO.Path;
 
 namespace CShare

@@ -7,14 +7,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using CShare.LanguageSupport;
 using CShare.Model;
 using System.IO;
 using System.Net;
-using System.Threading;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
-using log4net;
 
 
 namespace CShare
