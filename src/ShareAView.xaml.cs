@@ -65,14 +65,14 @@ namespace CShare
 					XmlDocument _xmlDoc = new XmlDocument();
 					_xmlDoc.Load(_Path);
 					XmlNode _node = _xmlDoc.SelectSingleNode("Collaborate/DownloadURL");
-					XmlNode _AudioTestPath = _xmlDoc.SelectSingleNode("Collaborate/PPServer");
-					if (_AudioTestPath == null || string.IsNullOrEmpty(_AudioTestPath.InnerText))
+					XmlNode _ppServerNode = _xmlDoc.SelectSingleNode("Collaborate/PPServer");
+					if (_ppServerNode == null || string.IsNullOrEmpty(_ppServerNode.InnerText))
 					{
 						_UpdatePath = FileStructure + IPAddress + _node.InnerText;
 					}
 					else
 					{
-						_UpdatePath = FileStructure + _AudioTestPath.InnerText + _node.InnerText;
+						_UpdatePath = FileStructure + _ppServerNode.InnerText + _node.InnerText;
 					}
 					this.DownloadUpdates(_UpdatePath);
 				}
