@@ -33,10 +33,10 @@ namespace CShare
                 _RightPoly.Visibility = System.Windows.Visibility.Collapsed;
                 _LeftPoly.Visibility = System.Windows.Visibility.Collapsed;
                 System.Windows.Controls.StackPanel _Container = ((System.Windows.Controls.StackPanel)(this.Popup_ConnectViaIP.FindName(_ParentContainer)));
-                System.Windows.Point _TickTrayPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
+                System.Windows.Point _ParentPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
                 System.Windows.Point _PopupPoint = _Container.PointToScreen(new System.Windows.Point(0, 0));
-                System.Double _WidthDifference = System.Math.Abs((_TickTrayPoint.X - _PopupPoint.X));
-                System.Double _HeightDifference = System.Math.Abs((_TickTrayPoint.Y - _PopupPoint.Y));
+                System.Double _WidthDifference = System.Math.Abs((_ParentPoint.X - _PopupPoint.X));
+                System.Double _HeightDifference = System.Math.Abs((_ParentPoint.Y - _PopupPoint.Y));
                 // The branch is chosen by comparing the button's Content with the localized label
                 // text, so it depends on the current language strings.
                 if (Parent.Content.Equals(LanguageSupport.CollaborateShare.EndSession))
@@ -121,14 +121,14 @@ namespace CShare
                     _RightPoly.Visibility = System.Windows.Visibility.Collapsed;
                     _LeftPoly.Visibility = System.Windows.Visibility.Collapsed;
                     System.Windows.Controls.StackPanel _Container = ((System.Windows.Controls.StackPanel)(this.Popup_ConnectViaIP.FindName(_ParentContainer)));
-                    System.Windows.Point _TickTrayPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
+                    System.Windows.Point _ParentPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
                     System.Windows.Point _PopupPoint = _Container.PointToScreen(new System.Windows.Point(0, 0));
                     System.Double _DifferenceMargin = (_Container.ActualWidth - Parent.ActualWidth);
                     System.Double _HalfMargin = (_DifferenceMargin / 2);
                     // Estimates where the container's left edge would be if it were centred over
                     // the button. For example, a 300-wide container over a 100-wide button at
                     // X=500 gives half margin 100 and PosX 400.
-                    System.Double _PosX = System.Math.Truncate((_TickTrayPoint.X - _HalfMargin));
+                    System.Double _PosX = System.Math.Truncate((_ParentPoint.X - _HalfMargin));
                     System.Double _MarginDifference = System.Math.Abs((_PosX - _PopupPoint.X));
                     // An estimate within 30 of the popup's real X, on either side, is treated as
                     // centred: PosX becomes _PopupPoint.X, so neither side triangle is chosen and
@@ -137,7 +137,7 @@ namespace CShare
                     {
                         _PosX = _PopupPoint.X;
                     }
-                    System.Double _Height = System.Math.Abs((_TickTrayPoint.Y - _PopupPoint.Y));
+                    System.Double _Height = System.Math.Abs((_ParentPoint.Y - _PopupPoint.Y));
                     // Right
                     if (((_PosX > _PopupPoint.X)
                                 && (_Height <= 150)))
@@ -150,14 +150,14 @@ namespace CShare
                     {
                         _LeftPoly.Visibility = System.Windows.Visibility.Visible;
                     }
-                    else if ((_TickTrayPoint.Y < _PopupPoint.Y))
+                    else if ((_ParentPoint.Y < _PopupPoint.Y))
                     {
                         _Polygon.Visibility = System.Windows.Visibility.Visible;
                         // Only the software update popup gets a computed horizontal offset. Other
                         // popups keep the triangle margin set in markup.
                         if ((_OwnerPopup.Name.Equals("Popup_SoftwareUpdate")))
                         {
-                            System.Double _DifferenceX = (_TickTrayPoint.X - _PopupPoint.X);
+                            System.Double _DifferenceX = (_ParentPoint.X - _PopupPoint.X);
                             System.Double _HalfButtonWidth = (Parent.ActualWidth / 2);
                             // Centres the triangle tip on the button. For example, a button 40
                             // right of the popup's left edge, 60 wide, with a 20-wide triangle
@@ -169,12 +169,12 @@ namespace CShare
                         }
                         else { }
                     }
-                    else if ((_TickTrayPoint.Y > _PopupPoint.Y))
+                    else if ((_ParentPoint.Y > _PopupPoint.Y))
                     {
                         _InvPolygon.Visibility = System.Windows.Visibility.Visible;
                         if ((_OwnerPopup.Name.Equals("Popup_SoftwareUpdate")))
                         {
-                            System.Double _DifferenceX = (_TickTrayPoint.X - _PopupPoint.X);
+                            System.Double _DifferenceX = (_ParentPoint.X - _PopupPoint.X);
                             System.Double _HalfButtonWidth = (Parent.ActualWidth / 2);
                             System.Double _FixX = ((_DifferenceX + _HalfButtonWidth) - (_InvPolygon.ActualWidth / 2));
                             // The negative top margin pulls the inverted triangle 10 over the
@@ -465,7 +465,7 @@ namespace CShare
                 System.Windows.Visibility _ViewLayoutVisibility = System.Windows.Visibility.Collapsed;
                 System.Windows.Visibility _SaveWhiteBoardVisibility = System.Windows.Visibility.Collapsed;
                 System.String _Char = _ParticipantInfo.FriendlyName.Substring(0, 1);
-                System.String _PartcipantDetails = _ParticipantInfo.FriendlyName;
+                System.String _ParticipantName = _ParticipantInfo.FriendlyName;
                 if ((_ParticipantInfo.IsHost == 1))
                 {
                     // The host's initial carries a trailing "*".
@@ -513,7 +513,7 @@ namespace CShare
                 else { }
                 this.ParticipantCollection.Add(new ParticipantItem
                 {
-                    ParticipantName = _PartcipantDetails
+                    ParticipantName = _ParticipantName
                     ,
                         pSender = _ParticipantInfo.pSender
                     ,
