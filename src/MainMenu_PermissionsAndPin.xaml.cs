@@ -73,7 +73,7 @@ namespace CShare
             return returvalue;
         }
 
-        private void LoadAllBoardCastPermissions()
+        private void LoadAllBroadcastPermissions()
         {
             if (Dic_Permission.ContainsKey(LanguageSupport.CollaborateShare.SessionPermissionKey))
             {
@@ -205,7 +205,7 @@ namespace CShare
                                             if (IP.Equals(LanguageSupport.CollaborateShare.SessionPermissionKey))
                                             {
                                                 BroadCastMsgProcessor(stCustomData.SenderMode, StSenderUIInfo.PermissionType, stCustomData.IsPermissionEnabled);
-                                                LoadAllBoardCastPermissions();
+                                                LoadAllBroadcastPermissions();
                                             }
                                             else
                                             {
