@@ -305,7 +305,7 @@ namespace CShare
 
                                             GRD_StreamingWindow.Visibility = Visibility.Visible;
                                             ViewPageProfileDetailsVisibility = Visibility.Visible;
-                                            SetRenderedIncomingStremStatus(GenericIntValue);
+                                            SetRenderedIncomingStreamStatus(GenericIntValue);
                                             break;
                                         }
                                     #endregion
@@ -686,8 +686,8 @@ namespace CShare
                                 // rebuilt while a participant notification changes the collection.
                                 lock (ParticipantListLock)
                                 {
-                                    HostAndNonHostUIAttendessListTitleProcessor(isHost);
-                                    HostAndNonHostUIAttendessListContentProcessor();
+                                    HostAndNonHostUIAttendeesListTitleProcessor(isHost);
+                                    HostAndNonHostUIAttendeesListContentProcessor();
                                 }
                                 if (LastItemSelectedParticipantList != null)
                                 {
@@ -712,7 +712,7 @@ namespace CShare
                                     }
                                 }
                                 LogoutAction = PerformLogout.LOGOUT_NOT_CONFIGURED;
-                                ResetAtteendeesCountBackground();
+                                ResetAttendeesCountBackground();
                                 UC_TitleBar.CMD_End.Visibility = Visibility.Collapsed;
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetViewPageToolbarControlsVisibility(Visibility.Collapsed);
                                 ManuplateSharePageToolbarControls();
@@ -1521,7 +1521,7 @@ namespace CShare
                                     // GenericIntValue is the participant count and also the number
                                     // of entries passed to CreateTemporaryParticipantList.
                                     isHost = Convert.ToBoolean(HostFlag);
-                                    HostAndNonHostUIAttendessListTitleProcessor(isHost);
+                                    HostAndNonHostUIAttendeesListTitleProcessor(isHost);
                                     MenuBar_Usercontrol.LBL_ParticipantCount.Text = GenericIntValue.ToString();
                                     // The Leave button is shown only when someone else is in the
                                     // meeting. Whenever its visibility changes, both leave and end

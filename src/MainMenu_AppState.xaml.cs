@@ -315,7 +315,7 @@ namespace CShare
                 IdentifySharePageSelectedItemButton = null;
                 Popup_SharePage.IsOpen = false;
 
-                ResetAtteendeesCountBackground();
+                ResetAttendeesCountBackground();
 
                 AudioStreamVisibility = Visibility.Collapsed;
                 MediaFilePath = null;

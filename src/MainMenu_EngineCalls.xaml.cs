@@ -505,7 +505,7 @@ namespace CShare
                         FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamPauseOrPlay.IsEnabled = false;
                         FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.GRD_IncomingStreamPauseOrPlay.Opacity = 0.4;
 
-                        SetRenderedIncomingStremStatus(AirPlayStreamId);
+                        SetRenderedIncomingStreamStatus(AirPlayStreamId);
                     }
                 }
                 else

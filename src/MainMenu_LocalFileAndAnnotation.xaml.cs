@@ -24,7 +24,7 @@ namespace CShare
         /// has all four permissions reset to 0. The local row (IsSelfIP == 1) shows each control
         /// only if that permission is enabled locally.
         /// </summary>
-        private void HostAndNonHostUIAttendessListContentProcessor()
+        private void HostAndNonHostUIAttendeesListContentProcessor()
         {
             foreach (var participant in ParticipantCollection)
             {
@@ -512,7 +512,7 @@ namespace CShare
             }
         }
 
-        private void AnnotaionDisconnect()
+        private void AnnotationDisconnect()
         {
             Log.Info("AnnotationDisConnect Begins...");
             NativeAnnotationSDK.PPCast_AnnotationDisconnect();

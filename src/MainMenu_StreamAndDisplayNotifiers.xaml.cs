@@ -24,7 +24,7 @@ namespace CShare
         /// Marks StreamId as the playing stream: highlights its list item, shows the sender name
         /// overlay and sets up the full-screen toolbar.
         /// </summary>
-        private void SetRenderedIncomingStremStatus(int StreamId)
+        private void SetRenderedIncomingStreamStatus(int StreamId)
         {
             if (IncomingPlayingSenderInfoObj == null)
             {
@@ -92,7 +92,7 @@ namespace CShare
                 IEnumerable<IncomingStreamItem> itemFound = _IncomeStreamItems.Where(x => x.StreamID.Equals(AirPlayStreamId));
                 if (itemFound != null && itemFound.Count() > 0)
                 {
-                    // Clears the highlight that SetRenderedIncomingStremStatus gives the playing
+                    // Clears the highlight that SetRenderedIncomingStreamStatus gives the playing
                     // item.
                     itemFound.First().StatusHighlight = new SolidColorBrush() { Color = Colors.Transparent };
                 }
@@ -131,7 +131,7 @@ namespace CShare
             }
         }
 
-        private void ResetAtteendeesCountBackground()
+        private void ResetAttendeesCountBackground()
         {
             MenuBar_Usercontrol.BD_ParticipantsCount.Background = Brushes.White;
             MenuBar_Usercontrol.LBL_ParticipantCount.Foreground = Brushes.Black;

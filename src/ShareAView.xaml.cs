@@ -634,7 +634,7 @@ namespace CShare
 			}
 		}
 
-		private void HostAndNonHostUIAttendessListTitleProcessor(bool _IsHost)
+		private void HostAndNonHostUIAttendeesListTitleProcessor(bool _IsHost)
 		{
 			if (_IsHost)
 			{
