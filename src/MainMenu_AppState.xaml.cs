@@ -151,8 +151,8 @@ namespace CShare
         {
             GRD_AnnotationConnectControl.Visibility = Visibility.Hidden;
             GRD_AvailableSoon.Background = Brushes.White;
-            TXT_AvailbleSoon.Visibility = Visibility.Visible;
-            TXT_AvailbleSoon.Text = CollaborateShare.AvailableSoon;
+            TXT_AvailableSoon.Visibility = Visibility.Visible;
+            TXT_AvailableSoon.Text = CollaborateShare.AvailableSoon;
 
             ClosePopupOnConnectionSuccess();
 
@@ -203,7 +203,7 @@ namespace CShare
 
             UC_TitleBar.BD_Search.Visibility = Visibility.Hidden;
             UC_TitleBar.LBL_HeaderTitle.Visibility = Visibility.Hidden;
-            REC_LandPageHederUnderLine.Visibility = Visibility.Hidden;
+            REC_LandPageHeaderUnderLine.Visibility = Visibility.Hidden;
 
             UC_TitleBar.SPanel_RxConnectedInfo.Visibility = Visibility.Visible;
             UC_TitleBar.Spanel_LogoutSession.Visibility = Visibility.Visible;
@@ -301,7 +301,7 @@ namespace CShare
                 HideFullscreenWindow();
                 ToolbarPage = LornedexConstants.Page.None;
 
-                REC_LandPageHederUnderLine.Visibility = Visibility.Visible;
+                REC_LandPageHeaderUnderLine.Visibility = Visibility.Visible;
                 UC_TitleBar.BD_Search.Visibility = Visibility.Visible;
                 UC_TitleBar.LBL_HeaderTitle.Visibility = Visibility.Visible;
 

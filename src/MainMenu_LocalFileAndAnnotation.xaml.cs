@@ -279,7 +279,7 @@ namespace CShare
         /// </summary>
         private void SimulateAnnotationThumbnail()
         {
-            Lst_AnnotationThumnail.ItemsSource = OC_AnnotationThumbnail;
+            Lst_AnnotationThumbnail.ItemsSource = OC_AnnotationThumbnail;
             for (int i = 0; i < 10; i++)
             {
                 OC_AnnotationThumbnail.Add(new AnnotationThumbnail()
@@ -501,14 +501,14 @@ namespace CShare
             }));
         }
 
-        private void Lst_AnnotationThumnail_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void Lst_AnnotationThumbnail_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (Lst_AnnotationThumnail.SelectedIndex > -1)
+            if (Lst_AnnotationThumbnail.SelectedIndex > -1)
             {
                 // Switches the native page to the selected thumbnail's id. SelectedIndex is -1
                 // when nothing is selected, for example after the list is cleared on destroy, and
                 // then no page change is sent.
-                NativeAnnotationSDK.PPCast_ChangeAnnotationPage((Lst_AnnotationThumnail.SelectedItem as AnnotationThumbnail).AnnotationThumbnailIndexID);
+                NativeAnnotationSDK.PPCast_ChangeAnnotationPage((Lst_AnnotationThumbnail.SelectedItem as AnnotationThumbnail).AnnotationThumbnailIndexID);
             }
         }
 

@@ -441,7 +441,7 @@ namespace CShare
             // items.
             Participants_ListView.ItemsSource = ParticipantCollection;
             Participants_UserControl.Participants_ListView.ItemsSource = ParticipantCollection;
-            Lst_AnnotationThumnail.ItemsSource = OC_AnnotationThumbnail;
+            Lst_AnnotationThumbnail.ItemsSource = OC_AnnotationThumbnail;
         }
 
         #endregion

@@ -524,7 +524,7 @@ namespace CShare
             if (_IsDownloadCompleted)
             {
                 GRD_LoadingMasked.Visibility = Visibility.Hidden;
-                BD_SofwareUpdateProgress.Visibility = Visibility.Hidden;
+                BD_SoftwareUpdateProgress.Visibility = Visibility.Hidden;
                 if (!_IsDownloadCancelled)
                 {
                     GetInstance().Deinit = true;
@@ -542,14 +542,14 @@ namespace CShare
             }
         }
 
-        private void BD_SofwareUpdateProgress_KeyDown(object sender, KeyEventArgs e)
+        private void BD_SoftwareUpdateProgress_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Escape)
             {
                 if (_IsDownloadCompleted)
                 {
                     GRD_LoadingMasked.Visibility = Visibility.Hidden;
-                    BD_SofwareUpdateProgress.Visibility = Visibility.Hidden;
+                    BD_SoftwareUpdateProgress.Visibility = Visibility.Hidden;
                     ResetDownloadUI();
                 }
                 else if (client != null)
@@ -562,7 +562,7 @@ namespace CShare
         private void DownloadUpdates(string _url)
         {
             GRD_LoadingMasked.Visibility = Visibility.Visible;
-            BD_SofwareUpdateProgress.Visibility = Visibility.Visible;
+            BD_SoftwareUpdateProgress.Visibility = Visibility.Visible;
             CMD_Cancel.Focus();
             InitializeTimer();
             client = new WebClient();
