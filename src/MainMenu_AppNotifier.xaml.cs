@@ -1364,12 +1364,12 @@ namespace CShare
                                         {
                                             foreach (string toberemoved in ToBeRemovedItems)
                                             {
-                                                var reMovablePriviousItem = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
-                                                if (reMovablePriviousItem != null)
+                                                var receiverToBeRemoved = from x in _Collections where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
+                                                if (receiverToBeRemoved != null)
                                                 {
-                                                    if (reMovablePriviousItem.Count() > 0)
+                                                    if (receiverToBeRemoved.Count() > 0)
                                                     {
-                                                        var receiverinfoObj = reMovablePriviousItem.FirstOrDefault();
+                                                        var receiverinfoObj = receiverToBeRemoved.FirstOrDefault();
                                                         // A live receiver that is missing from an update is
                                                         // not removed at once. Its DisplayTimeOut is counted
                                                         // down, and the countdown runs only while the list
@@ -1497,10 +1497,10 @@ namespace CShare
                                         {
                                             if (ConnectViaIpUpdate.Count() > 0)
                                             {
-                                                int priviousIndex = _Collections.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
-                                                if (priviousIndex != _Collections.Count - 1)
+                                                int previousIndex = _Collections.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
+                                                if (previousIndex != _Collections.Count - 1)
                                                 {
-                                                    _Collections.Move(priviousIndex, _Collections.Count - 1);
+                                                    _Collections.Move(previousIndex, _Collections.Count - 1);
                                                 }
                                             }
                                         }

@@ -55,22 +55,22 @@ namespace CShare
 
         public bool DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission Permission)
         {
-            bool returvalue = false;
+            bool returnValue = false;
             if (Dic_Permission.ContainsKey(LanguageSupport.CollaborateShare.SessionPermissionKey))
             {
                 LornedexHeader.ePP_CShare_Permission type = Dic_Permission[LanguageSupport.CollaborateShare.SessionPermissionKey];
                 LornedexHeader.ePP_CShare_Permission result = type & Permission;
                 if (result > 0)
                 {
-                    returvalue = true;
+                    returnValue = true;
                 }
                 else
                 {
-                    returvalue = false;
+                    returnValue = false;
                 }
             }
 
-            return returvalue;
+            return returnValue;
         }
 
         private void LoadAllBroadcastPermissions()
