@@ -167,7 +167,6 @@ namespace CShare
                             // container's edge.
                             _Polygon.Margin = new System.Windows.Thickness(_FixX, 0, 0, -10);
                         }
-                        else { }
                     }
                     else if ((_ParentPoint.Y > _PopupPoint.Y))
                     {
@@ -199,7 +198,6 @@ namespace CShare
             {
                 btn.Template = ((System.Windows.Controls.ControlTemplate)(this.Resources["Template_CMD_SubmitFocused"]));
             }
-            else { }
         }
 
         private void CMD_PinSubmit_LostFocus(object sender, System.Windows.RoutedEventArgs e)
@@ -249,7 +247,6 @@ namespace CShare
                 {
                     this.AnimateLabelControlUp(ref this.LBL_IP_ConnectViaIp);
                 }
-                else { }
             }
         }
 
@@ -295,9 +292,7 @@ namespace CShare
                     _RxObj.PopupInAction = PopupType;
                     _RxObj.DropShadowEffectOpacity = 0;
                 }
-                else { }
             }
-            else { }
         }
 
         /// <summary>
@@ -341,7 +336,6 @@ namespace CShare
                         _RxObj.DropShadowEffectOpacity = 0.4;
                     }
                 }
-                else { }
             }
         }
 
@@ -373,14 +367,12 @@ namespace CShare
             {
                 this.ShowShadowForRx(LornedexHeader.eRxPopup.ConnectViaIp);
             }
-            else { }
             // While a connection is pending, the popup is not reset, so the entered IP survives
             // until it reopens for the PIN.
             if (this.IsLookingForConnection == false)
             {
                 this.ResetConnectViaIP_Popup(false);
             }
-            else { }
         }
 
         private void CMD_IP_Submit_ConnectViaIp_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -397,9 +389,6 @@ namespace CShare
                 this.CancelConnection();
                 this.ResetConnectViaIP_Popup(true);
                 this.Hide_GRD_Pin_ConnectViaIp();
-            }
-            else
-            {
             }
         }
         #endregion  UC_ConnectViaIp Popup's Event
@@ -492,7 +481,6 @@ namespace CShare
                     _ViewLayoutVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                     _SaveWhiteBoardVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SaveWhiteBoard) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                 }
-                else { }
                 // When the local user is host, this overrides the visibilities set above for every
                 // row. Stream control becomes a checkbox, checked or not by the current
                 // permission.
@@ -510,7 +498,6 @@ namespace CShare
                     _ViewLayoutVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                     _SaveWhiteBoardVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SaveWhiteBoard) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                 }
-                else { }
                 this.ParticipantCollection.Add(new ParticipantItem
                 {
                     ParticipantName = _ParticipantName
@@ -589,7 +576,6 @@ namespace CShare
                         ParticipantCollection[1].SelectedItemParticipantList = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
                         this.Participants_UserControl.Participants_ListView.SelectedIndex = 1;
                     }
-                    else { }
                 }
                 else if ((ParticipantCollection.Count > 1))
                 {
@@ -618,7 +604,6 @@ namespace CShare
                         ParticipantCollection[1].SelectedItemLeavePopup = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
                         this.Participants_ListView.SelectedIndex = 1;
                     }
-                    else { }
                 }
                 else if ((ParticipantCollection.Count > 1))
                 {
@@ -627,7 +612,6 @@ namespace CShare
                 }
                 #endregion ParticipantsList
             }
-            else { }
         }
 
         #endregion Attendees Participant List Setter
