@@ -697,11 +697,10 @@ namespace CShare
                                 LastItemSelectedParticipantList = null;
                                 SpanelHostControlsVisibility = Visibility.Collapsed;
                                 UC_TitleBar.CMD_Logout.IsEnabled = true;
-                                // LogoutAction is read once into a local before it is tested, then
+                                // LogoutAction is tested here and then
                                 // reset to LOGOUT_NOT_CONFIGURED further down, so a single
                                 // relinquish acts on at most one pending logout.
-                                var LogoutActionCopy = LogoutAction;
-                                if (LogoutActionCopy == PerformLogout.LOGOUT_AND_DISCONNECT)
+                                if (LogoutAction == PerformLogout.LOGOUT_AND_DISCONNECT)
                                 {
                                     LogoutFlag = true;
                                     // A disconnect already under way is not requested a second
