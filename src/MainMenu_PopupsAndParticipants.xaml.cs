@@ -561,13 +561,13 @@ namespace CShare
                 #region ParticipantsList
                 if ((this.LastItemSelectedParticipantList != null))
                 {
-                    IEnumerable<ParticipantItem> _PgData = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedParticipantList.PcIp));
-                    if ((_PgData != null)
-                                && (_PgData.Count() > 0))
+                    IEnumerable<ParticipantItem> _ParticipantListMatch = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedParticipantList.PcIp));
+                    if ((_ParticipantListMatch != null)
+                                && (_ParticipantListMatch.Count() > 0))
                     {
-                        _PgData.FirstOrDefault().MakeHostVisibility = System.Windows.Visibility.Visible;
-                        _PgData.FirstOrDefault().SelectedItemParticipantList = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
-                        Int32 _Position = ParticipantCollection.IndexOf(_PgData.FirstOrDefault());
+                        _ParticipantListMatch.FirstOrDefault().MakeHostVisibility = System.Windows.Visibility.Visible;
+                        _ParticipantListMatch.FirstOrDefault().SelectedItemParticipantList = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
+                        Int32 _Position = ParticipantCollection.IndexOf(_ParticipantListMatch.FirstOrDefault());
                         this.Participants_UserControl.Participants_ListView.SelectedIndex = _Position;
                     }
                     else if ((ParticipantCollection.Count > 1))
@@ -589,14 +589,14 @@ namespace CShare
                 // Count() runs, and that happens inside the null check below. Items are matched by
                 // PcIp rather than by reference because SetParticipantData adds new
                 // ParticipantItem objects.
-                IEnumerable<ParticipantItem> _Data = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedLeavePopup.PcIp));
+                IEnumerable<ParticipantItem> _LeavePopupMatch = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedLeavePopup.PcIp));
                 if ((this.LastItemSelectedLeavePopup != null))
                 {
-                    if ((_Data != null)
-                                && (_Data.Count() > 0))
+                    if ((_LeavePopupMatch != null)
+                                && (_LeavePopupMatch.Count() > 0))
                     {
-                        _Data.FirstOrDefault().SelectedItemLeavePopup = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
-                        Int32 _Position = ParticipantCollection.IndexOf(_Data.FirstOrDefault());
+                        _LeavePopupMatch.FirstOrDefault().SelectedItemLeavePopup = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
+                        Int32 _Position = ParticipantCollection.IndexOf(_LeavePopupMatch.FirstOrDefault());
                         this.Participants_ListView.SelectedIndex = _Position;
                     }
                     else if ((ParticipantCollection.Count > 1))
