@@ -60,7 +60,7 @@ namespace CShare
 				else
 				{
 					string _UpdatePath = string.Empty;
-					string FileStructure = "http://";
+					string UrlScheme = "http://";
 					string _Path = CShare.Model.LornedexConstants.BaseDirectory + "Collaborate_Debug_Config.xml";
 					XmlDocument _xmlDoc = new XmlDocument();
 					_xmlDoc.Load(_Path);
@@ -68,11 +68,11 @@ namespace CShare
 					XmlNode _ppServerNode = _xmlDoc.SelectSingleNode("Collaborate/PPServer");
 					if (_ppServerNode == null || string.IsNullOrEmpty(_ppServerNode.InnerText))
 					{
-						_UpdatePath = FileStructure + IPAddress + _node.InnerText;
+						_UpdatePath = UrlScheme + IPAddress + _node.InnerText;
 					}
 					else
 					{
-						_UpdatePath = FileStructure + _ppServerNode.InnerText + _node.InnerText;
+						_UpdatePath = UrlScheme + _ppServerNode.InnerText + _node.InnerText;
 					}
 					this.DownloadUpdates(_UpdatePath);
 				}
@@ -337,7 +337,7 @@ namespace CShare
 		private void ShowUpdateFeatures(string IP_Address)
 		{
 			string release_notes_URL = string.Empty;
-			string FileStructure = "http://";
+			string UrlScheme = "http://";
 			string FileName = "Collaborate_Debug_Config.xml";
 			string path = CShare.Model.LornedexConstants.BaseDirectory + FileName;
 			XmlDocument xmlDoc = new XmlDocument();
@@ -346,11 +346,11 @@ namespace CShare
 			XmlNode _ppServerNode = xmlDoc.SelectSingleNode("Collaborate/PPServer");
 			if (_ppServerNode == null || string.IsNullOrEmpty(_ppServerNode.InnerText))
 			{
-				release_notes_URL = FileStructure + IP_Address + _node.InnerText;
+				release_notes_URL = UrlScheme + IP_Address + _node.InnerText;
 			}
 			else
 			{
-				release_notes_URL = FileStructure + _ppServerNode.InnerText + _node.InnerText;
+				release_notes_URL = UrlScheme + _ppServerNode.InnerText + _node.InnerText;
 			}
 			WebClient client = new WebClient();
 			Uri uri = new Uri(release_notes_URL);
