@@ -1,24 +1,15 @@
 using CShare.LanguageSupport;
 using CShare.Model;
-using CShare.Properties;
-using Hardcodet.Wpf.TaskbarNotification;
-using log4net;
-using Microsoft.Win32;
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Forms.Integration;
-using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Xceed.Wpf.Toolkit;
 using static CShare.LornedexHeader;
 using static CShare.LornedexStructure;
 using static CShare.Model.LornedexConstants;
@@ -274,7 +265,7 @@ namespace CShare
                                             if (MediaFileType == SelectedMediaFileType.ContentFile)
                                             {
                                                 SharedContentFileId = GenericIntValue;
-                                                SharedContentWindowHandle = (uint)(IntPtr)GenericPtrInfo;
+                                                SharedContentWindowHandle = (uint)GenericPtrInfo;
                                                 SetSharedItemStatus(SharedContentFileId, StreamStatusEnum.Playing, PauseSharedImage);
                                             }
                                             else
@@ -314,7 +305,7 @@ namespace CShare
 
                                             GRD_StreamingWindow.Visibility = Visibility.Visible;
                                             ViewPageProfileDetailsVisibility = Visibility.Visible;
-                                            SetRenderedIncomingStremStatus(GenericIntValue);
+                                            SetRenderedIncomingStreamStatus(GenericIntValue);
                                             break;
                                         }
                                     #endregion
@@ -643,7 +634,7 @@ namespace CShare
                                 }
                                 // The structure is read only to reach its FriendlyName block,
                                 // which has to be freed along with the outer block.
-                                DeviceInfo info = (DeviceInfo)Marshal.PtrToStructure(new IntPtr(((IntPtr)GenericPtrInfo).ToInt64()), typeof(DeviceInfo));
+                                DeviceInfo info = (DeviceInfo)Marshal.PtrToStructure(GenericPtrInfo, typeof(DeviceInfo));
                                 // The config id of the receiver asking for a PIN is kept, so the
                                 // PIN submitted from the open popup goes to that configuration.
                                 _NetworkConfigurationManagerObj.ConnectedNetworkConfigId = (UInt32)GenericIntValue;
@@ -695,8 +686,8 @@ namespace CShare
                                 // rebuilt while a participant notification changes the collection.
                                 lock (ParticipantListLock)
                                 {
-                                    HostAndNonHostUIAttendessListTitleProcessor(isHost);
-                                    HostAndNonHostUIAttendessListContentProcessor();
+                                    HostAndNonHostUIAttendeesListTitleProcessor(isHost);
+                                    HostAndNonHostUIAttendeesListContentProcessor();
                                 }
                                 if (LastItemSelectedParticipantList != null)
                                 {
@@ -706,11 +697,10 @@ namespace CShare
                                 LastItemSelectedParticipantList = null;
                                 SpanelHostControlsVisibility = Visibility.Collapsed;
                                 UC_TitleBar.CMD_Logout.IsEnabled = true;
-                                // LogoutAction is read once into a local before it is tested, then
+                                // LogoutAction is tested here and then
                                 // reset to LOGOUT_NOT_CONFIGURED further down, so a single
                                 // relinquish acts on at most one pending logout.
-                                var LogoutActionCopy = LogoutAction;
-                                if (LogoutActionCopy == PerformLogout.LOGOUT_AND_DISCONNECT)
+                                if (LogoutAction == PerformLogout.LOGOUT_AND_DISCONNECT)
                                 {
                                     LogoutFlag = true;
                                     // A disconnect already under way is not requested a second
@@ -721,7 +711,7 @@ namespace CShare
                                     }
                                 }
                                 LogoutAction = PerformLogout.LOGOUT_NOT_CONFIGURED;
-                                ResetAtteendeesCountBackground();
+                                ResetAttendeesCountBackground();
                                 UC_TitleBar.CMD_End.Visibility = Visibility.Collapsed;
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetViewPageToolbarControlsVisibility(Visibility.Collapsed);
                                 ManipulateSharePageToolbarControls();
@@ -777,14 +767,14 @@ namespace CShare
                                                 // real one. Marking the chosen entry in progress
                                                 // means the next connection error counts it as
                                                 // failed.
-                                                var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != 404 select x;
-                                                if (connectionConqueropener != null)
+                                                var untriedRequests = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
+                                                if (untriedRequests != null)
                                                 {
-                                                    if (connectionConqueropener.Count() > 0)
+                                                    if (untriedRequests.Count() > 0)
                                                     {
-                                                        var connectionConqueropenerObj = connectionConqueropener.FirstOrDefault();
-                                                        connectionConqueropenerObj.IsRequestInProgress = true;
-                                                        PromptDialogSubmit(PopDialog.IpEntry, connectionConqueropenerObj.IpAddressToConnect, 1, connectionConqueropenerObj.NwConfigId);
+                                                        var nextRequest = untriedRequests.FirstOrDefault();
+                                                        nextRequest.IsRequestInProgress = true;
+                                                        PromptDialogSubmit(PopDialog.IpEntry, nextRequest.IpAddressToConnect, 1, nextRequest.NwConfigId);
                                                         // Returning here keeps Array_RxConnectionRequest
                                                         // alive and skips the cleanup, dialog closing and
                                                         // error window below. The next connection error or
@@ -872,7 +862,7 @@ namespace CShare
                                                 // keeps any queued auto-play request. Every other
                                                 // code discards the queued request and the selected
                                                 // media file.
-                                                if(ErrorCode == 52)
+                                                if(ErrorCode == (UInt32)ePP_PPCast_Error.kPP_PPCast_Error_MaxStreamsLimitReached)
                                                 {
                                                     Line1 = CShare.LanguageSupport.CollaborateShare.Maximum_Stream_Reached_Line1;
                                                     Line2 = CShare.LanguageSupport.CollaborateShare.Maximum_Stream_Reached_Line2;
@@ -969,14 +959,14 @@ namespace CShare
                                                 // entries not carrying 404 are submitted one at a
                                                 // time, each returning early so the list survives
                                                 // until the next result.
-                                                var connectionConqueropener = from x in AutomatedRxConnectionRequestObj where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != 404 select x;
-                                                if (connectionConqueropener != null)
+                                                var untriedRequests = from x in AutomatedRxConnectionRequestObj where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
+                                                if (untriedRequests != null)
                                                 {
-                                                    if (connectionConqueropener.Count() > 0)
+                                                    if (untriedRequests.Count() > 0)
                                                     {
-                                                        var connectionConqueropenerObj = connectionConqueropener.FirstOrDefault();
-                                                        connectionConqueropenerObj.IsRequestInProgress = true;
-                                                        PromptDialogSubmit(PopDialog.IpEntry, connectionConqueropenerObj.IpAddressToConnect, 1, connectionConqueropenerObj.NwConfigId);
+                                                        var nextRequest = untriedRequests.FirstOrDefault();
+                                                        nextRequest.IsRequestInProgress = true;
+                                                        PromptDialogSubmit(PopDialog.IpEntry, nextRequest.IpAddressToConnect, 1, nextRequest.NwConfigId);
                                                         return;
                                                     }
                                                     else
@@ -985,12 +975,12 @@ namespace CShare
                                                         // matching STATIC receiver is marked with the
                                                         // InvalidVersionSender state. No error window is
                                                         // shown on this path.
-                                                        var StaticLastImprovedItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
-                                                        if (StaticLastImprovedItem != null)
+                                                        var StaticReceiverMatch = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IP_Address_Connect) select x;
+                                                        if (StaticReceiverMatch != null)
                                                         {
-                                                            if (StaticLastImprovedItem.Count() > 0)
+                                                            if (StaticReceiverMatch.Count() > 0)
                                                             {
-                                                                StaticLastImprovedItem.FirstOrDefault().VersionInfo = ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
+                                                                StaticReceiverMatch.FirstOrDefault().VersionInfo = ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_InvalidVersionSender;
                                                             }
                                                         }
                                                         CleanRxConnectionRequestInstance(ref AutomatedRxConnectionRequestObj);
@@ -1016,14 +1006,14 @@ namespace CShare
                                                             rxRequest.IsConnectionFailed = true;
                                                         }
                                                     }
-                                                    var connectionConqueropener = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != 404 select x;
-                                                    if (connectionConqueropener != null)
+                                                    var untriedRequests = from x in Array_RxConnectionRequest where !x.IsConnectionFailed && !x.IsRequestInProgress && x.NwConfigId != LornedexConstants.NOT_CONFIGURED select x;
+                                                    if (untriedRequests != null)
                                                     {
-                                                        if (connectionConqueropener.Count() > 0)
+                                                        if (untriedRequests.Count() > 0)
                                                         {
-                                                            var connectionConqueropenerObj = connectionConqueropener.FirstOrDefault();
-                                                            connectionConqueropenerObj.IsRequestInProgress = true;
-                                                            PromptDialogSubmit(PopDialog.IpEntry, connectionConqueropenerObj.IpAddressToConnect, 1, connectionConqueropenerObj.NwConfigId);
+                                                            var nextRequest = untriedRequests.FirstOrDefault();
+                                                            nextRequest.IsRequestInProgress = true;
+                                                            PromptDialogSubmit(PopDialog.IpEntry, nextRequest.IpAddressToConnect, 1, nextRequest.NwConfigId);
                                                             return;
                                                         }
                                                         else
@@ -1144,7 +1134,7 @@ namespace CShare
                                     case ePP_PPCast_Error.kPP_PPCast_Error_StreamingModeChangeFailed:
                                         {
                                             Log.Info("kPP_PPCast_Error_StreamingModeChangeFailed Begins");
-                                            StreamingModeInfo modeInfoError = (StreamingModeInfo)Marshal.PtrToStructure(new IntPtr(((IntPtr)GenericPtrInfo).ToInt64()), typeof(StreamingModeInfo));
+                                            StreamingModeInfo modeInfoError = (StreamingModeInfo)Marshal.PtrToStructure(GenericPtrInfo, typeof(StreamingModeInfo));
                                             LornedexWrapperAPI.PPCast_FreeMemory(GenericPtrInfo);
                                             Log.Info("kPP_PPCast_Error_StreamingModeChangeFailed Ends");
                                             break;
@@ -1373,12 +1363,12 @@ namespace CShare
                                         {
                                             foreach (string toberemoved in ToBeRemovedItems)
                                             {
-                                                var reMovablePriviousItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
-                                                if (reMovablePriviousItem != null)
+                                                var receiverToBeRemoved = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.LIVE && x.IpAddress.Equals(toberemoved) select x;
+                                                if (receiverToBeRemoved != null)
                                                 {
-                                                    if (reMovablePriviousItem.Count() > 0)
+                                                    if (receiverToBeRemoved.Count() > 0)
                                                     {
-                                                        var receiverinfoObj = reMovablePriviousItem.FirstOrDefault();
+                                                        var receiverinfoObj = receiverToBeRemoved.FirstOrDefault();
                                                         // A live receiver that is missing from an update is
                                                         // not removed at once. Its DisplayTimeOut is counted
                                                         // down, and the countdown runs only while the list
@@ -1437,7 +1427,7 @@ namespace CShare
                                                     // Re-arms the removal countdown above. A receiver
                                                     // has to be absent from three counted updates in a
                                                     // row before it is dropped.
-                                                    receiverinfoObj.DisplayTimeOut = 3;
+                                                    receiverinfoObj.DisplayTimeOut = LornedexConstants.RX_LIST_DISPLAY_TIME_OUT;
                                                     if (!receiverinfoObj.ReceiverName.Equals(tobeupdated.FriendlyName))
                                                     {
                                                         receiverinfoObj.ReceiverName = tobeupdated.FriendlyName;
@@ -1506,10 +1496,10 @@ namespace CShare
                                         {
                                             if (ConnectViaIpUpdate.Count() > 0)
                                             {
-                                                int priviousIndex = _ReceiverItems.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
-                                                if (priviousIndex != _ReceiverItems.Count - 1)
+                                                int previousIndex = _ReceiverItems.IndexOf(ConnectViaIpUpdate.FirstOrDefault());
+                                                if (previousIndex != _ReceiverItems.Count - 1)
                                                 {
-                                                    _ReceiverItems.Move(priviousIndex, _ReceiverItems.Count - 1);
+                                                    _ReceiverItems.Move(previousIndex, _ReceiverItems.Count - 1);
                                                 }
                                             }
                                         }
@@ -1530,7 +1520,7 @@ namespace CShare
                                     // GenericIntValue is the participant count and also the number
                                     // of entries passed to CreateTemporaryParticipantList.
                                     isHost = Convert.ToBoolean(HostFlag);
-                                    HostAndNonHostUIAttendessListTitleProcessor(isHost);
+                                    HostAndNonHostUIAttendeesListTitleProcessor(isHost);
                                     MenuBar_Usercontrol.LBL_ParticipantCount.Text = GenericIntValue.ToString();
                                     // The Leave button is shown only when someone else is in the
                                     // meeting. Whenever its visibility changes, both leave and end
@@ -1722,15 +1712,15 @@ namespace CShare
                                     }
                                     foreach (C_WindowInfo tobeupdated in TemporaryWindowList)
                                     {
-                                        var receiverObj = from x in WindowItemCollections where x.WindowHandle.Equals(tobeupdated.Handle) select x;
-                                        if (receiverObj != null)
+                                        var windowItem = from x in WindowItemCollections where x.WindowHandle.Equals(tobeupdated.Handle) select x;
+                                        if (windowItem != null)
                                         {
-                                            if (receiverObj.Count() > 0)
+                                            if (windowItem.Count() > 0)
                                             {
                                                 // Windows that are still open only get their
                                                 // thumbnails refreshed. New handles are loaded
                                                 // below.
-                                                receiverObj.FirstOrDefault().ImageThumbnail = tobeupdated.WindowThumbnail;
+                                                windowItem.FirstOrDefault().ImageThumbnail = tobeupdated.WindowThumbnail;
                                             }
                                         }
                                     }
@@ -1813,7 +1803,7 @@ namespace CShare
                         case ePP_PPCast_NotifyAppId.kPP_PPCast_Notify_streamingModeChanged:
                             {
                                 Log.Info("kPP_PPCast_Notify_streamingModeChanged Begins");
-                                StreamingModeInfo modeinfo = (StreamingModeInfo)Marshal.PtrToStructure(new IntPtr(((IntPtr)GenericPtrInfo).ToInt64()), typeof(StreamingModeInfo));
+                                StreamingModeInfo modeinfo = (StreamingModeInfo)Marshal.PtrToStructure(GenericPtrInfo, typeof(StreamingModeInfo));
                                 LornedexWrapperAPI.PPCast_FreeMemory(GenericPtrInfo);
                                 Log.Info("kPP_PPCast_Notify_streamingModeChanged Ends");
                                 break;
@@ -2017,7 +2007,7 @@ namespace CShare
                                 String IpAddress = string.Empty;
                                 // Starts at 404, the value the retry queries skip, and is
                                 // overwritten from the structure two lines down.
-                                UInt32 nNwConfigId = 404;
+                                UInt32 nNwConfigId = LornedexConstants.NOT_CONFIGURED;
                                 IpAddress = string.Copy(Marshal.PtrToStringAnsi(info.PcIP));
                                 nNwConfigId = info.nNwCfgId;
                                 // An automated request only refreshes the status colour and update
@@ -2028,13 +2018,13 @@ namespace CShare
                                 {
                                     lock (ReceiverListLock)
                                     {
-                                        var StaticLastImprovedItem = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
-                                        if (StaticLastImprovedItem != null)
+                                        var StaticReceiverMatch = from x in _ReceiverItems where x.ReceiverTypeProperty == ReceiverType.STATIC && x.IpAddress.Equals(IpAddress) select x;
+                                        if (StaticReceiverMatch != null)
                                         {
-                                            if (StaticLastImprovedItem.Count() > 0)
+                                            if (StaticReceiverMatch.Count() > 0)
                                             {
-                                                StaticLastImprovedItem.FirstOrDefault().OnlineStatus = info.PartyCreated == 1 ? (SolidColorBrush)new BrushConverter().ConvertFrom("#be8406") : (SolidColorBrush)new BrushConverter().ConvertFrom("#06be36");
-                                                StaticLastImprovedItem.FirstOrDefault().UpdateInfo = GetUpdateAvailableImage(GetUpdateStatus(info.nCurVersion, info.nMinVersion, info.isTxVersionUpdateNeeded));
+                                                StaticReceiverMatch.FirstOrDefault().OnlineStatus = info.PartyCreated == 1 ? (SolidColorBrush)new BrushConverter().ConvertFrom("#be8406") : (SolidColorBrush)new BrushConverter().ConvertFrom("#06be36");
+                                                StaticReceiverMatch.FirstOrDefault().UpdateInfo = GetUpdateAvailableImage(GetUpdateStatus(info.nCurVersion, info.nMinVersion, info.isTxVersionUpdateNeeded));
                                             }
                                         }
                                     }
@@ -2092,7 +2082,7 @@ namespace CShare
                                             {
                                                 GRD_Loading.Visibility = Visibility.Collapsed;
                                                 SetToastMsg(CollaborateShare.InvalidVersionNumberReceiver);
-                                                ShowShadowFoxRx(eRxPopup.None);
+                                                ShowShadowForRx(eRxPopup.None);
                                                 IsLookingForConnection = false;
                                                 ResetConnectViaIP_Popup(false);
                                                 break;
@@ -2102,14 +2092,14 @@ namespace CShare
                                                 GRD_Loading.Visibility = Visibility.Collapsed;
                                                 SetToastMsg(CollaborateShare.InvalidVersionNumberSender);
                                                 IsLookingForConnection = false;
-                                                ShowShadowFoxRx(eRxPopup.None);
+                                                ShowShadowForRx(eRxPopup.None);
                                                 break;
                                             }
                                         case ePP_PPCast_ConsolidatedVersionUpdate.kPP_PPCast_VersionUpdate_NotConfigured:
                                             {
                                                 GRD_Loading.Visibility = Visibility.Collapsed;
                                                 IsLookingForConnection = false;
-                                                ShowShadowFoxRx(eRxPopup.None);
+                                                ShowShadowForRx(eRxPopup.None);
                                                 break;
                                             }
                                         default:

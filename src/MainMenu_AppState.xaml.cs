@@ -140,8 +140,8 @@ namespace CShare
         {
             GRD_AnnotationConnectControl.Visibility = Visibility.Hidden;
             GRD_AvailableSoon.Background = Brushes.White;
-            TXT_AvailbleSoon.Visibility = Visibility.Visible;
-            TXT_AvailbleSoon.Text = CollaborateShare.AvailableSoon;
+            TXT_AvailableSoon.Visibility = Visibility.Visible;
+            TXT_AvailableSoon.Text = CollaborateShare.AvailableSoon;
 
             ClosePopupOnConnectionSuccess();
 
@@ -192,7 +192,7 @@ namespace CShare
 
             UC_TitleBar.BD_Search.Visibility = Visibility.Hidden;
             UC_TitleBar.LBL_HeaderTitle.Visibility = Visibility.Hidden;
-            REC_LandPageHederUnderLine.Visibility = Visibility.Hidden;
+            REC_LandPageHeaderUnderLine.Visibility = Visibility.Hidden;
 
             UC_TitleBar.SPanel_RxConnectedInfo.Visibility = Visibility.Visible;
             UC_TitleBar.Spanel_LogoutSession.Visibility = Visibility.Visible;
@@ -290,7 +290,7 @@ namespace CShare
                 HideFullscreenWindow();
                 ToolbarPage = LornedexConstants.Page.None;
 
-                REC_LandPageHederUnderLine.Visibility = Visibility.Visible;
+                REC_LandPageHeaderUnderLine.Visibility = Visibility.Visible;
                 UC_TitleBar.BD_Search.Visibility = Visibility.Visible;
                 UC_TitleBar.LBL_HeaderTitle.Visibility = Visibility.Visible;
 
@@ -304,7 +304,7 @@ namespace CShare
                 IdentifySharePageSelectedItemButton = null;
                 Popup_SharePage.IsOpen = false;
 
-                ResetAtteendeesCountBackground();
+                ResetAttendeesCountBackground();
 
                 AudioStreamVisibility = Visibility.Collapsed;
                 MediaFilePath = null;

@@ -1,26 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Threading;
 using CShare.LanguageSupport;
-using System.Windows.Forms;
 using CShare.Model;
 using System.Windows.Controls;
-using log4net.Core;
-using System.Timers;
-using System.Windows.Shapes;
-using System.Windows.Input;
-using Clipboard = System.Windows.Clipboard;
-using System.Windows.Forms.Integration;
-using System.IO;
 using CShare.Properties;
-using Microsoft.Win32;
-using System.Windows.Automation.Peers;
-using Newtonsoft.Json;
-using MessageBox = System.Windows.MessageBox;
 using Path = System.IO.Path;
 
 namespace CShare
@@ -37,7 +24,7 @@ namespace CShare
         /// has all four permissions reset to 0. The local row (IsSelfIP == 1) shows each control
         /// only if that permission is enabled locally.
         /// </summary>
-        private void HostAndNonHostUIAttendessListContentProcessor()
+        private void HostAndNonHostUIAttendeesListContentProcessor()
         {
             foreach (var participant in ParticipantCollection)
             {
@@ -292,7 +279,7 @@ namespace CShare
         /// </summary>
         private void SimulateAnnotationThumbnail()
         {
-            Lst_AnnotationThumnail.ItemsSource = OC_AnnotationThumbnail;
+            Lst_AnnotationThumbnail.ItemsSource = OC_AnnotationThumbnail;
             for (int i = 0; i < 10; i++)
             {
                 OC_AnnotationThumbnail.Add(new AnnotationThumbnail()
@@ -514,18 +501,18 @@ namespace CShare
             }));
         }
 
-        private void Lst_AnnotationThumnail_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void Lst_AnnotationThumbnail_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (Lst_AnnotationThumnail.SelectedIndex > -1)
+            if (Lst_AnnotationThumbnail.SelectedIndex > -1)
             {
                 // Switches the native page to the selected thumbnail's id. SelectedIndex is -1
                 // when nothing is selected, for example after the list is cleared on destroy, and
                 // then no page change is sent.
-                NativeAnnotationSDK.PPCast_ChangeAnnotationPage((Lst_AnnotationThumnail.SelectedItem as AnnotationThumbnail).AnnotationThumbnailIndexID);
+                NativeAnnotationSDK.PPCast_ChangeAnnotationPage((Lst_AnnotationThumbnail.SelectedItem as AnnotationThumbnail).AnnotationThumbnailIndexID);
             }
         }
 
-        private void AnnotaionDisconnect()
+        private void AnnotationDisconnect()
         {
             Log.Info("AnnotationDisConnect Begins...");
             NativeAnnotationSDK.PPCast_AnnotationDisconnect();

@@ -7,14 +7,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using CShare.LanguageSupport;
 using CShare.Model;
 using System.IO;
 using System.Net;
-using System.Threading;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
-using log4net;
 
 
 namespace CShare
@@ -58,25 +55,25 @@ namespace CShare
 
         public bool DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission Permission)
         {
-            bool returvalue = false;
+            bool returnValue = false;
             if (Dic_Permission.ContainsKey(LanguageSupport.CollaborateShare.SessionPermissionKey))
             {
                 LornedexHeader.ePP_CShare_Permission type = Dic_Permission[LanguageSupport.CollaborateShare.SessionPermissionKey];
                 LornedexHeader.ePP_CShare_Permission result = type & Permission;
                 if (result > 0)
                 {
-                    returvalue = true;
+                    returnValue = true;
                 }
                 else
                 {
-                    returvalue = false;
+                    returnValue = false;
                 }
             }
 
-            return returvalue;
+            return returnValue;
         }
 
-        private void LoadAllBoardCastPermissions()
+        private void LoadAllBroadcastPermissions()
         {
             if (Dic_Permission.ContainsKey(LanguageSupport.CollaborateShare.SessionPermissionKey))
             {
@@ -208,7 +205,7 @@ namespace CShare
                                             if (IP.Equals(LanguageSupport.CollaborateShare.SessionPermissionKey))
                                             {
                                                 BroadCastMsgProcessor(stCustomData.SenderMode, StSenderUIInfo.PermissionType, stCustomData.IsPermissionEnabled);
-                                                LoadAllBoardCastPermissions();
+                                                LoadAllBroadcastPermissions();
                                             }
                                             else
                                             {
@@ -326,9 +323,9 @@ namespace CShare
 
         private void Popup_PIN_Closed(object sender, EventArgs e)
         {
-            if (IsShadowBeRemoved())
+            if (IsShadowToBeShown())
             {
-                ShowShadowFoxRx(LornedexHeader.eRxPopup.Pin);
+                ShowShadowForRx(LornedexHeader.eRxPopup.Pin);
             }
 
             if (!IsPinPopupPerforming)
@@ -349,9 +346,9 @@ namespace CShare
 
         private void ClosePopupOnConnectionSuccess()
         {
-            ResetPermingBool();
+            ResetPerformingFlags();
 
-            ShowShadowFoxRx(LornedexHeader.eRxPopup.None);
+            ShowShadowForRx(LornedexHeader.eRxPopup.None);
             ResetAllPopup();
             CloseConnectViaIp();
 
@@ -360,7 +357,7 @@ namespace CShare
             Popup_SoftwareUpdate.IsOpen = false;
         }
 
-        private void ResetPermingBool()
+        private void ResetPerformingFlags()
         {
             IsConnectViaIpPopupPerforming = false;
             IsPinPopupPerforming = false;
@@ -527,7 +524,7 @@ namespace CShare
             if (_IsDownloadCompleted)
             {
                 GRD_LoadingMasked.Visibility = Visibility.Hidden;
-                BD_SofwareUpdateProgress.Visibility = Visibility.Hidden;
+                BD_SoftwareUpdateProgress.Visibility = Visibility.Hidden;
                 if (!_IsDownloadCancelled)
                 {
                     GetInstance().Deinit = true;
@@ -545,14 +542,14 @@ namespace CShare
             }
         }
 
-        private void BD_SofwareUpdateProgress_KeyDown(object sender, KeyEventArgs e)
+        private void BD_SoftwareUpdateProgress_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Escape)
             {
                 if (_IsDownloadCompleted)
                 {
                     GRD_LoadingMasked.Visibility = Visibility.Hidden;
-                    BD_SofwareUpdateProgress.Visibility = Visibility.Hidden;
+                    BD_SoftwareUpdateProgress.Visibility = Visibility.Hidden;
                     ResetDownloadUI();
                 }
                 else if (client != null)
@@ -565,7 +562,7 @@ namespace CShare
         private void DownloadUpdates(string _url)
         {
             GRD_LoadingMasked.Visibility = Visibility.Visible;
-            BD_SofwareUpdateProgress.Visibility = Visibility.Visible;
+            BD_SoftwareUpdateProgress.Visibility = Visibility.Visible;
             CMD_Cancel.Focus();
             InitializeTimer();
             client = new WebClient();

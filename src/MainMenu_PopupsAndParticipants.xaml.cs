@@ -1,26 +1,9 @@
 using CShare.Model;
-using Hardcodet.Wpf.TaskbarNotification;
-using log4net;
-using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.Drawing.Imaging;
 using System.Linq;
-using System.Runtime.CompilerServices;
-using System.Runtime.Versioning;
-using System.Text.RegularExpressions;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Forms;
-using System.Windows.Input;
-using System.Windows.Interop;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
-using System.Windows.Media.Effects;
-using System.Windows.Shapes;
 using System.Windows.Threading;
 
 namespace CShare
@@ -50,10 +33,10 @@ namespace CShare
                 _RightPoly.Visibility = System.Windows.Visibility.Collapsed;
                 _LeftPoly.Visibility = System.Windows.Visibility.Collapsed;
                 System.Windows.Controls.StackPanel _Container = ((System.Windows.Controls.StackPanel)(this.Popup_ConnectViaIP.FindName(_ParentContainer)));
-                System.Windows.Point _TickTrayPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
+                System.Windows.Point _ParentPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
                 System.Windows.Point _PopupPoint = _Container.PointToScreen(new System.Windows.Point(0, 0));
-                System.Double _WidthDifference = System.Math.Abs((_TickTrayPoint.X - _PopupPoint.X));
-                System.Double _HeightDifference = System.Math.Abs((_TickTrayPoint.Y - _PopupPoint.Y));
+                System.Double _WidthDifference = System.Math.Abs((_ParentPoint.X - _PopupPoint.X));
+                System.Double _HeightDifference = System.Math.Abs((_ParentPoint.Y - _PopupPoint.Y));
                 // The branch is chosen by comparing the button's Content with the localized label
                 // text, so it depends on the current language strings.
                 if (Parent.Content.Equals(LanguageSupport.CollaborateShare.EndSession))
@@ -138,14 +121,14 @@ namespace CShare
                     _RightPoly.Visibility = System.Windows.Visibility.Collapsed;
                     _LeftPoly.Visibility = System.Windows.Visibility.Collapsed;
                     System.Windows.Controls.StackPanel _Container = ((System.Windows.Controls.StackPanel)(this.Popup_ConnectViaIP.FindName(_ParentContainer)));
-                    System.Windows.Point _TickTrayPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
+                    System.Windows.Point _ParentPoint = Parent.PointToScreen(new System.Windows.Point(0, 0));
                     System.Windows.Point _PopupPoint = _Container.PointToScreen(new System.Windows.Point(0, 0));
                     System.Double _DifferenceMargin = (_Container.ActualWidth - Parent.ActualWidth);
                     System.Double _HalfMargin = (_DifferenceMargin / 2);
                     // Estimates where the container's left edge would be if it were centred over
                     // the button. For example, a 300-wide container over a 100-wide button at
                     // X=500 gives half margin 100 and PosX 400.
-                    System.Double _PosX = System.Math.Truncate((_TickTrayPoint.X - _HalfMargin));
+                    System.Double _PosX = System.Math.Truncate((_ParentPoint.X - _HalfMargin));
                     System.Double _MarginDifference = System.Math.Abs((_PosX - _PopupPoint.X));
                     // An estimate within 30 of the popup's real X, on either side, is treated as
                     // centred: PosX becomes _PopupPoint.X, so neither side triangle is chosen and
@@ -154,7 +137,7 @@ namespace CShare
                     {
                         _PosX = _PopupPoint.X;
                     }
-                    System.Double _Height = System.Math.Abs((_TickTrayPoint.Y - _PopupPoint.Y));
+                    System.Double _Height = System.Math.Abs((_ParentPoint.Y - _PopupPoint.Y));
                     // Right
                     if (((_PosX > _PopupPoint.X)
                                 && (_Height <= 150)))
@@ -167,14 +150,14 @@ namespace CShare
                     {
                         _LeftPoly.Visibility = System.Windows.Visibility.Visible;
                     }
-                    else if ((_TickTrayPoint.Y < _PopupPoint.Y))
+                    else if ((_ParentPoint.Y < _PopupPoint.Y))
                     {
                         _Polygon.Visibility = System.Windows.Visibility.Visible;
                         // Only the software update popup gets a computed horizontal offset. Other
                         // popups keep the triangle margin set in markup.
                         if ((_OwnerPopup.Name.Equals("Popup_SoftwareUpdate")))
                         {
-                            System.Double _DifferenceX = (_TickTrayPoint.X - _PopupPoint.X);
+                            System.Double _DifferenceX = (_ParentPoint.X - _PopupPoint.X);
                             System.Double _HalfButtonWidth = (Parent.ActualWidth / 2);
                             // Centres the triangle tip on the button. For example, a button 40
                             // right of the popup's left edge, 60 wide, with a 20-wide triangle
@@ -184,14 +167,13 @@ namespace CShare
                             // container's edge.
                             _Polygon.Margin = new System.Windows.Thickness(_FixX, 0, 0, -10);
                         }
-                        else { }
                     }
-                    else if ((_TickTrayPoint.Y > _PopupPoint.Y))
+                    else if ((_ParentPoint.Y > _PopupPoint.Y))
                     {
                         _InvPolygon.Visibility = System.Windows.Visibility.Visible;
                         if ((_OwnerPopup.Name.Equals("Popup_SoftwareUpdate")))
                         {
-                            System.Double _DifferenceX = (_TickTrayPoint.X - _PopupPoint.X);
+                            System.Double _DifferenceX = (_ParentPoint.X - _PopupPoint.X);
                             System.Double _HalfButtonWidth = (Parent.ActualWidth / 2);
                             System.Double _FixX = ((_DifferenceX + _HalfButtonWidth) - (_InvPolygon.ActualWidth / 2));
                             // The negative top margin pulls the inverted triangle 10 over the
@@ -216,7 +198,6 @@ namespace CShare
             {
                 btn.Template = ((System.Windows.Controls.ControlTemplate)(this.Resources["Template_CMD_SubmitFocused"]));
             }
-            else { }
         }
 
         private void CMD_PinSubmit_LostFocus(object sender, System.Windows.RoutedEventArgs e)
@@ -266,7 +247,6 @@ namespace CShare
                 {
                     this.AnimateLabelControlUp(ref this.LBL_IP_ConnectViaIp);
                 }
-                else { }
             }
         }
 
@@ -304,7 +284,7 @@ namespace CShare
         {
             if ((this.RxIdentifyButton != null))
             {
-                // Records which popup dimmed the shadow so that ShowShadowFoxRx only restores it
+                // Records which popup dimmed the shadow so that ShowShadowForRx only restores it
                 // for that same popup.
                 ReceiverItem _RxObj = (this.RxIdentifyButton.DataContext as ReceiverItem);
                 if ((_RxObj != null))
@@ -312,13 +292,11 @@ namespace CShare
                     _RxObj.PopupInAction = PopupType;
                     _RxObj.DropShadowEffectOpacity = 0;
                 }
-                else { }
             }
-            else { }
         }
 
         /// <summary>
-        /// Sets every receiver back to 0.4, the same opacity ShowShadowFoxRx restores.
+        /// Sets every receiver back to 0.4, the same opacity ShowShadowForRx restores.
         /// </summary>
         private void RemoveAllShadows()
         {
@@ -344,7 +322,7 @@ namespace CShare
             }
         }
 
-        private void ShowShadowFoxRx(LornedexHeader.eRxPopup PopupType)
+        private void ShowShadowForRx(LornedexHeader.eRxPopup PopupType)
         {
             if ((this.RxIdentifyButton != null))
             {
@@ -358,7 +336,6 @@ namespace CShare
                         _RxObj.DropShadowEffectOpacity = 0.4;
                     }
                 }
-                else { }
             }
         }
 
@@ -386,18 +363,16 @@ namespace CShare
 
         private void Popup_ConnectViaIP_Closed(object sender, System.EventArgs e)
         {
-            if (this.IsShadowBeRemoved() == true)
+            if (this.IsShadowToBeShown())
             {
-                this.ShowShadowFoxRx(LornedexHeader.eRxPopup.ConnectViaIp);
+                this.ShowShadowForRx(LornedexHeader.eRxPopup.ConnectViaIp);
             }
-            else { }
             // While a connection is pending, the popup is not reset, so the entered IP survives
             // until it reopens for the PIN.
             if (this.IsLookingForConnection == false)
             {
                 this.ResetConnectViaIP_Popup(false);
             }
-            else { }
         }
 
         private void CMD_IP_Submit_ConnectViaIp_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -414,9 +389,6 @@ namespace CShare
                 this.CancelConnection();
                 this.ResetConnectViaIP_Popup(true);
                 this.Hide_GRD_Pin_ConnectViaIp();
-            }
-            else
-            {
             }
         }
         #endregion  UC_ConnectViaIp Popup's Event
@@ -482,7 +454,7 @@ namespace CShare
                 System.Windows.Visibility _ViewLayoutVisibility = System.Windows.Visibility.Collapsed;
                 System.Windows.Visibility _SaveWhiteBoardVisibility = System.Windows.Visibility.Collapsed;
                 System.String _Char = _ParticipantInfo.FriendlyName.Substring(0, 1);
-                System.String _PartcipantDetails = _ParticipantInfo.FriendlyName;
+                System.String _ParticipantName = _ParticipantInfo.FriendlyName;
                 if ((_ParticipantInfo.IsHost == 1))
                 {
                     // The host's initial carries a trailing "*".
@@ -509,7 +481,6 @@ namespace CShare
                     _ViewLayoutVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                     _SaveWhiteBoardVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SaveWhiteBoard) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                 }
-                else { }
                 // When the local user is host, this overrides the visibilities set above for every
                 // row. Stream control becomes a checkbox, checked or not by the current
                 // permission.
@@ -527,10 +498,9 @@ namespace CShare
                     _ViewLayoutVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                     _SaveWhiteBoardVisibility = (DeterminePermissionEnabled(LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_SaveWhiteBoard) == true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                 }
-                else { }
                 this.ParticipantCollection.Add(new ParticipantItem
                 {
-                    ParticipantName = _PartcipantDetails
+                    ParticipantName = _ParticipantName
                     ,
                         pSender = _ParticipantInfo.pSender
                     ,
@@ -591,13 +561,13 @@ namespace CShare
                 #region ParticipantsList
                 if ((this.LastItemSelectedParticipantList != null))
                 {
-                    IEnumerable<ParticipantItem> _PgData = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedParticipantList.PcIp));
-                    if ((_PgData != null)
-                                && (_PgData.Count() > 0))
+                    IEnumerable<ParticipantItem> _ParticipantListMatch = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedParticipantList.PcIp));
+                    if ((_ParticipantListMatch != null)
+                                && (_ParticipantListMatch.Count() > 0))
                     {
-                        _PgData.FirstOrDefault().MakeHostVisibility = System.Windows.Visibility.Visible;
-                        _PgData.FirstOrDefault().SelectedItemParticipantList = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
-                        Int32 _Position = ParticipantCollection.IndexOf(_PgData.FirstOrDefault());
+                        _ParticipantListMatch.FirstOrDefault().MakeHostVisibility = System.Windows.Visibility.Visible;
+                        _ParticipantListMatch.FirstOrDefault().SelectedItemParticipantList = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
+                        Int32 _Position = ParticipantCollection.IndexOf(_ParticipantListMatch.FirstOrDefault());
                         this.Participants_UserControl.Participants_ListView.SelectedIndex = _Position;
                     }
                     else if ((ParticipantCollection.Count > 1))
@@ -606,7 +576,6 @@ namespace CShare
                         ParticipantCollection[1].SelectedItemParticipantList = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
                         this.Participants_UserControl.Participants_ListView.SelectedIndex = 1;
                     }
-                    else { }
                 }
                 else if ((ParticipantCollection.Count > 1))
                 {
@@ -620,14 +589,14 @@ namespace CShare
                 // Count() runs, and that happens inside the null check below. Items are matched by
                 // PcIp rather than by reference because SetParticipantData adds new
                 // ParticipantItem objects.
-                IEnumerable<ParticipantItem> _Data = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedLeavePopup.PcIp));
+                IEnumerable<ParticipantItem> _LeavePopupMatch = ParticipantCollection.Where(x => x.PcIp.Equals(this.LastItemSelectedLeavePopup.PcIp));
                 if ((this.LastItemSelectedLeavePopup != null))
                 {
-                    if ((_Data != null)
-                                && (_Data.Count() > 0))
+                    if ((_LeavePopupMatch != null)
+                                && (_LeavePopupMatch.Count() > 0))
                     {
-                        _Data.FirstOrDefault().SelectedItemLeavePopup = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
-                        Int32 _Position = ParticipantCollection.IndexOf(_Data.FirstOrDefault());
+                        _LeavePopupMatch.FirstOrDefault().SelectedItemLeavePopup = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
+                        Int32 _Position = ParticipantCollection.IndexOf(_LeavePopupMatch.FirstOrDefault());
                         this.Participants_ListView.SelectedIndex = _Position;
                     }
                     else if ((ParticipantCollection.Count > 1))
@@ -635,7 +604,6 @@ namespace CShare
                         ParticipantCollection[1].SelectedItemLeavePopup = (SolidColorBrush)new BrushConverter().ConvertFrom("#C9C9C9");
                         this.Participants_ListView.SelectedIndex = 1;
                     }
-                    else { }
                 }
                 else if ((ParticipantCollection.Count > 1))
                 {
@@ -644,7 +612,6 @@ namespace CShare
                 }
                 #endregion ParticipantsList
             }
-            else { }
         }
 
         #endregion Attendees Participant List Setter

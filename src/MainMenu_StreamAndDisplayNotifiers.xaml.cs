@@ -1,20 +1,12 @@
 using CShare.LanguageSupport;
 using CShare.Model;
-using Hardcodet.Wpf.TaskbarNotification;
-using log4net;
-using Microsoft.Win32;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
-using System.Management;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Ribbon;
-using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
@@ -32,7 +24,7 @@ namespace CShare
         /// Marks StreamId as the playing stream: highlights its list item, shows the sender name
         /// overlay and sets up the full-screen toolbar.
         /// </summary>
-        private void SetRenderedIncomingStremStatus(int StreamId)
+        private void SetRenderedIncomingStreamStatus(int StreamId)
         {
             if (IncomingPlayingSenderInfoObj == null)
             {
@@ -100,7 +92,7 @@ namespace CShare
                 IEnumerable<IncomingStreamItem> itemFound = _IncomeStreamItems.Where(x => x.StreamID.Equals(AirPlayStreamId));
                 if (itemFound != null && itemFound.Count() > 0)
                 {
-                    // Clears the highlight that SetRenderedIncomingStremStatus gives the playing
+                    // Clears the highlight that SetRenderedIncomingStreamStatus gives the playing
                     // item.
                     itemFound.First().StatusHighlight = new SolidColorBrush() { Color = Colors.Transparent };
                 }
@@ -139,7 +131,7 @@ namespace CShare
             }
         }
 
-        private void ResetAtteendeesCountBackground()
+        private void ResetAttendeesCountBackground()
         {
             MenuBar_Usercontrol.BD_ParticipantsCount.Background = Brushes.White;
             MenuBar_Usercontrol.LBL_ParticipantCount.Foreground = Brushes.Black;
@@ -474,12 +466,12 @@ namespace CShare
                             // left unchanged.
                             if (Dic_Permission.ContainsKey(CollaborateShare.SessionPermissionKey))
                             {                                
-                                LornedexHeader.ePP_CShare_Permission ePP_CShare_Permission = Dic_Permission[CollaborateShare.SessionPermissionKey];
+                                LornedexHeader.ePP_CShare_Permission SessionPermission = Dic_Permission[CollaborateShare.SessionPermissionKey];
                                 // Bitwise AND with the single flag, so any nonzero result means
                                 // the permission is granted regardless of other bits.
-                                LornedexHeader.ePP_CShare_Permission Host_CStream_Control_Flag = (ePP_CShare_Permission & LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout);
+                                LornedexHeader.ePP_CShare_Permission ViewLayoutFlag = (SessionPermission & LornedexHeader.ePP_CShare_Permission.kPP_CShare_Permission_ViewLayout);
 
-                                if (Host_CStream_Control_Flag > 0)
+                                if (ViewLayoutFlag > 0)
                                     EnableDisableViewPageButton(true);
                                 else
                                     EnableDisableViewPageButton(false);
