@@ -58,7 +58,7 @@ namespace CShare
             UC_TitleBar.TXT_Search.Width = CalculateWidth(215);
             UC_TitleBar.CMD_Search.Width = UC_TitleBar.CMD_Search.Height = CalculateWidth(26);
             // Fixed limit that does not scale with the screen.
-            UC_TitleBar.TXT_Search.MaxLength = LornedexConstants.RX_LIST_SEARCH_MAX_CHARCTERS;
+            UC_TitleBar.TXT_Search.MaxLength = LornedexConstants.RX_LIST_SEARCH_MAX_CHARACTERS;
 
             UC_TitleBar.Spanel_LogoutSession.Margin = new Thickness(0, 0, CalculateWidth(40), 0);
             UC_TitleBar.CMD_End.Margin = new Thickness(0, 0, CalculateWidth(10), 0);

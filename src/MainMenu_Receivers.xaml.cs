@@ -456,7 +456,7 @@ namespace CShare
             TM_AutomatedRxQuery = new System.Timers.Timer();
             TM_AutomatedRxQuery.Elapsed += new ElapsedEventHandler(TM_AutomatedRxQuery_Elapsed);
             // 60000 ms, so the saved receivers are checked once a minute.
-            TM_AutomatedRxQuery.Interval = LornedexConstants.AUTOMATED_RX_STATUS_QUERY_INTERVEL;
+            TM_AutomatedRxQuery.Interval = LornedexConstants.AUTOMATED_RX_STATUS_QUERY_INTERVAL;
             TM_AutomatedRxQuery.Enabled = true;
             TM_AutomatedRxQuery.Start();
         }

@@ -401,7 +401,7 @@ namespace CShare
                             if (DisplayProperties_Obj.StreamsOnEachDisplay[0] > 1)
                             {
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetToolbarPosition();
-                                DisplayOneGenericMethod();
+                                ShowDisplayOneModes();
                             }
                             // The native move is requested only when the stream is not already on
                             // this display. Display icons stay disabled until a status update
@@ -431,7 +431,7 @@ namespace CShare
                             if (DisplayProperties_Obj.StreamsOnEachDisplay[1] > 1)
                             {
                                 FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.SetToolbarPosition();
-                                DisplayTwoGenericMethod();
+                                ShowDisplayTwoModes();
                             }
                             if (DisplayProperties_Obj.DisplayId != 1) 
                             {
@@ -446,7 +446,7 @@ namespace CShare
             }
         }
 
-        private void DisplayOneGenericMethod()
+        private void ShowDisplayOneModes()
         {
             // TempDisplayId records which display the mosaic, projection and preview buttons act
             // on; their click handlers pass it through.
@@ -474,7 +474,7 @@ namespace CShare
             }
         }
 
-        private void DisplayTwoGenericMethod()
+        private void ShowDisplayTwoModes()
         {
             DisplayProperties_Obj.TempDisplayId = 1;
             FullScreenWindow.GetFullScreenWindowInstance().UC_FullscreenToolbar.StopTimer();

@@ -26,7 +26,7 @@ namespace CShare.Model
             /// </summary>
             public const double MIN_APP_HEIGHT_PERCENTAGE = 0.6;
             //time out periods
-            public const double AUTOMATED_RX_STATUS_QUERY_INTERVEL = 60000;
+            public const double AUTOMATED_RX_STATUS_QUERY_INTERVAL = 60000;
             //Customer Connection via
             public const int CONNECTION_REQUEST = 0;
             public const int PEER_RESOLVE_REQUEST = 1;
@@ -44,7 +44,7 @@ namespace CShare.Model
             //Unselected Rx opacity
             public const double RX_UNSELECTEDITEM_OPACITY = 0.400;
             //Rx/Share search box max character suppoted at a time
-            public const int RX_LIST_SEARCH_MAX_CHARCTERS = 16;
+            public const int RX_LIST_SEARCH_MAX_CHARACTERS = 16;
             // ClearSipPPCast default
             public const int EXP_PP_PPCAST_FLIP_MAX_SENDERS = 25;
             //Win32 window message
