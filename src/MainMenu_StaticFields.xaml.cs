@@ -1,19 +1,5 @@
-using System.Management;
-using System.Runtime.Remoting;
-using System.Threading;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Media.Animation;
-using System.Windows.Threading;
 using System.ComponentModel;
-using System.Windows.Interop;
-using System.Windows.Forms.Integration;
-using System.Windows.Automation.Peers;
-using System.Windows.Automation.Provider;
-using Newtonsoft.Json;
-using System.Windows.Automation;
-using Hardcodet.Wpf.TaskbarNotification;
 
 namespace CShare
 {
