@@ -1157,15 +1157,15 @@ namespace CShare
                                     case ePP_PPCast_Error.kPP_PPCast_Error_RemoveNetworkIfaceSession:
                                         {
                                             Log.Fatal("kPP_PPCast_Error_RemoveNetworkIfaceSession");
-                                            bool IsRemovedFailed = false;
+                                            bool IsRemovedSignaled = false;
                                             // A failed interface removal signals the same
                                             // ResetEvent_NetworkConnectionRemoved as a successful one.
                                             // The waiting side is released either way and does not
                                             // hang on a failure.
-                                            while (!IsRemovedFailed)
+                                            while (!IsRemovedSignaled)
                                             {
-                                                IsRemovedFailed = ResetEvent_NetworkConnectionRemoved.Set();
-                                                Log.Info("Set - IsRemovedFailed " + IsRemovedFailed);
+                                                IsRemovedSignaled = ResetEvent_NetworkConnectionRemoved.Set();
+                                                Log.Info("Set - IsRemovedSignaled " + IsRemovedSignaled);
                                             }
                                             break;
                                         }

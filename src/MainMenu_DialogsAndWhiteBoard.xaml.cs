@@ -328,8 +328,8 @@ namespace CShare
         }
 
 
-        //HANDLES SETTINGS CLICK 
-        private void CMD_Settings_Clicked(Object sender, EventArgs e)
+        //HANDLES ABOUT CLICK
+        private void CMD_About_Clicked(Object sender, EventArgs e)
         {
             Show_AboutWindow();
         }
